@@ -1,0 +1,428 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading;
+using Microsoft.VisualC;
+using garnobex;
+using pritatra_trajectory;
+
+namespace pritalix
+{
+	/// <summary>
+	/// Static state for the pendant: keypad input loops, the display buffer, the list of
+	/// cutting-program files and the head move. All fields are static, so every instance shares
+	/// them.
+	/// </summary>
+	public class SubconsoleCtrl
+	{
+		internal const char ENTER = 'E';
+		internal const char EXIT = 'F';
+		internal const char MINUS = 'H';
+		internal const char ESC = 'N';
+
+		private static unsafe TrajectoryCtrl* m_TrajectoryCtrl;
+		private static Rs232 m_Rs232Subc;
+		private static char m_soh;
+		private static char m_stx;
+		private static char m_etx;
+		private static char m_eot;
+		private static char m_etb;
+		public static AutoResetEvent WaitForSubcKey;
+		public static AutoResetEvent WaitForDisplay;
+		public static String m_strDisplay;
+		public static char m_chKey;
+		public static int m_nFunction;
+		public static bool m_bUpdateDisplay;
+		public static bool m_bUpdateKey;
+		public static int m_nSpeed;
+		public static volatile bool m_bJogging;
+		public static int m_nTempInteger;
+		public static double m_dTempDouble;
+		private static int m_nIndex;
+		private static bool m_bForwardSearch;
+		private static String[] m_arNCFiles;
+		public static char m_chPrevKey;
+
+		public SubconsoleCtrl()
+		{
+		}
+
+		public static Rs232 Rs232Subc
+		{
+			set
+			{
+				m_Rs232Subc = value;
+			}
+		}
+
+		public static bool Jogging
+		{
+			get 
+			{
+				return m_bJogging;
+			}
+			set 
+			{
+			}
+		}
+
+		public static String DisplayBuf
+		{
+			get 
+			{
+				return m_strDisplay;
+			}
+			set 
+			{
+				m_strDisplay = value;
+			}
+		}
+
+		public static bool UpdateDisplay
+		{
+			get 
+			{
+				WaitForDisplay.WaitOne();
+				return m_bUpdateDisplay;
+			}
+			set 
+			{
+				m_bUpdateDisplay = value;
+			}
+		}
+
+		public static int Speed
+		{
+			get 
+			{
+				return m_nSpeed;
+			}
+			set 
+			{
+				m_nSpeed = value;
+			}
+		}
+
+		public static int TempInteger
+		{
+			get 
+			{
+				return m_nTempInteger;
+			}
+			set 
+			{
+				m_nTempInteger = value;
+			}
+		}
+
+		public static double TempDouble
+		{
+			get 
+			{
+				return m_dTempDouble;
+			}
+			set 
+			{
+				m_dTempDouble = value;
+			}
+		}
+
+
+		public static void InitFileArray()
+		{
+			// Files are taken from the current working directory, so the list depends on where the
+			// process was started. Call this again after files are added or removed.
+			m_arNCFiles = Directory.GetFiles(Environment.CurrentDirectory, "*.nc");
+			m_nIndex = 0;
+			m_bForwardSearch = true;
+		}
+
+		public static void UpdateFileIndex()
+		{
+			if(m_bForwardSearch)
+			{
+				m_nIndex++;
+			}
+			else
+			{
+				m_nIndex--;
+			}
+
+			// Wraps around in both directions: with 3 files, index 2 steps forward to 0 and index
+			// 0 steps back to 2.
+			if(m_nIndex > m_arNCFiles.Length-1)
+			{
+				m_nIndex = 0;
+			}
+			else if(m_nIndex < 0)
+			{
+				m_nIndex = m_arNCFiles.Length-1;
+			}
+		}
+
+		public static void ChangeSearchDirection()
+		{
+			m_bForwardSearch = !(m_bForwardSearch);
+		}
+
+		public static int FileIndex
+		{
+			get 
+			{
+				return m_nIndex;
+			}
+			set 
+			{
+				m_nIndex = value;
+			}
+		}
+
+		public static String FileName
+		{
+			get 
+			{
+				int nLength;
+				// Only the first 8 characters of the name are shown: "bracket_left.nc" shows as
+				// "bracket_".
+				String FNameFull = Path.GetFileNameWithoutExtension(m_arNCFiles[m_nIndex] as String);
+				nLength = FNameFull.Length;
+				if(nLength > 8)
+					nLength = 8;
+				return FNameFull.Substring(0,nLength);
+			}
+		}
+
+		public static String FilePath
+		{
+			get 
+			{
+				return m_arNCFiles[m_nIndex] as String;
+			}
+		}
+
+		/// <summary>
+		/// Blocks until ENTER, EXIT or ESC. ENTER returns the edited value, EXIT and ESC return
+		/// nValue unchanged, and ESC also resets m_nFunction to 0.
+		/// </summary>
+		public static int GetIntVal(String strDisplay, int nValue)
+		{
+			int Value;
+			bool bFirst = true;
+			m_bUpdateDisplay = true;
+			Value = nValue;
+
+			while(true)
+			{
+				DisplayBuf = String.Format(strDisplay, Value);
+
+				Thread.Sleep(0);
+
+				// The first pass skips the wait, because the key that started this function is
+				// still current. Every later pass blocks for the next key.
+				if(m_bUpdateKey)
+				{
+					WaitForSubcKey.WaitOne();
+				}
+				m_bUpdateKey = true;
+
+				// 'G' ends a keystroke, and the key acted on is the one seen on the pass before
+				// it, held in m_chPrevKey.
+				if(m_chKey == 'G')
+				{
+					m_bUpdateDisplay = true;
+					String strTemp;
+					switch (m_chPrevKey)
+					{
+						case '0':
+						case '1':
+						case '2':
+						case '3':
+						case '4':
+						case '5':
+						case '6':
+						case '7':
+						case '8':
+						case '9':
+						{
+							// The first digit replaces the shown default instead of extending it.
+							// A default of 25 followed by 7 gives 7, not 257.
+							if(bFirst)
+							{
+								Value = 0;
+								bFirst=false;
+							}
+							// Each digit is appended as text: 12 then '3' gives "123". Too many
+							// digits overflow Int32, and Convert.ToInt32 then throws.
+							strTemp = string.Format("{0}{1:g}",Value, m_chPrevKey.ToString());
+							Value = Convert.ToInt32(strTemp);
+							break;
+						}
+
+						case MINUS:
+						{
+							Value = -Value;
+							break;
+						}
+
+						case ENTER:
+						{
+							return Value;
+						}
+
+						case EXIT:
+						{
+							return nValue;
+						}
+
+						case ESC:
+						{
+							m_nFunction = 0;
+							return nValue;
+						}
+					}
+				}
+
+				m_chPrevKey = m_chKey; 
+			}
+		}
+
+		public static double GetDoubleVal(String strDisplay, double dValue)
+		{
+			int nWholeNumberVal=0;
+			int nFracNumberVal=0;
+			double Value;
+			bool bFirst = true;
+
+			// In this method the first MINUS after a digit switches entry to the fraction part, as
+			// a decimal point would. A second MINUS negates the whole part.
+			bool bMinus;	//when'-' char pressed first time
+			bool bGotNumber;	//when got Number char first time
+
+			bMinus = false;
+			bGotNumber = false;
+			m_bUpdateDisplay = true;
+
+			Value = dValue;
+
+			while(true)
+			{
+				DisplayBuf = String.Format(strDisplay, Value);
+				
+				if(m_bUpdateKey)
+				{
+					WaitForSubcKey.WaitOne();
+				}
+				m_bUpdateKey = true;
+
+				if(m_chKey == 'G')
+				{
+					m_bUpdateDisplay = true;
+					String strTemp;
+					switch (m_chPrevKey)
+					{
+						case '0':
+						case '1':
+						case '2':
+						case '3':
+						case '4':
+						case '5':
+						case '6':
+						case '7':
+						case '8':
+						case '9':
+						{
+							bGotNumber=true;
+							
+							if(bFirst)
+							{
+								nFracNumberVal = 0;
+								nWholeNumberVal = 0;
+								bFirst = false;
+							}
+
+							if(bMinus)
+							{
+								strTemp = string.Format("{0:0}{1:g}",nFracNumberVal, m_chPrevKey.ToString());
+								nFracNumberVal = Convert.ToInt32(strTemp);
+							}
+							else
+							{
+								strTemp = string.Format("{0:0}{1:g}",nWholeNumberVal, m_chPrevKey.ToString());
+								nWholeNumberVal = Convert.ToInt32(strTemp);
+							}
+							Value = Convert.ToDouble(string.Format("{0:0}.{1:0}",nWholeNumberVal, nFracNumberVal));
+							break;
+						}
+
+						case MINUS:
+						{
+							// MINUS before any digit has no effect.
+							if(bGotNumber)
+							{
+								if(bMinus)
+								{
+									nWholeNumberVal = -nWholeNumberVal;
+									Value = Convert.ToDouble(String.Format("{0:0}.{1:0}",nWholeNumberVal, nFracNumberVal));
+								}
+								else
+								{
+									bMinus = true;
+								}
+							}
+							break;
+						}
+
+						case ENTER:
+						{
+							return Value;
+						}
+
+						case EXIT:
+						{
+							return dValue;
+						}
+
+						case ESC:
+						{
+							m_nFunction = 0;
+							return dValue;
+						}
+					}
+				}
+
+				m_chPrevKey = m_chKey; 
+			}
+		}
+
+		public unsafe bool MoveHead(double dx, double dy, double dz)
+		{
+			m_TrajectoryCtrl->PtpTrajectory(dx, dy, dz);
+			return true;
+		}
+		public void __dtor()
+		{
+			GC.SuppressFinalize(this);
+		}
+
+		static unsafe SubconsoleCtrl()
+		{
+			// Unmanaged memory sized for one TrajectoryCtrl, shared by every instance, with
+			// nothing in this class ever releasing it.
+			m_TrajectoryCtrl = (TrajectoryCtrl*)Marshal.AllocHGlobal(sizeof(TrajectoryCtrl)).ToPointer();
+			m_soh = (char)1;
+			m_stx = (char)2;
+			m_etx = (char)3;
+			m_eot = (char)4;
+			m_etb = (char)23;
+			AutoResetEvent local1 = new AutoResetEvent(false);
+			WaitForSubcKey = local1;
+			AutoResetEvent local2 = new AutoResetEvent(false);
+			WaitForDisplay = local2;
+			m_nSpeed = 0;
+			m_bJogging = false;
+
+			m_nTempInteger = 0;
+			m_dTempDouble = 0;
+		}
+	}
+}

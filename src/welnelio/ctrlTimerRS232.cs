@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Specialized;
+using System.Runtime.InteropServices;
+using System.Diagnostics;
+using System.Text;
+
+using garnobex;
+using galtarex;
+using jalvirel;
+using System.Windows.Forms;
+
+namespace welnelio
+{
+	public class ctrlTimerRS232
+	{
+		Rs232_AMC m_AMC;
+		int m_nShapeIndex = 0;
+		int m_nVertexIndex = 0;
+		int m_nBlockIndex = 0;
+        private TemporaryFile m_tempPosFile = null;
+
+		StringCollection m_pscPosition = null;
+        private TemporaryFile m_tempSpeedFile = null;
+		StringCollection m_pscSpeed = null;
+        private TemporaryFile m_tempICFile = null;
+        StringCollection m_pscICFile = null;
+        private TemporaryFile m_tempMonitor = null;
+        StringCollection m_pscMonitor = null;
+		OpenFileDialog openFileDialog;
+		int m_nCount;
+		
+		string        m_strFilename = "";
+
+		CDSA				m_DSA = null;
+		CCentAccel	m_CentAccel = null;
+		StringBuilder m_sb = new StringBuilder();
+		TextBox m_txtMonitor;
+
+		public string Filename 
+		{ 
+			get { return m_strFilename; }
+			set { m_strFilename = value; }
+		}
+
+		public TextBox txtMonitor
+		{
+			set { m_txtMonitor = value; }
+		}
+			
+		void ConvertNCCodeToDSA()
+		{
+			m_DSA.ConvertToDSA(Filename, m_AMC, m_CentAccel);
+		}
+
+		void ConvertNCFile(string strFullpath)
+		{
+			m_DSA = new CDSA();
+			Filename = strFullpath;
+			ConvertNCCodeToDSA();
+		}
+		double GetValue(string strData, [MarshalAs(UnmanagedType.U2)] char chType)
+		{
+			// Assumes chType is in strData and a space follows its number; if the letter is
+			// missing, IndexOf gives -1 and the search starts at 0. If no space follows the value,
+			// Substring throws.
+			var nStartPos = strData.IndexOf(chType);
+
+			var nEndPos = strData.IndexOf(' ', nStartPos+1);
+
+			var strValue = strData.Substring(nStartPos+1, nEndPos-(nStartPos+1));
+			// Uses the current culture, so a line like "X12.500 " parses as 12.5 only where '.' is
+			// the decimal separator.
+			return Convert.ToDouble(strValue);
+            }
+
+		double nPrevX = 0;
+		double nPrevY = 0;
+        double nPrevZ = 0;
+		void ProcessPositionData(string strData)
+		{
+			double y ,z;
+			var strX = GetValue(strData, 'X');
+			y = GetValue(strData, 'Y');
+			z = GetValue(strData, 'Z');
+
+			// A position is recorded only when one axis differs exactly from the last recorded
+			// one, so repeated samples are dropped. The first sample at 0,0,0 is never stored.
+			if (strX != nPrevX || y != nPrevY || z != nPrevZ)
+			{
+				
+				// Three decimals per axis, e.g. 12.5, -3 and 0.25 give "12.500 -3.000 0.250".
+				var strResult = string.Format("{0:0.000} {1:0.000} {2:0.000}", strX, y, z); 
+				m_pscPosition.Add(strResult);
+				Trace.WriteLine(strResult);
+
+				nPrevX = strX;
+				nPrevY = y;
+				nPrevZ = z;            
+			}
+		}
+
+        // 속도 data는 전체 data를 쓰기로한다. 2006-08-14 10:01
+		void ProcessSpeedData(string strData)
+		{
+			Trace.WriteLine(strData);
+			m_pscSpeed.Add(strData);
+		}
+
+		void ProcessICData(string strData)
+		{
+			// Appending to Text copies the whole box on every line, so the cost grows with monitor
+			// length.
+			m_txtMonitor.Text += strData + "\r\n";
+			m_pscICFile.Add(strData);
+		}
+
+
+
+		void ProcessData(string strData)
+		{
+			Trace.WriteLine(strData);
+			m_txtMonitor.Text += strData + "\r\n";
+
+            m_pscICFile.Add(strData);
+
+		}
+		
+        public void SetMonitorFolder()
+        {
+            m_tempMonitor.SetMonitorFolder();
+        }
+
+        public string GetMonitorFolder()
+        {
+            return m_tempMonitor.GetMonitorFolder();
+        }
+        
+        public void SaveData()
+        {
+            // 모니터 파일 저장
+            m_tempMonitor.SaveData(m_pscMonitor);
+
+            // The position, speed and IC files go to the same folder as the monitor file, so the
+            // monitor must be saved first.
+            var strMonitorFolder = GetMonitorFolder();
+
+            m_tempPosFile.SetMonitorFolder(strMonitorFolder);
+            m_tempPosFile.SaveData(m_pscPosition);
+
+            m_tempSpeedFile.SetMonitorFolder(strMonitorFolder);
+            m_tempSpeedFile.SaveData(m_pscSpeed);
+
+            m_tempICFile.SetMonitorFolder(strMonitorFolder);
+            m_tempICFile.SaveData(m_pscICFile);
+		}
+
+        public void __dtor()
+        {
+            GC.SuppressFinalize(this);
+        }
+	}
+}
