@@ -777,9 +777,9 @@ namespace garnobex
             i = (short)(nsByteTotal + 3);
             tempBuffer[i] = (byte)m_etb;
             i++;
-            // The checksum covers the first nsByteTotal + 2 bytes of the frame. It is a byte sum
-            // that wraps modulo 256.
-            byte nBitsChkSum = GetChecksum(tempBuffer, nsByteTotal + 2);
+            // The checksum covers soh, Command, etx and the payload, as AMCCommand's does. It is
+            // a byte sum that wraps modulo 256.
+            byte nBitsChkSum = GetChecksum(tempBuffer, nsByteTotal + 3);
             // The checksum is sent as two uppercase hex characters. For example, 0x3C goes out as
             // '3' then 'C'.
             string strTemp = String.Format("{0:X2}", nBitsChkSum);
@@ -812,6 +812,172 @@ namespace garnobex
 		{
 			return AMCCommand(Command, "");
 		}
+        /// <summary>
+        /// Frame: soh, Command, etx, strParam, etb, the checksum of soh..strParam as two hex
+        /// characters, eot. Returns the reply up to its eot, or null when nothing comes back.
+        /// </summary>
+        public string AMCCommand(char Command, string strParam)
+        {
+            string strFrame = m_soh.ToString() + Command + m_etx + strParam;
+            strFrame += m_etb + String.Format("{0:X2}", GetChecksum(strFrame)) + m_eot;
+            ClearInputBuffer();
+            Write(strFrame);
+            return ReadAMCReply();
+        }
+        string ReadAMCReply()
+        {
+            StringBuilder strReply = new StringBuilder();
+            try
+            {
+                do
+                {
+                    Read(1);
+                    strReply.Append((char)InputStream[0]);
+                }
+                while (InputStream[0] != (byte)m_eot);
+            }
+            catch (Exception)
+            {
+                if (strReply.Length == 0)
+                    return null;
+            }
+            return strReply.ToString();
+        }
+        public void ReadMachineInfo()
+        {
+            PRITATRAParam.machineinfo.Value = AMCCommand('p');
+        }
+        /// <summary>
+        /// Opens the port, lists the DNC folder's NC files, selects the first and sends 'U'.
+        /// </summary>
+        public string SetDNCOn()
+        {
+            OpenAMC(m_nPort);
+            m_NCFiles = Directory.GetFiles(strDNCDownloadFolder, strDNCFileExtension);
+            m_nSelectedNCFileIndex = 0;
+            if (m_NCFiles.Length > 0)
+                OpenSelectedFile();
+            return AMCCommand('U');
+        }
+        /// <summary>
+        /// Resets the OS ('X'), sends the image in 'o' frames of 256 bytes, ends the boot ('E'),
+        /// then writes the tool info and machine parameters back as UpdateOSFlash does.
+        /// </summary>
+        public void DownloadAMCOS(int miPort, double dUnitScale, string strPathname, ProgressBar progressBar, StatusBar statusBar)
+        {
+            try
+            {
+                byte[] byteOS = File.ReadAllBytes(strPathname);
+                int nBlocks = (byteOS.Length + 255) / 256;
+                OpenAMC(miPort);
+                if (statusBar != null)
+                {
+                    statusBar.Show();
+                    statusBar.Text = "Resetting Table OS...";
+                }
+                AMCResetOS();
+                if (progressBar != null)
+                {
+                    progressBar.Show();
+                    progressBar.Minimum = 0;
+                    progressBar.Maximum = nBlocks;
+                    progressBar.Value = 0;
+                }
+                for (int i = 0; i < nBlocks; i++)
+                {
+                    int nBytes = Math.Min(256, byteOS.Length - i * 256);
+                    byte[] byteBlock = new byte[nBytes];
+                    Array.Copy(byteOS, i * 256, byteBlock, 0, nBytes);
+                    WriteAMCBinCommand('o', byteBlock, (Int16)nBytes);
+                    ReadAMCReply();
+                    if (progressBar != null)
+                        progressBar.Value = i + 1;
+                    if (statusBar != null)
+                        statusBar.Text = string.Format("Downloading OS Block {0} of {1}", i + 1, nBlocks);
+                    Application.DoEvents();
+                }
+                AMCSendEndOfOSBoot();
+                WriteToolInfo(dUnitScale);
+                Thread.Sleep(500);
+                WriteMachineParam(dUnitScale);
+                Close();
+            }
+            catch (Exception)
+            {
+                Close();
+            }
+            if (progressBar != null)
+                progressBar.Hide();
+            if (statusBar != null)
+            {
+                statusBar.Text = "";
+                statusBar.Hide();
+            }
+        }
+        /// <summary>
+        /// Opens the registry's port for this one command.
+        /// </summary>
+        public string MDICommand(char Command, string strParam)
+        {
+            try
+            {
+                OpenAMC(GetPortNumber());
+                string strReply = AMCCommand(Command, strParam);
+                Close();
+                return strReply;
+            }
+            catch (Exception)
+            {
+                Close();
+                return null;
+            }
+        }
+        /// <summary>
+        /// Uploads a DSA file under strAMCFilename with the port open: checks the memory, deletes
+        /// a file of that name, opens it on the table ('W'), sends 'w' blocks of 256 bytes until
+        /// done or cancelled, and closes it. The file is hex text unless bBinaryFile.
+        /// </summary>
+        public void SendDSAFile(string strAMCFilename, string strTempFile, bool bBinaryFile, ProgressBar progressBar, StatusBar statusBar)
+        {
+            m_bCancel = false;
+            byte[] byteFile = File.ReadAllBytes(strTempFile);
+            if (!IsEnoughAMCMemory(byteFile.Length))
+                return;
+            if (IsFileExist(strAMCFilename))
+                DeleteAMCFile(strAMCFilename);
+            if (!bBinaryFile)
+            {
+                byte[] byteText = byteFile;
+                byteFile = new byte[byteText.Length / 2];
+                for (int i = 0; i < byteFile.Length; i++)
+                    byteFile[i] = TxtHexToByte((char)byteText[2 * i], (char)byteText[2 * i + 1]);
+            }
+            AMCCommand('W', strAMCFilename);
+            int nBlocks = (byteFile.Length + 255) / 256;
+            if (progressBar != null)
+            {
+                progressBar.Show();
+                progressBar.Minimum = 0;
+                progressBar.Maximum = nBlocks;
+                progressBar.Value = 0;
+            }
+            if (statusBar != null)
+                statusBar.Show();
+            for (int i = 0; i < nBlocks && !m_bCancel; i++)
+            {
+                int nBytes = Math.Min(256, byteFile.Length - i * 256);
+                byte[] byteBlock = new byte[nBytes];
+                Array.Copy(byteFile, i * 256, byteBlock, 0, nBytes);
+                WriteAMCBinCommand('w', byteBlock, (Int16)nBytes);
+                ReadAMCReply();
+                if (progressBar != null)
+                    progressBar.Value = i + 1;
+                if (statusBar != null)
+                    statusBar.Text = string.Format("Sending {0} Block {1} of {2}", strAMCFilename, i + 1, nBlocks);
+                Application.DoEvents();
+            }
+            AMCCloseFile();
+        }
         public void ReadFlashInfo()
         {
             PRITATRAParam.flashinfo.Value = AMCCommand('I');

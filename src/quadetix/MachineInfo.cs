@@ -17,6 +17,46 @@ namespace quadetix
 		public string Value
 		{
 			get {return	m_strValue;}
+			// The 'p' reply: the parts follow one another from [3], with no spaces, in the order
+			// GetStrMachineParam writes them.
+			set
+			{
+				m_strValue = value;
+				if((value != null) && (value.Length > 1) && (value[1] == 'A'))
+				{
+					calibration.Value = value.Substring(3, 24);
+					tablesize.Value = value.Substring(27, 24);
+					accelfactor.Value = value.Substring(51, 16);
+					pause.Value = value.Substring(67, 16);
+					speed.Value = value.Substring(83, 16);
+					unitsandresolution.Value = value.Substring(99, 40);
+					origin.Value = value.Substring(139, 24);
+					machinename.Value = value.Substring(163, 8);
+					positionsettings.Value = value.Substring(171, 128);
+					travelrate.Value = value.Substring(299, 8);
+					accelfactorextra.Value = value.Substring(307, 16);
+					nDataLength = 320;
+					UpdateMachineParameters();
+				}
+			}
+		}
+		public MachineInfo()
+		{
+			accelfactor = new AccelFactor();
+			calibration = new Calibration();
+			origin = new Origin();
+			pause = new Pause();
+			speed = new Speed();
+			tablesize = new TableSize();
+			unitsandresolution = new UnitsAndResolution();
+			machinename = new MachineName();
+			positionsettings = new PositionSettings();
+			positionsettings.Value = new string('0', 128);
+			travelrate = new TravelRate();
+			accelfactorextra = new AccelFactorExtra();
+			// Step clock of the table's controller in Hz (see README).
+			dIrqConstant = 1000000.0;
+			UpdateMachineParameters();
 		}
 		public AccelFactor accelfactor;
 		public Calibration calibration;

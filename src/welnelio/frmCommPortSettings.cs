@@ -27,7 +27,7 @@ namespace welnelio
 		{
 			InitializeComponent();
 
-			m_AMC = null;
+			m_AMC = new garnobex.Rs232_AMC();
 		}
 
 		public frmCommPortSettings(garnobex.Rs232_AMC AMC)
@@ -159,7 +159,7 @@ namespace welnelio
 
 			// An empty status means no connection. Only a connected port is saved and enables Boot
 			// OS.
-			if(sTitleBarStatus == "")
+			if(string.IsNullOrEmpty(sTitleBarStatus))
 			{
 				this.Text = string.Format("{0} (No Connection)", m_AInfo.Title);
 			}
@@ -191,6 +191,15 @@ namespace welnelio
 			statusBar.Visible        = false;
 			progressBar.Visible      = false;
 
+			TryConnectMachine();
+		}
+
+		private void btnBootOS_Click(object sender, System.EventArgs e)
+		{
+			if(openFileDialog.ShowDialog(this) != DialogResult.OK)
+				return;
+			btnBootOS.Enabled = false;
+			m_AMC.DownloadAMCOS(Convert.ToInt32(txtCommPort.Text), m_AMC.dUnits, openFileDialog.FileName, progressBar, statusBar);
 			TryConnectMachine();
 		}
 
