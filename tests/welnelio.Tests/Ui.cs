@@ -43,5 +43,34 @@ namespace welnelio.Tests
 			owner.Icon = System.Drawing.SystemIcons.Application;
 			return owner;
 		}
+	
+		/// <summary>
+		/// Answers the message boxes the code under test shows, in order, by pressing the button
+		/// of each result; returns the list that collects their captions and texts.
+		/// </summary>
+		public static System.Collections.Generic.List<string> AnswerBoxes(params DialogResult[] answers)
+		{
+			System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form.GetType().Name.IndexOf("MessageBox") < 0 || !form.Visible)
+						continue;
+					string text = form.Text;
+					foreach (FieldInfo field in form.GetType().GetFields(Any))
+						if (field.FieldType == typeof(string))
+							text += "|" + field.GetValue(form);
+					seen.Add(text);
+					form.DialogResult = seen.Count <= answers.Length ? answers[seen.Count - 1] : DialogResult.OK;
+					form.Close();
+					break;
+				}
+			};
+			timer.Start();
+			return seen;
+		}
 	}
 }
