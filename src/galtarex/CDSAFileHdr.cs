@@ -87,6 +87,22 @@ namespace galtarex
 			}
 		}
 
+		/// <summary>
+		/// The 48 bytes of Value, two hex digits a byte in the same order (as the uploaded file).
+		/// </summary>
+		public byte[] BinValue
+		{
+			get { return GetBytes(Value); }
+		}
+
+		public static byte[] GetBytes(string strHex)
+		{
+			byte[] bytes = new byte[strHex.Length / 2];
+			for (int i = 0; i < bytes.Length; i++)
+				bytes[i] = Byte.Parse(strHex.Substring(2 * i, 2), System.Globalization.NumberStyles.HexNumber);
+			return bytes;
+		}
+
 		public void Int32ToBytes(ArrayList arBinaryDSA, Int32 nValue)
 		{
 		}

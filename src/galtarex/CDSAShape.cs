@@ -419,6 +419,18 @@ namespace galtarex {
             return (nBlockIndex*80 < arVertices.Count ? true : false);
         }
        
+        /// <summary>
+        /// Block n: the bytes of vertices n*80 up to 80 more, each in its 3D NC form (8 bytes).
+        /// </summary>
+        public byte[] GetBlock(int nBlockIndex) {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            int nEnd = System.Math.Min((nBlockIndex+1)*80, arVertices.Count);
+            for(int i=nBlockIndex*80;i<nEnd;i++) {
+                sb.Append((arVertices[i] as CDSAVertex).Value3DNC);
+            }
+            return CDSAFileHdr.GetBytes(sb.ToString());
+        }
+
         public int GetVertexCount() {
             return arVertices.Count;
         }

@@ -85,6 +85,14 @@ namespace galtarex
 		}
 
 		/// <summary>
+		/// The 30 bytes of Value then Value2, as HexDump writes them.
+		/// </summary>
+		public byte[] BinValue
+		{
+			get { return CDSAFileHdr.GetBytes(Value + Value2); }
+		}
+
+		/// <summary>
 		/// This is eight hex characters: nsVSpeed, then nsRPM, four digits each.
 		/// </summary>
 		public string Value2

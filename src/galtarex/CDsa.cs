@@ -6,6 +6,12 @@ using System.Windows.Forms;
 //------------------------------------------------------------------------
 namespace galtarex		
 {
+	//	CDSA::nsMaxDim of the 3D NC vertex form (HexDump)
+	public enum DSAMaxDim
+	{
+		xyz = 3
+	}
+
 	public partial class CDSA
 	{
 		private CDSAShape				m_dsaShape;
@@ -316,6 +322,70 @@ namespace galtarex
 			// running come from the unsplit list.
 			SplitShapeVertexCountOverMax();
 		}
+		/// <summary>
+		/// Turns the lines into shapes: a rapid ends a shape and the next feed starts one where
+		/// the rapid ended, as does a change of tool; an M0 or M800 line is a shape of its own.
+		/// </summary>
+		public void ConvertToDSA(ArrayList lines, garnobex.Rs232_AMC AMC, ProgressBar progressBar, StatusBar statusBar)
+		{
+			m_bConvertComplete = false;
+			InitializeDSAHdr(AMC);
+			synetec.CPlotLineTo3D previousLine = new synetec.CPlotLineTo3D();
+			m_dsaShape = null;
+			if (progressBar != null)
+			{
+				progressBar.Minimum = 0;
+				progressBar.Maximum = lines.Count;
+				progressBar.Value = 0;
+			}
+			for (int i = 0; i < lines.Count; i++)
+			{
+				synetec.CPlotLineTo3D currentLine = (lines[i] as synetec.CPlotLineTo3D);
+				if (currentLine.m_nType == -2 || currentLine.m_nType == (int)synetec.MoveType.CNCMOVE_RAPID ||
+					(m_dsaShape != null && m_dsaShape.nsToolNum != currentLine.m_nsTool))
+				{
+					FinalizeShape(previousLine, AMC);
+				}
+				if (currentLine.m_nType == -2)
+				{
+					m_dsaShape = new CDSAShape();
+					m_dsaShape.InitializeShapeHdr(currentLine, AMC);
+					arShapes.Add(m_dsaShape);
+					FinalizeShape(currentLine, AMC);
+					continue;
+				}
+				UpdateExtent(currentLine);
+				if (currentLine.m_nType != (int)synetec.MoveType.CNCMOVE_RAPID)
+				{
+					if (m_dsaShape == null)
+					{
+						m_dsaShape = new CDSAShape();
+						m_dsaShape.InitializeShapeHdr(previousLine, AMC);
+						m_dsaShape.nsToolNum = currentLine.m_nsTool;
+						m_dsaShape.SetFeedRate(currentLine, AMC);
+						m_dsaShape.InitializeShapeHdr2(currentLine, AMC);
+						UpdateToolFlag(currentLine.m_nsTool);
+						arShapes.Add(m_dsaShape);
+					}
+					m_dsaShape.AddVertex(currentLine, previousLine, AMC);
+				}
+				previousLine = currentLine;
+				if (progressBar != null)
+					progressBar.Value = i + 1;
+			}
+			FinalizeShape(previousLine, AMC);
+			FinalizeDSAHdr(AMC);
+			m_bConvertComplete = true;
+		}
+		private void FinalizeShape(synetec.CPlotLineTo3D lastLine, garnobex.Rs232_AMC AMC)
+		{
+			if (m_dsaShape != null)
+			{
+				m_dsaShape.FinalizeShapeHdr(lastLine, lastLine, AMC);
+				m_dsaShape.HeaderComplete = true;
+			}
+			m_dsaShape = null;
+		}
 		public void ConvertToDSA(string strPath, garnobex.Rs232_AMC AMC, CCentAccel CentAccel)
 		{
 			ConvertToDSA(strPath, AMC, CentAccel, null, null);
@@ -448,6 +518,19 @@ namespace galtarex
 		public void WriteFile(CDSA dsa, ProgressBar progressBar, StatusBar statusBar)
 		{
 			WriteFile(GetTempFilename(), dsa, progressBar, statusBar);
+		}
+		public void WriteFile(string strFilename, CDSA dsa, ProgressBar progressBar, StatusBar statusBar)
+		{
+			this.dsa = dsa;
+			System.IO.FileStream fs = new System.IO.FileStream(strFilename, System.IO.FileMode.Create);
+			try
+			{
+				dsa.HexDump(fs, progressBar, statusBar);
+			}
+			finally
+			{
+				fs.Close();
+			}
 		}
 	}
 }

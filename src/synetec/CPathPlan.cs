@@ -133,7 +133,6 @@ namespace synetec
 		public void __dtor()
 		{
 			GC.SuppressFinalize(this);
-			Finalize();
 		}
 	}
 }

@@ -831,7 +831,6 @@ namespace synetec
 		public void __dtor()
 		{
 			GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} //	This is the end of partial class CPlotMoveTo3D
 }
