@@ -79,9 +79,19 @@ namespace synetec
 				}
 				else if (Move.m_nType == (int)MoveType.CNCMOVE_ARCCW || Move.m_nType == (int)MoveType.CNCMOVE_ARCCCW)
 				{
-					// The arc adds its inner points; a full circle moves Line, the previous end,
-					// onto the circle. The end point follows with the feed the arc settled on.
-					Move.ArcMoveToLines3D(Line, arLines, AMC, CentAccel);
+					// The arc adds its inner points; the end point follows with the feed the arc
+					// settled on. A full circle by radius moves Start one radius out: the tool
+					// goes out to it, round, closes there and comes back to the end.
+					CPlotLineTo3D Start = new CPlotLineTo3D(Line);
+					int nFirst = arLines.Count;
+					Move.ArcMoveToLines3D(Start, arLines, AMC, CentAccel);
+					if (Start.GetLength(Line) > 0.0)
+					{
+						Move.CopyToolingInfo(Start);
+						Start.m_lfRadius = Move.m_lfRadius;
+						arLines.Insert(nFirst, Start);
+						arLines.Add(new CPlotLineTo3D(Start));
+					}
 					Move.LinearMoveToLine3D(NewLine);
 					NewLine.m_lfRadius = Move.m_lfRadius;
 					NewLine.m_lfLength = NewLine.GetLength(arLines.Count > 0 ? (CPlotLineTo3D)arLines[arLines.Count - 1] : Line);

@@ -369,7 +369,7 @@ namespace synetec
 						else
 							lfAlpha = 1.0;
 
-						Circle = Start;
+						Circle = new CPlotLineTo3D(Start);
 
 						if (Math.Abs(m_lfNormalZ) == 1.0)
 						{
@@ -518,7 +518,7 @@ namespace synetec
 						else
 							lfAlpha = 1.0;
 
-						Circle = EndArc;
+						Circle = new CPlotLineTo3D(EndArc);
 
 						if (Math.Abs(m_lfNormalZ) == 1.0)
 						{
