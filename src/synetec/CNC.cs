@@ -69,6 +69,7 @@ namespace synetec
 			foreach (CPlotMoveTo3D Move in arMoves)
 			{
 				CPlotLineTo3D NewLine = new CPlotLineTo3D(Line);
+				NewLine.m_lfRadius = 0.0;
 				if (Move.m_nType == -2)
 				{
 					Move.MCodeToLine(NewLine);
