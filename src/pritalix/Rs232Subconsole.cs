@@ -23,6 +23,29 @@ namespace pritalix
 		}
 		
 		/// <summary>
+		/// Opens the pendant's line and starts its key loop, Subconsole.Main, on its own thread:
+		/// the loop blocks on key events while the form's timers read the keys and write the display.
+		/// </summary>
+		public void Open(int nPort)
+		{
+			Open(nPort, 19200, 8, DataParity.Parity_None, DataStopBit.StopBit_1, 4096);
+			SubconsoleCtrl.Rs232Subc = this;
+			m_ReaderThread = new Thread(new ThreadStart(Subconsole.Main));
+			m_ReaderThread.IsBackground = true;
+			m_ReaderThread.Start();
+		}
+		
+		/// <summary>
+		/// Display text goes out as one frame: SOH 'c' ETX text ETB hh EOT, hh the checksum of
+		/// SOH..text in two upper-case hex digits.
+		/// </summary>
+		public void WriteSubconsole(string strText)
+		{
+			string strFrame = m_soh.ToString() + 'c' + m_etx + strText;
+			Write(strFrame + m_etb + GetChecksum(strFrame).ToString("X2") + m_eot);
+		}
+		
+		/// <summary>
 		/// Closes the port first so the reader stops getting data before its thread is aborted.
 		/// </summary>
 		new public void Close()

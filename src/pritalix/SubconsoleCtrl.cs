@@ -5,6 +5,7 @@ using System.Threading;
 using Microsoft.VisualC;
 using garnobex;
 using pritatra_trajectory;
+using quadetix;
 
 namespace pritalix
 {
@@ -392,6 +393,19 @@ namespace pritalix
 
 				m_chPrevKey = m_chKey; 
 			}
+		}
+
+		/// <summary>
+		/// Runs the file on the table: the table runs a file stored under its autorun name ('%'
+		/// before it, GetAMCFilename), so the file is converted and uploaded under that name on the
+		/// table's port, after the table's parameters are read for the conversion.
+		/// </summary>
+		public void RunFile(string strFilePath)
+		{
+			string strTitle = new welnelio.AssemblyInfo().Title;
+			MDIMode mdiMode = new MDIMode();
+			mdiMode.TryConnectMachine(strTitle, null, null);
+			mdiMode.AMCSendFile(strFilePath, new Rs232_AMC().GetAMCFilename(strFilePath, true), strTitle);
 		}
 
 		public unsafe bool MoveHead(double dx, double dy, double dz)

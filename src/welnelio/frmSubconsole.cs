@@ -182,9 +182,7 @@ namespace welnelio {
         }
 
         /// <summary>
-        /// The finally block always runs, so the watch timer is disabled and the link closed before
-        /// this returns. The link is polled only during the 200 ms sleep and the DoEvents pump that
-        /// follows. The send timer is left enabled.
+        /// The link stays open, read and written by the timers, until Return.
         /// </summary>
         private void OpenSubconsole() {
             try {
@@ -196,9 +194,6 @@ namespace welnelio {
                 Application.DoEvents();
             } catch (Exception) {
                 MessageBox.Show("Unable to communicate with Subconsole");
-                this.m_Rs232Subconsole.Close();
-            } finally {
-                this.tmrWatchRs232.Enabled = false;
                 this.m_Rs232Subconsole.Close();
             }
         }
@@ -214,11 +209,12 @@ namespace welnelio {
         }
 
         /// <summary>
-        /// The watch timer is stopped and the link closed before the form closes.
+        /// The timers are stopped and the link closed before the form closes.
         /// </summary>
         private void btnMonitorReturn_Click(object sender, EventArgs e) {
             Trace.WriteLine("Exit");
             this.tmrWatchRs232.Enabled = false;
+            this.tmrSendRs232.Enabled = false;
             this.m_Rs232Subconsole.Close();
             base.Close();
         }

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using pritalix;
+using pritatra_registry;
+using Xunit;
+
+namespace welnelio.Tests
+{
+	public class PendantTests
+	{
+		static readonly string Title = new AssemblyInfo().Title;
+		static readonly CAXYZReg Reg = new CAXYZReg();
+
+		/// <summary>Pumps the UI thread, where the pendant's timers run, until done.</summary>
+		static void Until(Func<bool> done)
+		{
+			for (int i = 0; i < 1500 && !done(); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+			Assert.True(done());
+		}
+
+		/// <summary>
+		/// Opens the pendant (frmSubconsole, Subconsole) on port 5, where the stand-in presses keys,
+		/// in a working folder holding part1.nc..part3.nc, with the table on port 6. check runs once
+		/// the keys are sent, with the names in the order the loop lists them.
+		/// </summary>
+		static void Pendant(string keys, Action<Device, Device, string[]> check)
+		{
+			string cwd = Environment.CurrentDirectory, root = Device.Root;
+			string folder = Path.Combine(Path.GetTempPath(), "pendant" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			Environment.CurrentDirectory = folder;
+			try
+			{
+				for (int i = 1; i <= 3; i++)
+					File.WriteAllText("part" + i + ".nc", "G0 X1 Y1\nG1 X2 Y" + i + " F100\n");
+				string[] names = Directory.GetFiles(folder, "*.nc");
+				for (int i = 0; i < names.Length; i++)
+					names[i] = Path.GetFileNameWithoutExtension(names[i]);
+				using (Device pendant = new Device(5, "pendant keys=" + keys))
+				using (Device table = new Device(6, "table"))
+				using (Form owner = Ui.Owner())
+				using (frmSubconsole form = new frmSubconsole())
+				{
+					Reg.WriteRegistry(Title, "CommPort", 5);
+					form.Show(owner);
+					Application.DoEvents();
+					// The link reads the port when it opens; from its first display write on (before
+					// any key) the registry's port is the table's.
+					System.Windows.Forms.Timer send = Ui.Get<System.Windows.Forms.Timer>(form, "tmrSendRs232");
+					EventHandler toTable = null;
+					toTable = delegate { Reg.WriteRegistry(Title, "CommPort", 6); send.Tick -= toTable; };
+					send.Tick += toTable;
+					Ui.Call(form, "btnSubconsole_Click");
+					Until(() => pendant.Log.Contains("keys sent"));
+					check(pendant, table, names);
+					Ui.Call(form, "btnMonitorReturn_Click");
+				}
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+		}
+
+		/// <summary>The display texts the pendant received, repeats of one text counted once.</summary>
+		static List<string> Displays(Device pendant)
+		{
+			List<string> texts = new List<string>();
+			foreach (Match m in Regex.Matches(pendant.Log, @"display \[(.*)\]"))
+				if (texts.Count == 0 || texts[texts.Count - 1] != m.Groups[1].Value)
+					texts.Add(m.Groups[1].Value);
+			return texts;
+		}
+
+		[Fact]
+		public void FileKeysStepThroughTheNcFilesOnTheFollowingG()
+		{
+			// A lone F waits for its G; H G turns the direction without a step; back from 0 wraps.
+			Pendant("FFGFGHGFGFGFG", (pendant, table, names) =>
+			{
+				Func<int, string> shown = n => string.Format("(T1) {0} {1} Ready ", names[n], n);
+				Until(() => Displays(pendant).Count == 6);
+				Assert.Equal(new[] { shown(0), shown(1), shown(2), shown(1), shown(0), shown(2) }, Displays(pendant));
+			});
+		}
+
+		[Fact]
+		public void StartRunsTheShownFileOnTheTable()
+		{
+			Pendant("FGSG", (pendant, table, names) =>
+			{
+				Until(() => table.Log.Contains("stored %" + names[1].ToUpper() + " "));
+				Assert.DoesNotContain("stored %" + names[0].ToUpper(), table.Log);
+				// Converted in the table's counts: its parameters are read before the upload.
+				Assert.InRange(table.Log.IndexOf("got p"), 0, table.Log.IndexOf("got W"));
+			});
+		}
+
+		[Fact]
+		public void FunctionSixMovesTheHeadOnTheTable()
+		{
+			// X 1 MINUS 5 is 1.5 (the first MINUS after a digit is the point); Y 2; Z: MINUS before a
+			// digit does nothing, the second MINUS negates: -3.
+			Pendant("NG6GEG" + "1GHG5GEG" + "2GEG" + "HG3GHGHGEG", (pendant, table, names) =>
+			{
+				Until(() => table.Log.Contains("mdi "));
+				Assert.Contains("mdi G0 X1.500 Y2.000 Z-3.000", table.Log);
+				Assert.Contains("Function 6 ", Displays(pendant));
+				Assert.Contains("Enter Z? -3.000 ", Displays(pendant));
+			});
+		}
+
+		[Fact]
+		public void FunctionOneEntersAnIntegerAndADecimal()
+		{
+			SubconsoleCtrl.TempInteger = 7;
+			// The first digit replaces the shown 7, the next is appended, MINUS negates; then 1.25.
+			Pendant("NG1GEG" + "2G5GHGEG" + "1GHG2G5GEG", (pendant, table, names) =>
+			{
+				Until(() => SubconsoleCtrl.TempDouble == 1.25);
+				Assert.Equal(-25, SubconsoleCtrl.TempInteger);
+				List<string> shown = Displays(pendant);
+				int n = shown.IndexOf("Enter Integer? 7 ");
+				Assert.Equal(new[] { "Enter Integer? 2 ", "Enter Integer? 25 ", "Enter Integer? -25 " }, shown.GetRange(n + 1, 3));
+				Assert.Contains("Enter Double? 1.250 ", shown);
+			});
+		}
+	}
+}
