@@ -81,5 +81,12 @@ namespace welnelio
 
         }
         #endregion
+
+        private void frmDNC_Load(object sender, System.EventArgs e)
+        {
+            _assembly = Assembly.GetExecutingAssembly();
+            ResourceManager resources = new ResourceManager(typeof(frmDNC).FullName, _assembly);
+            pictureBox1.Image = (Image)resources.GetObject("pictureBox1.Image");
+        }
     }
 }

@@ -66,6 +66,51 @@ namespace welnelio
             }
         }
 
+        public int TotalShapes
+        {
+            set
+            {
+                m_nTotalShapes						= value;
+                progressBarShape.Maximum			= value;
+                progressBarShape.Value				= 0;
+                lblShapeStatus.Text					= string.Format("Shape 0 of {0}", value);
+                Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Shapes sent so far, counted from one.
+        /// </summary>
+        public int ShapeNum
+        {
+            set
+            {
+                m_nShapeNum							= value;
+                progressBarShape.Value				= value;
+                lblShapeStatus.Text					= string.Format("Shape {0} of {1}", m_nShapeNum, m_nTotalShapes);
+                Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Blocks of the current shape sent so far, counted from one.
+        /// </summary>
+        public int BlockNum
+        {
+            set
+            {
+                m_nBlockNum							= value;
+                progressBarBlock.Value				= value;
+                lblBlockStatus.Text					= string.Format("Block {0} of {1}", m_nBlockNum, m_nTotalBlocks);
+                Refresh();
+            }
+        }
+
+        private void frmDNCDownloadProgress_Load(object sender, System.EventArgs e)
+        {
+            lblBlockStatus.Text					= string.Format("Block {0} of {1}", m_nBlockNum, m_nTotalBlocks);
+        }
+
         /// <summary>
         /// The close is cancelled while m_bCloseDlg is false, so the user cannot dismiss the window
         /// until it is set.

@@ -142,5 +142,18 @@ namespace welnelio
             }
         }
         #endregion
+
+        /// <summary>
+        /// Rows follow GetFiles' order, so a row's index is the file's index in the folder.
+        /// </summary>
+        private void frmFileList_Load(object sender, System.EventArgs e)
+        {
+            foreach (string strFile in Directory.GetFiles(strDNCDownloadFolder, strDNCFileExtension))
+            {
+                ListViewItem lvi			= new ListViewItem(Path.GetFileName(strFile));
+                lvi.SubItems.Add(new FileInfo(strFile).Length.ToString());
+                lstNCFiles.Items.Add(lvi);
+            }
+        }
     }
 }

@@ -302,6 +302,19 @@ namespace welnelio
 			System.Diagnostics.Trace.WriteLine(string.Format("Index={0} {1}", nWhich, m_strFullPath));
 		}
 
+		/// <summary>
+		/// Rows follow GetFiles' order, as lstNCFiles_SelectedIndexChanged maps a row back by index.
+		/// </summary>
+		private void frmShowNCFiles_Load(object sender, System.EventArgs e)
+		{
+			foreach (string strFile in Directory.GetFiles(strDNCDownloadFolder, strDNCFileExtension))
+			{
+				ListViewItem lvi	= new ListViewItem(Path.GetFileName(strFile));
+				lvi.SubItems.Add(new FileInfo(strFile).Length.ToString());
+				lstNCFiles.Items.Add(lvi);
+			}
+		}
+
 		private void btnAMCSendReturn_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
