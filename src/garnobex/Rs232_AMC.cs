@@ -941,10 +941,6 @@ namespace garnobex
         {
             m_bCancel = false;
             byte[] byteFile = File.ReadAllBytes(strTempFile);
-            if (!IsEnoughAMCMemory(byteFile.Length))
-                return;
-            if (IsFileExist(strAMCFilename))
-                DeleteAMCFile(strAMCFilename);
             if (!bBinaryFile)
             {
                 byte[] byteText = byteFile;
@@ -952,6 +948,11 @@ namespace garnobex
                 for (int i = 0; i < byteFile.Length; i++)
                     byteFile[i] = TxtHexToByte((char)byteText[2 * i], (char)byteText[2 * i + 1]);
             }
+            // The memory is checked on the bytes the table stores, not on their hex text.
+            if (!IsEnoughAMCMemory(byteFile.Length))
+                return;
+            if (IsFileExist(strAMCFilename))
+                DeleteAMCFile(strAMCFilename);
             AMCCommand('W', strAMCFilename);
             int nBlocks = (byteFile.Length + 255) / 256;
             if (progressBar != null)

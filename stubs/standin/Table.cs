@@ -23,6 +23,7 @@ namespace StandIn
 		uint[,] tools = new uint[16, 3];
 		string[] toolNames = new string[16];
 		uint flashId, memWords;
+		int blockDelay;
 		string osVersion;
 		string refuse, mute;
 		Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
@@ -37,6 +38,7 @@ namespace StandIn
 		{
 			flashId = uint.Parse(Program.Option("id", "1234"), NumberStyles.HexNumber);
 			memWords = uint.Parse(Program.Option("mem", "100000"));
+			blockDelay = int.Parse(Program.Option("delay", "0"));
 			osVersion = Program.Option("os", "10.0");
 			refuse = Program.Option("refuse", "");
 			mute = Program.Option("mute", "");
@@ -181,6 +183,7 @@ namespace StandIn
 						break;
 					}
 					openData.AddRange(payload);
+					System.Threading.Thread.Sleep(blockDelay);
 					Reply('A', "");
 					break;
 				case 'C':
