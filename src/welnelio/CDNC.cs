@@ -31,6 +31,7 @@ namespace welnelio
 
 		private frmDNCDownloadProgress		frmDownloadProgress;
 		private frmReadNCFileProgress		frmrReadProgress;
+		private StringBuilder				m_sbRequest = new StringBuilder();
 
 
 		public CDNC(Rs232_AMC AMC)
@@ -92,6 +93,36 @@ namespace welnelio
 		}
 
 		
+		// ==================================
+		/// <summary>
+		/// Reads one byte at a time up to the EOT that ends a request, then hands the request from
+		/// its SOH to ProcessAMCRequest. Read throws when nothing more arrives; a request split
+		/// over two ticks is finished on the next.
+		/// </summary>
+		public void tmrReadCommPort_Tick(object sender, EventArgs e)
+		{
+			try
+			{
+				do
+				{
+					m_AMC.Read(1);
+					m_sbRequest.Append((char)m_AMC.InputStream[0]);
+				}
+				while (m_AMC.InputStream[0] != 0x04);
+			}
+			catch (Exception)
+			{
+				return;
+			}
+			// Taken off before it is handled, since a message box shown while handling it lets
+			// the timer tick again.
+			string strRequest = m_sbRequest.ToString();
+			m_sbRequest = new StringBuilder();
+			int nStart = strRequest.IndexOf((char)0x01);
+			if (nStart >= 0 && strRequest.Length - nStart > 4)
+				ProcessAMCRequest(strRequest.Substring(nStart));
+		}
+
 		// ==================================
 		private void ProcessAMCRequest(string strSubKey)
 		{
@@ -309,6 +340,15 @@ namespace welnelio
 				caption,
 				MessageBoxButtons.OK,
 				MessageBoxIcon.Error);
+		}
+
+		/// <summary>
+		/// Asks for an NC file and opens it as OpenNCFile(string) does; nothing when cancelled.
+		/// </summary>
+		public void OpenNCFile()
+		{
+			if (openFileDialog.ShowDialog() == DialogResult.OK)
+				OpenNCFile(openFileDialog.FileName);
 		}
 
 		public void OpenNCFile(string strFilename)

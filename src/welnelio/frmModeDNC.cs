@@ -156,6 +156,7 @@ namespace welnelio
       this.txtDNCFileExtension.Size = new Size(104, 20);
       this.txtDNCFileExtension.TabIndex = 39;
       this.txtDNCFileExtension.Text = "";
+      this.txtDNCFileExtension.TextChanged += new EventHandler(this.txtDNCFileExtension_TextChanged);
       this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, (byte) 0);
       this.label1.Location = new Point(24, 64);
       this.label1.Name = "label1";

@@ -1,7 +1,7 @@
 // The table's DNC keypad, as the stand-in plays it (see StandIn.cs, Table.cs): once DNC is on
 // ('U') it presses File (option file=N, default 1) and Start, asks the PC for the file header,
 // shape headers and blocks, checks each reply's length field and CRC, stores and prints the
-// program it pulled, then waits for 'u'.
+// program it pulled, then waits for 'u'. Option hold keeps the run open (no 'C') until 'u'.
 using System;
 using System.Collections.Generic;
 
@@ -60,6 +60,12 @@ namespace StandIn
 					program.AddRange(reply.Data);
 				}
 				shape++;
+			}
+			if (Program.Options.ContainsKey("hold"))
+			{
+				Line.Log("holding the run of " + name);
+				WaitForDncOff();
+				return;
 			}
 			Line.Write(Line.Frame('d', "KSC" + Hex8(0)));
 			files[name] = program.ToArray();
