@@ -44,6 +44,8 @@ namespace welnelio.Tests
 			return owner;
 		}
 	
+		static Timer s_Boxes;
+
 		/// <summary>
 		/// Answers the message boxes the code under test shows, in order, by pressing the button
 		/// of each result; returns the list that collects their captions and texts.
@@ -51,7 +53,10 @@ namespace welnelio.Tests
 		public static System.Collections.Generic.List<string> AnswerBoxes(params DialogResult[] answers)
 		{
 			System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
-			Timer timer = new Timer();
+			// The boxes of an earlier test's call are no longer answered, so they cannot take this one's.
+			if (s_Boxes != null)
+				s_Boxes.Stop();
+			Timer timer = s_Boxes = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
 			{
