@@ -64,14 +64,21 @@ namespace welnelio
 				frmrReadProgress.Text = string.Format("Reading: {0}", Path.GetFileName(Filename));
 				frmrReadProgress.Show();
 				frmrReadProgress.Refresh();
-				m_DSA.ConvertToDSA(
-					Filename, 
-					m_AMC,
-					m_CentAccel,
-					frmrReadProgress.progressReadNCFile, 
-					frmrReadProgress.statusReadNCFile);
-				frmrReadProgress.Hide();
-				frmrReadProgress.Refresh();
+				// Hidden also when the conversion throws on an invalid value.
+				try
+				{
+					m_DSA.ConvertToDSA(
+						Filename, 
+						m_AMC,
+						m_CentAccel,
+						frmrReadProgress.progressReadNCFile, 
+						frmrReadProgress.statusReadNCFile);
+				}
+				finally
+				{
+					frmrReadProgress.Hide();
+					frmrReadProgress.Refresh();
+				}
 			}
 			else
 				m_DSA.ConvertToDSA(Filename, m_AMC, m_CentAccel);
