@@ -44,14 +44,19 @@ namespace welnelio.Tests
 			return owner;
 		}
 	
+		static Timer s_Answering;
+
 		/// <summary>
 		/// Answers the message boxes the code under test shows, in order, by pressing the button
-		/// of each result; returns the list that collects their captions and texts.
+		/// of each result; returns the list that collects their captions and texts. It stops the
+		/// answering of the previous call, so an earlier test's OKs do not answer this one's boxes.
 		/// </summary>
 		public static System.Collections.Generic.List<string> AnswerBoxes(params DialogResult[] answers)
 		{
 			System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
-			Timer timer = new Timer();
+			if (s_Answering != null)
+				s_Answering.Stop();
+			Timer timer = s_Answering = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
 			{
