@@ -1489,10 +1489,12 @@ namespace welnelio
 				// Reverses the +1 used when loading: "Plasma" at index 3 gives nToolType 2. Text
 				// not in m_strToolType gives -1 - 1 = -2.
 				m_AMC.nToolType = System.Convert.ToInt32(Array.IndexOf(m_strToolType,item.SubItems[1].Text))-1;
+				// dXCalib and dYCalib now hold the calibration in the units shown, as the offsets
+				// are, so the offsets are not scaled again.
 				double dX = Convert.ToDouble(item.SubItems[2].Text);
-				m_AMC.SetPosXOffSet(dX, GetScreenUnit());
+				m_AMC.SetPosXOffSet(dX, 1);
 				double dY = Convert.ToDouble(item.SubItems[3].Text);
-				m_AMC.SetPosYOffSet(dY, GetScreenUnit());
+				m_AMC.SetPosYOffSet(dY, 1);
 			}
 
 			// none multitool has position 1 - 4 , clear all
@@ -1529,6 +1531,9 @@ namespace welnelio
 			}
 			
 			m_AMC.UpdateOSFlash(m_nPort, 1);	
+			// m_AMC now holds the values in the units shown; reading the table back restores the
+			// inch values the getters expect, for this form and the mode window that shares m_AMC.
+			m_AMC.ReadMachineParam(m_nPort);
 			string strCaption1 = "Subconsole Status ";
 			MessageBox.Show("Check Subconsole Display.\r\nWait for Flash Update.\r\nWait for Machine Seek Sensor.\r\nMust be in non-prompt display.\r\n"+
 				"  - File Display for File Mode\r\n  - Position Display for Position Mode\r\n",
@@ -2280,8 +2285,62 @@ namespace welnelio
 			}
 		}
 
+		private void UpdateToolPosSettings()
+		{
+			m_lvToolSettingsItem.SubItems[m_nColumnClicked].Text = cmbToolPosSettings.Text;
+			btnMPUpdate.Enabled = true;
+			Trace.WriteLine(string.Format("Tool {0} Position {1}",m_lvToolSettingsItem.Index,cmbToolPosSettings.Text));
+		}
+
+		/// <summary>
+		/// Rebuilds the tool rows from m_AMC as lvToolSettings_Load does, with the station strings
+		/// m_strPositionToolType holds now. A stored tool position outside the four stations goes
+		/// back to the first station, in m_AMC as well, so this does not throw.
+		/// </summary>
+		private void lvToolSettings_Reset()
+		{
+			if(lvToolSettings.Visible == true)
+			{
+				lvToolSettings.Items.Clear();
+				for(int i=0;i<16;i++)
+				{
+					if(m_AMC.GetToolPosition(i)<0 || m_AMC.GetToolPosition(i)>3)
+						m_AMC.SetToolPosition(0,i);
+					string[] str = new string[4];
+					str[0]=string.Format("{0}",(i+1));
+					str[1]=string.Format("{0}",m_strPositionToolType[m_AMC.GetToolPosition(i)]);
+					str[2]=string.Format("{0}",m_AMC.GetToolDescription(i));
+					double dDepth = m_AMC.GetToolBitDepth(i, m_AMC.dZCalib, GetScreenUnit());
+					str[3]=string.Format("{0:0.000}",dDepth);
+					m_lvToolSettingsItem = new ListViewItem(str);
+					lvToolSettings.Items.Add(m_lvToolSettingsItem);
+				}
+			}
+		}
+
 		private void btnLoadMP_Click(object sender, System.EventArgs e)
 		{
+		}
+
+		private void btnSaveMP_Click(object sender, System.EventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// Boots the table with an OS image as Port Settings' Boot OS does; the tool info and
+		/// machine parameters are written back in the units shown.
+		/// </summary>
+		private void btnBootAMCOS_Click(object sender, System.EventArgs e)
+		{
+			if(openFileDialog.ShowDialog(this) != DialogResult.OK)
+				return;
+			btnBootAMCOS.Enabled = false;
+			frmTaskProgress frmProgress = new frmTaskProgress();
+			frmProgress.Text = btnBootAMCOS.Text;
+			frmProgress.Show(this);
+			m_AMC.DownloadAMCOS(m_nPort, GetScreenUnit(), openFileDialog.FileName, frmProgress.progressBar, frmProgress.statusBar);
+			frmProgress.Close();
+			btnBootAMCOS.Enabled = true;
 		}
 
 		private void txtPlungeAccel_TextChanged(object sender, System.EventArgs e)

@@ -13,12 +13,12 @@ namespace StandIn
 		// units, arc error, minimum length, driver, origin x y z; then the positions' 16 fields
 		// and travel rate, seek-sensor and plunge acceleration.
 		uint[] param = {
-			3285315, 3285315, 5160315, 152796, 76398, 64000, 2000, 335, 2, 3, 34, 797,
-			1, 6, 6, 1, 1000, 2000, 0 };
+			3276800, 3276800, 5120000, 152796, 76398, 64000, 2000, 320, 2, 3, 34, 797,
+			1, 6, 6, 1, 1270, 2000, 0 };
 		uint configVer = 900;
 		string name = "ROUTER01";
-		uint[] positions = { 1, 0, 0, 0, 2, 0, 12000, 0, 3, 0, 0, 6000, 4, 0, 12000, 6000 };
-		uint[] extra = { 30, 1500, 1200 };
+		uint[] positions = { 1, 0, 0, 0, 2, 0, 12000, 0, 3, 0, 0, 6350, 4, 0, 12000, 6350 };
+		uint[] extra = { 25, 1500, 1200 };
 		uint[] toolHead = { 1, 0, 0 };
 		uint[,] tools = new uint[16, 3];
 		string[] toolNames = new string[16];

@@ -65,15 +65,15 @@ namespace welnelio.Tests
 				amc.ReadMachineParam(7);
 				Assert.Equal("ROUTER01", amc.MachineName);
 				Assert.Equal("10.0", amc.OSVersion);
-				Assert.Equal(3285315, amc.nXCalib);
-				Assert.Equal(5160315, amc.nZCalib);
+				Assert.Equal(3276800, amc.nXCalib);
+				Assert.Equal(5120000, amc.nZCalib);
 				Assert.Equal(76398, amc.nYSize);
-				Assert.Equal(1000, amc.nXOrigin);
+				Assert.Equal(1270, amc.nXOrigin);
 				Assert.Equal(34, amc.nIntRate);
-				Assert.Equal(25.4 * 3285315 / 65536, amc.dXCalib, 6);
+				Assert.Equal(25.4 * 3276800 / 65536, amc.dXCalib, 6);
 				amc.nToolPosition = 3;
 				Assert.Equal(4, amc.nToolType);
-				Assert.Equal(6000, amc.nPosYOffSet);
+				Assert.Equal(6350, amc.nPosYOffSet);
 				Assert.Equal(3, amc.GetToolPosition(15));
 			}
 		}
