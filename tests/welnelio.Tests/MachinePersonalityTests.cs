@@ -141,7 +141,7 @@ namespace welnelio.Tests
 					string shown = Shown(form);
 					Assert.StartsWith(inches, shown);
 					Assert.Contains("\n2;Plasma;9.449;0.000;\n3;Air Tool;0.000;5.000;", shown);
-					var boxes = Ui.AnswerBoxes(DialogResult.Yes);
+					Ui.AnswerBoxes(DialogResult.Yes);
 					Ui.Call(form, "btnMPUpdate_Click");
 				}
 				string[] p = Written(table);
