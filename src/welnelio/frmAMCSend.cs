@@ -442,9 +442,9 @@ namespace welnelio {
 		[System.Diagnostics.DebuggerStepThrough()]
 		private void AMCSendFileTheThread()
 		{
-			// BeginInvoke runs AMCSendFile on a pool thread and returns at once, so the click
-			// handler does not wait for the send.
-			new frmAMCSend.TaskDelegate(this.AMCSendFile).BeginInvoke(null, null);
+			// BeginInvoke queues AMCSendFile on the form's own thread and returns at once, so the
+			// click handler does not wait for the send; the send's DoEvents keeps Cancel working.
+			this.BeginInvoke(new frmAMCSend.TaskDelegate(this.AMCSendFile));
 		}
 
 		private void AMCSendFile()
@@ -485,6 +485,30 @@ namespace welnelio {
 			this.btnMachinePersonality.Enabled = true;
 			this.btnAMCSendReturn.Text = "Return";
 			this.ControlBox = true;
+		}
+
+		private void btnSelectFile_Click(object sender, System.EventArgs e)
+		{
+			this.openFileDialog.Filter = "NC Files (*.nc)|*.nc|All Files (*.*)|*.*";
+			if (this.openFileDialog.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
+				return;
+			this.m_strFullPath = this.openFileDialog.FileName;
+			this.txtNCFilename.Text = System.IO.Path.GetFileName(this.m_strFullPath);
+			this.txtFolder.Text = System.IO.Path.GetDirectoryName(this.m_strFullPath);
+			// MaxLength limits only typing, so the proposed name is cut to the table's 8 characters.
+			string strAMCFilename = this.m_AMC.GetAMCFilename(this.m_strFullPath, false);
+			this.txtAMCFilename.Text = strAMCFilename.Substring(0, System.Math.Min(8, strAMCFilename.Length));
+			this.btnAMCSendFile.Enabled = true;
+			this.btnAMCEditFile.Enabled = true;
+			this.btnShowOutput.Enabled = true;
+		}
+
+		private void btnAMCPortSettings_Click(object sender, System.EventArgs e)
+		{
+			new frmCommPortSettings(this.m_AMC).ShowDialog(this);
+			// Reconnects after the dialog closes so the port chosen there is used, without blocking
+			// the form.
+			new frmAMCSend.TaskDelegate(this.TryConnectMachine).BeginInvoke(null, null);
 		}
 
 		private void btnAMCSendFile_Click(object sender, System.EventArgs e)
