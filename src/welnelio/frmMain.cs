@@ -384,6 +384,34 @@ namespace welnelio
 			m_bAutorun = bAutorun;
 			CommandLineSend();
 		}
+		/// <summary>
+		/// Converts the command line's file and sends it to the table. It may run before Load, so
+		/// it creates what it uses.
+		/// </summary>
+		void CommandLineSend()
+		{
+			m_AMC = new garnobex.Rs232_AMC();
+			m_CentAccel = new galtarex.CCentAccel();
+			ReadRegistry();
+			m_AMC.ReadMachineParam(m_nPort);
+			m_DSA = new galtarex.CDSA();
+			m_DSA.ConvertToDSA(m_strPath, m_AMC, m_CentAccel, null, null);
+			galtarex.CDSAFile dsaF = new galtarex.CDSAFile();
+			dsaF.WriteFile(m_DSA, null, null);
+			SendDSAFile(m_strPath, dsaF);
+		}
+
+		void OpenNCFile(bool bViewNCFile)
+		{
+			if (openFileDialog.ShowDialog(this) == DialogResult.OK)
+			{
+				LoadNCFile(openFileDialog.FileName);
+				if (bViewNCFile)
+				{
+					ViewNCFile();
+				}
+			}
+		}
 		private void mnuViewParam_Click(object sender, System.EventArgs e)
 		{
 			ViewMachineParamaters();
@@ -766,6 +794,53 @@ namespace welnelio
 		/// DNC state is taken from the button caption, so the caption strings here and in DNCOn and
 		/// DNCOff must stay identical.
 		/// </summary>
+		private void btnStartDNC_Click(object sender, System.EventArgs e)
+		{
+			if (IsDNCOn())
+			{
+				DNCOff();
+			}
+			else
+			{
+				DNCOn();
+			}
+		}
+
+		private void mnuModeAMCSend_Click(object sender, System.EventArgs e)
+		{
+			new frmAMCSend().ShowDialog(this);
+		}
+
+		private void mnuModeDNC_Click(object sender, System.EventArgs e)
+		{
+			new frmModeDNC().ShowDialog(this);
+		}
+
+		private void mnuModeModBus_Click(object sender, System.EventArgs e)
+		{
+			new frmModeModBus().ShowDialog(this);
+		}
+
+		private void mnuModeATC_Click(object sender, System.EventArgs e)
+		{
+			new frmATCModbus().ShowDialog(this);
+		}
+
+		private void mnuModeMonitor_Click(object sender, System.EventArgs e)
+		{
+			new frmMonitorRS232().ShowDialog(this);
+		}
+
+		private void mnuModeSubconsole_Click(object sender, System.EventArgs e)
+		{
+			new frmSubconsole().ShowDialog(this);
+		}
+
+		private void mnuModeICUT_Click(object sender, System.EventArgs e)
+		{
+			new frmICUTInterface().ShowDialog(this);
+		}
+
 		bool IsDNCOn()
 		{
 			if (btnStartDNC.Text == "Set DNC On")
@@ -882,6 +957,7 @@ namespace welnelio
 			SetButtonPushed(1);
 
 			m_DSA = new galtarex.CDSA();
+			m_CentAccel = new galtarex.CCentAccel();
  
 			// Debug tabs are removed before parameters are read, and the DNC tab then opens on
 			// preferences.
