@@ -36,6 +36,69 @@ namespace welnelio
 		StringBuilder m_sb = new StringBuilder();
 		TextBox m_txtMonitor;
 
+		public ctrlTimerRS232(Rs232_AMC AMC)
+		{
+			m_AMC = AMC;
+			m_tempPosFile = new TemporaryFile("Position", "X Y Z");
+			m_pscPosition = new StringCollection();
+			m_tempSpeedFile = new TemporaryFile("Speed", "Speed");
+			m_pscSpeed = new StringCollection();
+			m_tempICFile = new TemporaryFile("IC", "IC");
+			m_pscICFile = new StringCollection();
+			m_tempMonitor = new TemporaryFile("Monitor", "Monitor");
+			m_pscMonitor = new StringCollection();
+			openFileDialog = new OpenFileDialog();
+			m_DSA = new CDSA();
+			m_CentAccel = new CCentAccel();
+		}
+
+		/// <summary>
+		/// Reads the characters waiting on the port into lines (CR or LF ends one) until the port
+		/// stays silent for its read timeout; each line goes to the monitor log and, by its first
+		/// character, to the position (P), speed (F), I/O (I) or other text handler. A line not
+		/// ended yet waits in m_sb for the next tick.
+		/// </summary>
+		public void tmrReadCommPort_Tick(object sender, EventArgs e)
+		{
+			try
+			{
+				while (m_AMC.Read(1) > 0)
+				{
+					char ch = (char)m_AMC.InputStream[0];
+					if (ch != '\r' && ch != '\n')
+					{
+						m_sb.Append(ch);
+						continue;
+					}
+					if (m_sb.Length == 0)
+						continue;
+
+					string strData = m_sb.ToString();
+					m_sb.Length = 0;
+					m_pscMonitor.Add(strData);
+
+					switch (strData[0])
+					{
+					case 'P':
+						ProcessPositionData(strData);
+						break;
+					case 'F':
+						ProcessSpeedData(strData);
+						break;
+					case 'I':
+						ProcessICData(strData);
+						break;
+					default:
+						ProcessData(strData);
+						break;
+					}
+				}
+			}
+			catch (System.Exception)
+			{
+			}
+		}
+
 		public string Filename 
 		{ 
 			get { return m_strFilename; }
