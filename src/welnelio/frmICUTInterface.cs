@@ -396,6 +396,15 @@ namespace welnelio
 			}
 		}
 
+		/// <summary>
+		/// The port is stored only when a machine answers on it; the box then shows the stored port.
+		/// </summary>
+		private void btnSetPortNumber_Click(object sender, System.EventArgs e)
+		{
+			m_MDIMode.SetRegistryPortNumber(Convert.ToInt32(this.textPortNumber.Text), m_AInfo.Title);
+			this.textPortNumber.Text = m_MDIMode.GetPortNumber(m_AInfo.Title).ToString();
+		}
+
 		private void btnSendFile_Click(object sender, System.EventArgs e)
 		{
 			m_MDIMode.AMCSendFile(this.textFilename.Text, "ICut", m_AInfo.Title);

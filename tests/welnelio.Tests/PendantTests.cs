@@ -133,5 +133,66 @@ namespace welnelio.Tests
 				Assert.Contains("Enter Double? 1.250 ", shown);
 			});
 		}
+
+		/// <summary>Shows the ICUT window on the registry's port and waits for its connection.</summary>
+		static frmICUTInterface Icut(Form owner, int port)
+		{
+			Reg.WriteRegistry(Title, "CommPort", port);
+			frmICUTInterface form = new frmICUTInterface();
+			form.Show(owner);
+			Until(() => form.Text != "frmICUTInterface");
+			return form;
+		}
+
+		[Fact]
+		public void IcutSetPortNumberStoresThePortOnlyWhenTheTableAnswers()
+		{
+			using (new Device(7, "table"))
+			using (Form owner = Ui.Owner())
+			using (frmICUTInterface form = Icut(owner, 8))
+			{
+				TextBox port = Ui.Get<TextBox>(form, "textPortNumber");
+				Assert.Equal("8", port.Text);
+				port.Text = "7";
+				Ui.Call(form, "btnSetPortNumber_Click");
+				Assert.Equal("7", Reg.ReadRegistry(Title, "CommPort", null));
+				port.Text = "9";
+				Ui.Call(form, "btnSetPortNumber_Click");
+				Assert.Equal("7", Reg.ReadRegistry(Title, "CommPort", null));
+				Assert.Equal("7", port.Text);
+			}
+		}
+
+		[Fact]
+		public void IcutSendsAMoveAGCodeLineAndAFile()
+		{
+			string nc = Path.GetTempFileName();
+			File.WriteAllText(nc, "G0 X1 Y1\nG1 X2 Y2 F100\n");
+			using (Device table = new Device(7, "table"))
+			using (Form owner = Ui.Owner())
+			using (frmICUTInterface form = Icut(owner, 7))
+			{
+				Assert.Equal("Machine[ROUTER01]  ID[1234]", form.Text);
+				Ui.Get<TextBox>(form, "textAbsX").Text = "10";
+				Ui.Get<TextBox>(form, "textAbsY").Text = "20.5";
+				Assert.True(Ui.Get<Button>(form, "btnSend").Enabled);
+				Ui.Call(form, "btnSend_Click");
+				Assert.Contains("mdi G1 X10.000 Y20.500 F400", table.Log);
+
+				TextBox gcode = Ui.Get<TextBox>(form, "textGCODE");
+				Ui.Call(form, "textGCODE_Enter");
+				gcode.Text = "G1 X1 Y2 F100";
+				Ui.Call(form, "textGCODE_Leave");
+				Assert.True(Ui.Get<Button>(form, "btnSendGCode").Enabled);
+				Ui.Call(form, "btnSendGCode_Click");
+				Match move = Regex.Match(table.Log, "mdi (M[0-9A-F]{8} [0-9A-F]{8} [0-9A-F]{8} )");
+				Assert.True(move.Success);
+				Assert.Contains(move.Groups[1].Value, Ui.Get<TextBox>(form, "txtAMCResponse").Text);
+
+				Ui.Get<TextBox>(form, "textFilename").Text = nc;
+				Ui.Call(form, "btnSendFile_Click");
+				Assert.Contains("stored ICut ", table.Log);
+			}
+		}
 	}
 }
