@@ -4,6 +4,17 @@ namespace elretix
 {
 	public class CInverter:CModBusDevice
 	{
+		/// <summary>
+		/// Bits of the 7-bit control word (register 641, masked by 127 in register 640).
+		/// </summary>
+		public enum enOutputCommands
+		{
+			enable = 1,
+			forward = 2,
+			reverse = 4,
+			stop = 8
+		}
+
 		public CInverter ()
 		{
 		}

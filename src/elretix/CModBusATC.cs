@@ -291,6 +291,11 @@ namespace elretix
 			}
 			catch (System.Exception )
 			{
+				// Read throws once the line falls silent, so the request gathered in this tick is
+				// complete: answer it.
+				if (0 != m_nCount)
+					ProcessAMCRequest(m_byteData, m_nCount);
+
 				// The exception is rethrown only when a trace has just been produced; otherwise
 				// errors during reading are dropped.
 				if(m_bUpdateDisplay == true)

@@ -582,7 +582,7 @@ namespace welnelio
 
             //inverter data info
             bDevAddr = Convert.ToByte(txtDevAddr.Text);
-            uRPM = Convert.ToUInt16(txtMaxRPM.Text);
+            uRPM = Convert.ToUInt16(txtSetRPM.Text);
 
             //make sure the rpm statement completes successfully
             if (InitMinRPM(bDevAddr, uRPM))
@@ -897,7 +897,7 @@ namespace welnelio
             bResponse.Initialize();
             // Written first with the same write call as the jaw buttons, then the read below
             // follows.
-            arrRegInputs[0] = 2;
+            arrRegInputs[1] = 2;
 
             byte[] bRequest;
             bRequest = m_Rs232MODBUS.RequestWriteFunction(bDevAddr, arrRegInputs, 3);
