@@ -128,6 +128,9 @@ namespace welnelio.Tests
 				Assert.False(Ui.Get<CheckBox>(form, "chkJawsOpen").Checked);
 				Assert.True(Ui.Get<CheckBox>(form, "chkDoorOpen").Checked);
 				Assert.Equal("#2:ModBus Is Tool Engaged", Ui.Get<TextBox>(form, "txtModBusOperation").Text);
+				Assert.Same(owner.Icon, form.Icon);
+				Ui.Call(form, "btnMonitorReturn_Click");
+				Assert.False(form.Visible);
 			}
 		}
 
@@ -149,6 +152,9 @@ namespace welnelio.Tests
 				Assert.Equal("3000", max.Text);
 				set.Text = "";
 				Assert.Equal("3000", set.Text);
+				Assert.Same(owner.Icon, form.Icon);
+				Ui.Call(form, "btnModBusExit_Click");
+				Assert.False(form.Visible);
 			}
 		}
 
