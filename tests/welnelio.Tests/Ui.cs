@@ -44,6 +44,8 @@ namespace welnelio.Tests
 			return owner;
 		}
 	
+		static Timer s_Answerer;
+
 		/// <summary>
 		/// Answers the message boxes the code under test shows, in order, by pressing the button
 		/// of each result; returns the list that collects their captions and texts.
@@ -51,7 +53,10 @@ namespace welnelio.Tests
 		public static System.Collections.Generic.List<string> AnswerBoxes(params DialogResult[] answers)
 		{
 			System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
-			Timer timer = new Timer();
+			// A timer left from an earlier call would take this call's boxes.
+			if (s_Answerer != null)
+				s_Answerer.Dispose();
+			Timer timer = s_Answerer = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
 			{
