@@ -14,35 +14,6 @@ namespace welnelio.Tests
 	{
 		const int Port = 7;
 
-		/// <summary>Pumps the UI thread until the condition holds.</summary>
-		static bool Until(Func<bool> condition, int milliseconds)
-		{
-			for (int i = 0; i < milliseconds / 50 && !condition(); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(50);
-			}
-			return condition();
-		}
-
-		/// <summary>Once a visible window matches, runs act on it (on the UI thread).</summary>
-		static void OnWindow(Func<Form, bool> match, Action<Form> act)
-		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 200;
-			timer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form.Visible && match(form))
-					{
-						timer.Stop();
-						act(form);
-						return;
-					}
-			};
-			timer.Start();
-		}
-
 		/// <summary>A G-code program of n square passes.</summary>
 		static string NCFile(string name, int n)
 		{
@@ -62,18 +33,13 @@ namespace welnelio.Tests
 			frmAMCSend form = new frmAMCSend();
 			form.Show(owner);
 			// The connecting thread sets the title, then enables the buttons again.
-			Until(() => form.Text != "Send File - AMC Mode" && Ui.Get<Button>(form, "btnAMCSendReturn").Enabled, 10000);
+			Ui.Until(() => form.Text != "Send File - AMC Mode" && Ui.Get<Button>(form, "btnAMCSendReturn").Enabled, 10000);
 			return form;
 		}
 
 		static void SelectFile(frmAMCSend form, string path)
 		{
-			FileDialog dialog = Ui.Get<FileDialog>(form, "openFileDialog");
-			OnWindow(f => f == Ui.Get<Form>(dialog, "form"), f =>
-			{
-				Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
-				Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
-			});
+			Ui.ChooseFile(Ui.Get<FileDialog>(form, "openFileDialog"), path);
 			Ui.Call(form, "btnSelectFile_Click");
 		}
 
@@ -90,8 +56,8 @@ namespace welnelio.Tests
 		{
 			int nAsked = Count(table.Log, "got B");
 			Ui.Call(form, "btnAMCSendFile_Click");
-			Assert.True(Until(() => Count(table.Log, "got B") > nAsked, 60000));
-			Assert.True(Until(() => Ui.Get<Button>(form, "btnAMCSendReturn").Text == "Return" && Ui.Get<Button>(form, "btnAMCSendFile").Enabled, 10000));
+			Assert.True(Ui.Until(() => Count(table.Log, "got B") > nAsked, 60000));
+			Assert.True(Ui.Until(() => Ui.Get<Button>(form, "btnAMCSendReturn").Text == "Return" && Ui.Get<Button>(form, "btnAMCSendFile").Enabled, 10000));
 		}
 
 		static string Dsa()
@@ -171,7 +137,7 @@ namespace welnelio.Tests
 				SelectFile(form, path);
 				List<string> boxes = null;
 				// Cancel is pressed while the blocks go out, between the send's own DoEvents.
-				OnWindow(f => f == form && table.Log.Contains("got w"), f =>
+				Ui.OnWindow(f => f == form && table.Log.Contains("got w"), f =>
 				{
 					boxes = Ui.AnswerBoxes(DialogResult.Yes);
 					Ui.Call(form, "btnAMCSendReturn_Click");
@@ -202,7 +168,7 @@ namespace welnelio.Tests
 			using (frmAMCSend form = Open(owner, Port))
 			{
 				SelectFile(form, path);
-				OnWindow(f => f is frmSelectEditor, f =>
+				Ui.OnWindow(f => f is frmSelectEditor, f =>
 				{
 					Ui.Get<TextBox>(f, "txtEditorPath").Text = editor;
 					Ui.Call(f, "btnOK_Click");
@@ -211,14 +177,14 @@ namespace welnelio.Tests
 				settings.ReadNCEditorPath();
 				Assert.Equal(editor, settings.NCEditorPath);
 				string seen = null;
-				OnWindow(f => f is frmSelectEditor, f =>
+				Ui.OnWindow(f => f is frmSelectEditor, f =>
 				{
 					seen = Ui.Get<TextBox>(f, "txtEditorPath").Text;
 					Ui.Call(f, "btnOK_Click");
 				});
 				Ui.Call(form, "btnAMCEditFile_Click");
 				Assert.Equal(editor, seen);
-				OnWindow(f => f is frmSelectEditor, f => ((frmSelectEditor)f).DialogResult = DialogResult.Cancel);
+				Ui.OnWindow(f => f is frmSelectEditor, f => ((frmSelectEditor)f).DialogResult = DialogResult.Cancel);
 				Ui.Call(form, "btnAMCEditFile_Click");
 				Assert.Equal(path + "\n" + path + "\n", File.ReadAllText(record));
 				Assert.True(form.Visible);
@@ -235,7 +201,7 @@ namespace welnelio.Tests
 			{
 				SelectFile(form, path);
 				string seen = null;
-				OnWindow(f => f is frmViewDSA, f =>
+				Ui.OnWindow(f => f is frmViewDSA, f =>
 				{
 					seen = Ui.Get<RichTextBox>(f, "rtxtNCCode").Text;
 					Ui.Call(f, "btnMPReturn_Click");
@@ -243,7 +209,7 @@ namespace welnelio.Tests
 				Ui.Call(form, "btnShowOutput_Click");
 				Assert.Equal(File.ReadAllText(path).TrimEnd(), seen.Replace("\r", "").TrimEnd());
 				Assert.True(form.Visible);
-				OnWindow(f => f is frmMachinePersonality, f =>
+				Ui.OnWindow(f => f is frmMachinePersonality, f =>
 				{
 					seen = Ui.Get<TextBox>(f, "txtMachineName").Text;
 					f.Close();
@@ -263,15 +229,15 @@ namespace welnelio.Tests
 			{
 				Assert.Equal(new AssemblyInfo().Title + " (No Connection)", form.Text);
 				Assert.False(Ui.Get<Button>(form, "btnMachinePersonality").Enabled);
-				OnWindow(f => f is frmCommPortSettings, f =>
+				Ui.OnWindow(f => f is frmCommPortSettings, f =>
 				{
 					Ui.Get<TextBox>(f, "txtCommPort").Text = Port.ToString();
 					Ui.Call(f, "btnApplyCommPort_Click");
 					f.Close();
 				});
 				Ui.Call(form, "btnAMCPortSettings_Click");
-				Assert.True(Until(() => form.Text == "Machine Name [ROUTER01]  Flash ID [1234]", 10000));
-				Assert.True(Until(() => Ui.Get<Button>(form, "btnMachinePersonality").Enabled, 5000));
+				Assert.True(Ui.Until(() => form.Text == "Machine Name [ROUTER01]  Flash ID [1234]", 10000));
+				Assert.True(Ui.Until(() => Ui.Get<Button>(form, "btnMachinePersonality").Enabled, 5000));
 			}
 		}
 	}

@@ -30,23 +30,12 @@ namespace welnelio.Tests
 			return dir;
 		}
 
-		static bool Pump(Func<bool> done, int milliseconds)
-		{
-			DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-			while (!done() && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			return done();
-		}
-
 		/// <summary>DNC Mode opened from the main window, once it has connected to the table.</summary>
 		static frmModeDNC Open(Form owner)
 		{
 			frmModeDNC form = new frmModeDNC();
 			form.Show(owner);
-			Assert.True(Pump(() => form.Text.StartsWith("Machine Name [ROUTER01]") && Ui.Get<Button>(form, "btnDNCModeReturn").Enabled, 10000), form.Text);
+			Assert.True(Ui.Until(() => form.Text.StartsWith("Machine Name [ROUTER01]") && Ui.Get<Button>(form, "btnDNCModeReturn").Enabled, 10000), form.Text);
 			return form;
 		}
 
@@ -56,7 +45,7 @@ namespace welnelio.Tests
 			Ui.Call(form, "btnDNCModeOn_Click");
 			Assert.False(form.Visible);
 			Assert.True(Ui.Get<NotifyIcon>(form, "ntfWELNELIO").Visible);
-			Assert.True(Pump(() => table.Log.Contains(text), 30000), table.Log);
+			Assert.True(Ui.Until(() => table.Log.Contains(text), 30000), table.Log);
 		}
 
 		/// <summary>CDSA's conversion of the file as the table stores it: file header, then each shape's header and blocks.</summary>
@@ -88,7 +77,7 @@ namespace welnelio.Tests
 			using (frmModeDNC form = Open(owner))
 			{
 				Ui.Get<TextBox>(form, "txtDNCFileExtension").Text = "*.tap";
-				PickFolder(dir);
+				Ui.PickFolder(dir);
 				Ui.Call(form, "btnDNCSelectFolder_Click");
 				Assert.Equal(dir, Ui.Get<TextBox>(form, "txtDNCDownloadFolder").Text);
 				Ui.Call(form, "btnDNCPrefApply_Click");
@@ -146,7 +135,7 @@ namespace welnelio.Tests
 				Assert.Contains(string.Format("pulled {0} {1} bytes {2}\n", name, program.Length / 2, program), table.Log);
 
 				CDNC dnc = Ui.Get<CDNC>(form, "m_DNC");
-				Assert.True(Pump(() => !dnc.DNCRunning, 5000));
+				Assert.True(Ui.Until(() => !dnc.DNCRunning, 5000));
 				frmDNCDownloadProgress progress = Ui.Get<frmDNCDownloadProgress>(dnc, "frmDownloadProgress");
 				CDSA dsa = Ui.Get<CDSA>(dnc, "m_DSA");
 				int shapes = dsa.GetTotalShapes();
@@ -213,7 +202,7 @@ namespace welnelio.Tests
 				List<string> boxes = Ui.AnswerBoxes();
 				DncOn(form, table, "load refused bad");
 				Assert.Contains("reply SI 0", table.Log);
-				Assert.True(Pump(() => boxes.Count > 0, 5000));
+				Assert.True(Ui.Until(() => boxes.Count > 0, 5000));
 				Assert.StartsWith("Invalid NC Parameter Value Found|", boxes[0]);
 				Assert.Contains("Error Found at Line Number 2.\r\nInvalid X Value", boxes[0]);
 				Assert.False(Ui.Get<CDNC>(form, "m_DNC").DNCRunning);
@@ -231,7 +220,7 @@ namespace welnelio.Tests
 			{
 				List<string> boxes = Ui.AnswerBoxes(DialogResult.OK, DialogResult.OK);
 				DncOn(form, table, "holding the run of square");
-				Assert.True(Pump(() => Ui.Get<CDNC>(form, "m_DNC").DNCRunning, 5000));
+				Assert.True(Ui.Until(() => Ui.Get<CDNC>(form, "m_DNC").DNCRunning, 5000));
 				Ui.Call(form, "ntfWELNELIO_DoubleClick");
 				Assert.StartsWith("Switch to AMC File Mode Restricted|", boxes[0]);
 				Assert.Contains("DNC mode is currently running File(square.nc)", boxes[0]);
@@ -244,25 +233,6 @@ namespace welnelio.Tests
 				Assert.True(table.WaitFor("got u", 5000));
 				Assert.True(form.Visible);
 			}
-		}
-
-		/// <summary>Picks the folder in the next folder browser that opens and presses OK.</summary>
-		static void PickFolder(string path)
-		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 200;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-					if (open.Visible && open.GetType().Name == "DialogForm")
-					{
-						timer.Stop();
-						Ui.Get<FolderBrowserDialog>(open, "owner").SelectedPath = path;
-						open.DialogResult = DialogResult.OK;
-						break;
-					}
-			};
-			timer.Start();
 		}
 	}
 }

@@ -37,6 +37,67 @@ namespace welnelio.Tests
 		}
 
 		/// <summary>Shows the form as a mode window is shown: owned by a main window.</summary>
+		/// <summary>Pumps the UI thread until the condition holds.</summary>
+		public static bool Until(Func<bool> condition, int milliseconds)
+		{
+			for (int i = 0; i < milliseconds / 50 && !condition(); i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(50);
+			}
+			return condition();
+		}
+
+		/// <summary>Once a visible window matches, runs act on it (on the UI thread).</summary>
+		public static void OnWindow(Func<Form, bool> match, Action<Form> act)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.Visible && match(form))
+					{
+						timer.Stop();
+						act(form);
+						return;
+					}
+			};
+			timer.Start();
+		}
+
+		/// <summary>The button that returns from a mode window.</summary>
+		public static Button ReturnButton(Control parent)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				Button button = control as Button ?? ReturnButton(control);
+				if (button != null && button.Text == "Return")
+					return button;
+			}
+			return null;
+		}
+
+		/// <summary>Chooses the path in the file dialog when it opens and presses Open.</summary>
+		public static void ChooseFile(FileDialog dialog, string path)
+		{
+			OnWindow(f => f == Get<Form>(dialog, "form"), f =>
+			{
+				Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+				Get<Button>(dialog, "openSaveButton").PerformClick();
+			});
+		}
+
+		/// <summary>Picks the folder in the next folder browser that opens and presses OK.</summary>
+		public static void PickFolder(string path)
+		{
+			OnWindow(open => open.GetType().Name == "DialogForm", open =>
+			{
+				Get<FolderBrowserDialog>(open, "owner").SelectedPath = path;
+				open.DialogResult = DialogResult.OK;
+			});
+		}
+
 		public static Form Owner()
 		{
 			Form owner = new Form();
