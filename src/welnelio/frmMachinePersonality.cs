@@ -2293,29 +2293,17 @@ namespace welnelio
 		}
 
 		/// <summary>
-		/// Rebuilds the tool rows from m_AMC as lvToolSettings_Load does, with the station strings
-		/// m_strPositionToolType holds now. A stored tool position outside the four stations goes
-		/// back to the first station, in m_AMC as well, so this does not throw.
+		/// Rebuilds the tool rows with lvToolSettings_Load. A stored tool position outside the four
+		/// stations goes back to the first station, in m_AMC as well, so this does not throw.
 		/// </summary>
 		private void lvToolSettings_Reset()
 		{
-			if(lvToolSettings.Visible == true)
+			for(int i=0;i<16;i++)
 			{
-				lvToolSettings.Items.Clear();
-				for(int i=0;i<16;i++)
-				{
-					if(m_AMC.GetToolPosition(i)<0 || m_AMC.GetToolPosition(i)>3)
-						m_AMC.SetToolPosition(0,i);
-					string[] str = new string[4];
-					str[0]=string.Format("{0}",(i+1));
-					str[1]=string.Format("{0}",m_strPositionToolType[m_AMC.GetToolPosition(i)]);
-					str[2]=string.Format("{0}",m_AMC.GetToolDescription(i));
-					double dDepth = m_AMC.GetToolBitDepth(i, m_AMC.dZCalib, GetScreenUnit());
-					str[3]=string.Format("{0:0.000}",dDepth);
-					m_lvToolSettingsItem = new ListViewItem(str);
-					lvToolSettings.Items.Add(m_lvToolSettingsItem);
-				}
+				if(m_AMC.GetToolPosition(i)<0 || m_AMC.GetToolPosition(i)>3)
+					m_AMC.SetToolPosition(0,i);
 			}
+			lvToolSettings_Load();
 		}
 
 		private void btnLoadMP_Click(object sender, System.EventArgs e)

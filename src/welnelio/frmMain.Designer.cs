@@ -315,33 +315,33 @@ namespace welnelio
 			// 
 			this.panel1.Dock = System.Windows.Forms.DockStyle.Left;
 			this.panel1.Name = "panel1";
-			this.panel1.Size = new System.Drawing.Size(104, 400);
+			this.panel1.Size = new System.Drawing.Size(88, 400);
 			this.panel1.Controls.Add(this.btnSend);
 			this.panel1.Controls.Add(this.btnUpdate);
 			this.panel1.Controls.Add(this.btnStartDNC);
 			// 
 			// btnSend
 			// 
-			this.btnSend.Location = new System.Drawing.Point(10, 48);
+			this.btnSend.Location = new System.Drawing.Point(6, 48);
 			this.btnSend.Name = "btnSend";
-			this.btnSend.Size = new System.Drawing.Size(84, 23);
+			this.btnSend.Size = new System.Drawing.Size(76, 23);
 			this.btnSend.TabIndex = 0;
 			this.btnSend.Text = "Send";
 			this.btnSend.Click += new System.EventHandler(this.btnSend_Click);
 			// 
 			// btnUpdate
 			// 
-			this.btnUpdate.Location = new System.Drawing.Point(10, 48);
+			this.btnUpdate.Location = new System.Drawing.Point(6, 48);
 			this.btnUpdate.Name = "btnUpdate";
-			this.btnUpdate.Size = new System.Drawing.Size(84, 23);
+			this.btnUpdate.Size = new System.Drawing.Size(76, 23);
 			this.btnUpdate.TabIndex = 1;
 			this.btnUpdate.Text = "Update";
 			// 
 			// btnStartDNC
 			// 
-			this.btnStartDNC.Location = new System.Drawing.Point(10, 48);
+			this.btnStartDNC.Location = new System.Drawing.Point(6, 48);
 			this.btnStartDNC.Name = "btnStartDNC";
-			this.btnStartDNC.Size = new System.Drawing.Size(84, 23);
+			this.btnStartDNC.Size = new System.Drawing.Size(76, 23);
 			this.btnStartDNC.TabIndex = 2;
 			this.btnStartDNC.Text = "Set DNC On";
 			this.btnStartDNC.Click += new System.EventHandler(this.btnStartDNC_Click);
@@ -614,134 +614,134 @@ namespace welnelio
 			// 
 			this.picMachine.Location = new System.Drawing.Point(8, 8);
 			this.picMachine.Name = "picMachine";
-			this.picMachine.Size = new System.Drawing.Size(96, 96);
+			this.picMachine.Size = new System.Drawing.Size(80, 80);
 			this.picMachine.TabIndex = 18;
 			this.picMachine.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			// 
 			// lblMachineName
 			// 
-			this.lblMachineName.Location = new System.Drawing.Point(112, 11);
+			this.lblMachineName.Location = new System.Drawing.Point(96, 11);
 			this.lblMachineName.Name = "lblMachineName";
-			this.lblMachineName.Size = new System.Drawing.Size(100, 16);
+			this.lblMachineName.Size = new System.Drawing.Size(96, 16);
 			this.lblMachineName.Text = "Machine Name";
 			// 
 			// txtMachineName
 			// 
-			this.txtMachineName.Location = new System.Drawing.Point(216, 8);
+			this.txtMachineName.Location = new System.Drawing.Point(196, 8);
 			this.txtMachineName.Name = "txtMachineName";
-			this.txtMachineName.Size = new System.Drawing.Size(120, 20);
+			this.txtMachineName.Size = new System.Drawing.Size(100, 20);
 			this.txtMachineName.TabIndex = 19;
 			this.txtMachineName.Text = "";
 			this.txtMachineName.ReadOnly = true;
 			// 
 			// lblOSVersion
 			// 
-			this.lblOSVersion.Location = new System.Drawing.Point(112, 35);
+			this.lblOSVersion.Location = new System.Drawing.Point(96, 35);
 			this.lblOSVersion.Name = "lblOSVersion";
-			this.lblOSVersion.Size = new System.Drawing.Size(100, 16);
+			this.lblOSVersion.Size = new System.Drawing.Size(96, 16);
 			this.lblOSVersion.Text = "OS Version";
 			// 
 			// txtOSVersion
 			// 
-			this.txtOSVersion.Location = new System.Drawing.Point(216, 32);
+			this.txtOSVersion.Location = new System.Drawing.Point(196, 32);
 			this.txtOSVersion.Name = "txtOSVersion";
-			this.txtOSVersion.Size = new System.Drawing.Size(120, 20);
+			this.txtOSVersion.Size = new System.Drawing.Size(100, 20);
 			this.txtOSVersion.TabIndex = 20;
 			this.txtOSVersion.Text = "";
 			this.txtOSVersion.ReadOnly = true;
 			// 
 			// lblFlashID
 			// 
-			this.lblFlashID.Location = new System.Drawing.Point(112, 59);
+			this.lblFlashID.Location = new System.Drawing.Point(96, 59);
 			this.lblFlashID.Name = "lblFlashID";
-			this.lblFlashID.Size = new System.Drawing.Size(100, 16);
+			this.lblFlashID.Size = new System.Drawing.Size(96, 16);
 			this.lblFlashID.Text = "Flash ID";
 			// 
 			// txtFlashID
 			// 
-			this.txtFlashID.Location = new System.Drawing.Point(216, 56);
+			this.txtFlashID.Location = new System.Drawing.Point(196, 56);
 			this.txtFlashID.Name = "txtFlashID";
-			this.txtFlashID.Size = new System.Drawing.Size(120, 20);
+			this.txtFlashID.Size = new System.Drawing.Size(100, 20);
 			this.txtFlashID.TabIndex = 21;
 			this.txtFlashID.Text = "";
 			this.txtFlashID.ReadOnly = true;
 			// 
 			// lblTimeOn
 			// 
-			this.lblTimeOn.Location = new System.Drawing.Point(112, 83);
+			this.lblTimeOn.Location = new System.Drawing.Point(96, 83);
 			this.lblTimeOn.Name = "lblTimeOn";
-			this.lblTimeOn.Size = new System.Drawing.Size(100, 16);
+			this.lblTimeOn.Size = new System.Drawing.Size(96, 16);
 			this.lblTimeOn.Text = "Time On";
 			// 
 			// txtTimeOn
 			// 
-			this.txtTimeOn.Location = new System.Drawing.Point(216, 80);
+			this.txtTimeOn.Location = new System.Drawing.Point(196, 80);
 			this.txtTimeOn.Name = "txtTimeOn";
-			this.txtTimeOn.Size = new System.Drawing.Size(120, 20);
+			this.txtTimeOn.Size = new System.Drawing.Size(100, 20);
 			this.txtTimeOn.TabIndex = 22;
 			this.txtTimeOn.Text = "";
 			this.txtTimeOn.ReadOnly = true;
 			// 
 			// lblAMCVersion
 			// 
-			this.lblAMCVersion.Location = new System.Drawing.Point(112, 107);
+			this.lblAMCVersion.Location = new System.Drawing.Point(96, 107);
 			this.lblAMCVersion.Name = "lblAMCVersion";
-			this.lblAMCVersion.Size = new System.Drawing.Size(100, 16);
+			this.lblAMCVersion.Size = new System.Drawing.Size(96, 16);
 			this.lblAMCVersion.Text = "AMC Version";
 			// 
 			// txtAMCVersion
 			// 
-			this.txtAMCVersion.Location = new System.Drawing.Point(216, 104);
+			this.txtAMCVersion.Location = new System.Drawing.Point(196, 104);
 			this.txtAMCVersion.Name = "txtAMCVersion";
-			this.txtAMCVersion.Size = new System.Drawing.Size(120, 20);
+			this.txtAMCVersion.Size = new System.Drawing.Size(100, 20);
 			this.txtAMCVersion.TabIndex = 23;
 			this.txtAMCVersion.Text = "";
 			this.txtAMCVersion.ReadOnly = true;
 			// 
 			// lblDSAFileVersion
 			// 
-			this.lblDSAFileVersion.Location = new System.Drawing.Point(112, 131);
+			this.lblDSAFileVersion.Location = new System.Drawing.Point(96, 131);
 			this.lblDSAFileVersion.Name = "lblDSAFileVersion";
-			this.lblDSAFileVersion.Size = new System.Drawing.Size(100, 16);
+			this.lblDSAFileVersion.Size = new System.Drawing.Size(96, 16);
 			this.lblDSAFileVersion.Text = "DSA File Version";
 			// 
 			// txtDSAVersion
 			// 
-			this.txtDSAVersion.Location = new System.Drawing.Point(216, 128);
+			this.txtDSAVersion.Location = new System.Drawing.Point(196, 128);
 			this.txtDSAVersion.Name = "txtDSAVersion";
-			this.txtDSAVersion.Size = new System.Drawing.Size(120, 20);
+			this.txtDSAVersion.Size = new System.Drawing.Size(100, 20);
 			this.txtDSAVersion.TabIndex = 24;
 			this.txtDSAVersion.Text = "";
 			this.txtDSAVersion.ReadOnly = true;
 			// 
 			// lblDriver
 			// 
-			this.lblDriver.Location = new System.Drawing.Point(112, 155);
+			this.lblDriver.Location = new System.Drawing.Point(96, 155);
 			this.lblDriver.Name = "lblDriver";
-			this.lblDriver.Size = new System.Drawing.Size(100, 16);
+			this.lblDriver.Size = new System.Drawing.Size(96, 16);
 			this.lblDriver.Text = "Driver";
 			// 
 			// cmbDriver
 			// 
-			this.cmbDriver.Location = new System.Drawing.Point(216, 152);
+			this.cmbDriver.Location = new System.Drawing.Point(196, 152);
 			this.cmbDriver.Name = "cmbDriver";
-			this.cmbDriver.Size = new System.Drawing.Size(120, 21);
+			this.cmbDriver.Size = new System.Drawing.Size(100, 21);
 			this.cmbDriver.TabIndex = 25;
 			this.cmbDriver.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cmbDriver.Items.AddRange(new object[] {"No Drives Installed", "PRITATRA1", "PRITATRA2", "MultiCam Hybrid", "Phased Drives", "AMP or IMP Drives"});
 			// 
 			// lblUnits
 			// 
-			this.lblUnits.Location = new System.Drawing.Point(112, 179);
+			this.lblUnits.Location = new System.Drawing.Point(96, 179);
 			this.lblUnits.Name = "lblUnits";
-			this.lblUnits.Size = new System.Drawing.Size(100, 16);
+			this.lblUnits.Size = new System.Drawing.Size(96, 16);
 			this.lblUnits.Text = "Units";
 			// 
 			// cmbUnits
 			// 
-			this.cmbUnits.Location = new System.Drawing.Point(216, 176);
+			this.cmbUnits.Location = new System.Drawing.Point(196, 176);
 			this.cmbUnits.Name = "cmbUnits";
-			this.cmbUnits.Size = new System.Drawing.Size(120, 21);
+			this.cmbUnits.Size = new System.Drawing.Size(100, 21);
 			this.cmbUnits.TabIndex = 26;
 			this.cmbUnits.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cmbUnits.Items.AddRange(new object[] {"inches/min", "mm/min", "cm/min"});
