@@ -225,7 +225,7 @@ namespace welnelio.Tests
 		{
 			using (Device table = new Device(Port, "table"))
 			using (Form owner = Ui.Owner())
-			using (frmAMCSend form = Open(owner, 8))
+			using (frmAMCSend form = Open(owner, 9))
 			{
 				Assert.Equal(new AssemblyInfo().Title + " (No Connection)", form.Text);
 				Assert.False(Ui.Get<Button>(form, "btnMachinePersonality").Enabled);

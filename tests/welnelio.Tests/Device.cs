@@ -15,13 +15,13 @@ namespace welnelio.Tests
 	{
 		public static readonly string Root = FindRoot();
 		readonly Process m_Socat;
-		readonly string m_Log;
+		readonly string m_Log, m_Link;
 		public readonly int Port;
 
 		public Device(int port, string args)
 		{
 			Port = port;
-			string link = Path.Combine(Environment.CurrentDirectory, "COM" + port);
+			string link = m_Link = Path.Combine(Environment.CurrentDirectory, "COM" + port);
 			m_Log = Path.Combine(Environment.CurrentDirectory, "COM" + port + ".log");
 			File.Delete(link);
 			File.WriteAllText(m_Log, "");
@@ -56,6 +56,9 @@ namespace welnelio.Tests
 		public void Dispose()
 		{
 			try { m_Socat.Kill(); m_Socat.WaitForExit(2000); } catch (Exception) { }
+			// A killed socat leaves its link, which would lead to the next pseudo-terminal given
+			// the same number.
+			File.Delete(m_Link);
 		}
 
 		static string FindRoot()

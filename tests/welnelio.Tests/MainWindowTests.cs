@@ -38,7 +38,7 @@ namespace welnelio.Tests
 				Assert.Equal("10.0", Ui.Get<TextBox>(form, "txtOSVersion").Text);
 				Assert.Equal("PRITATRA1", Ui.Get<ComboBox>(form, "cmbDriver").Text);
 			}
-			using (frmMain form = Start(8))
+			using (frmMain form = Start(9))
 			{
 				Assert.Equal(Title + "(No Connection)", form.Text);
 				Assert.False(Ui.Get<TabControl>(form, "tabMachineParam").Enabled);
@@ -48,7 +48,7 @@ namespace welnelio.Tests
 		[Fact]
 		public void ViewMenuSwitchesBetweenNCFileParametersAndDNC()
 		{
-			using (frmMain form = Start(8))
+			using (frmMain form = Start(9))
 			{
 				Ui.Call(form, "mnuViewNCFile_Click");
 				Assert.True(Ui.Get<TabControl>(form, "tabFile").Visible && Ui.Get<Button>(form, "btnSend").Visible);
@@ -103,7 +103,7 @@ namespace welnelio.Tests
 		public void PortSettingsPreferencesAndAboutDoTheirJob()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "mainprefs");
-			using (frmMain form = Start(8))
+			using (frmMain form = Start(9))
 			{
 				Ui.OnWindow(f => f is frmPreferences, f =>
 				{
@@ -159,7 +159,7 @@ namespace welnelio.Tests
 		public void ModeMenuOpensEachModeWindowAndReturnComesBack()
 		{
 			Ui.AnswerBoxes();
-			using (frmMain form = Start(8))
+			using (frmMain form = Start(9))
 			{
 				string[] handlers = { "mnuModeAMCSend_Click", "mnuModeDNC_Click", "mnuModeModBus_Click", "mnuModeATC_Click",
 					"mnuModeMonitor_Click", "mnuModeSubconsole_Click", "mnuModeICUT_Click" };

@@ -15,17 +15,6 @@ namespace welnelio.Tests
 		static readonly string Title = new AssemblyInfo().Title;
 		static readonly CAXYZReg Reg = new CAXYZReg();
 
-		/// <summary>Pumps the UI thread, where the pendant's timers run, until done.</summary>
-		static void Until(Func<bool> done)
-		{
-			for (int i = 0; i < 1500 && !done(); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			Assert.True(done());
-		}
-
 		/// <summary>
 		/// Opens the pendant (frmSubconsole, Subconsole) on port 5, where the stand-in presses keys,
 		/// in a working folder holding part1.nc..part3.nc, with the table on port 6. check runs once
@@ -59,7 +48,7 @@ namespace welnelio.Tests
 					toTable = delegate { Reg.WriteRegistry(Title, "CommPort", 6); send.Tick -= toTable; };
 					send.Tick += toTable;
 					Ui.Call(form, "btnSubconsole_Click");
-					Until(() => pendant.Log.Contains("keys sent"));
+					Assert.True(Ui.Until(() => pendant.Log.Contains("keys sent"), 30000));
 					check(pendant, table, names);
 					Ui.Call(form, "btnMonitorReturn_Click");
 				}
@@ -87,7 +76,7 @@ namespace welnelio.Tests
 			Pendant("FFGFGHGFGFGFG", (pendant, table, names) =>
 			{
 				Func<int, string> shown = n => string.Format("(T1) {0} {1} Ready ", names[n], n);
-				Until(() => Displays(pendant).Count == 6);
+				Assert.True(Ui.Until(() => Displays(pendant).Count == 6, 30000));
 				Assert.Equal(new[] { shown(0), shown(1), shown(2), shown(1), shown(0), shown(2) }, Displays(pendant));
 			});
 		}
@@ -97,7 +86,7 @@ namespace welnelio.Tests
 		{
 			Pendant("FGSG", (pendant, table, names) =>
 			{
-				Until(() => table.Log.Contains("stored %" + names[1].ToUpper() + " "));
+				Assert.True(Ui.Until(() => table.Log.Contains("stored %" + names[1].ToUpper() + " "), 30000));
 				Assert.DoesNotContain("stored %" + names[0].ToUpper(), table.Log);
 				// Converted in the table's counts: its parameters are read before the upload.
 				Assert.InRange(table.Log.IndexOf("got p"), 0, table.Log.IndexOf("got W"));
@@ -111,7 +100,7 @@ namespace welnelio.Tests
 			// digit does nothing, the second MINUS negates: -3.
 			Pendant("NG6GEG" + "1GHG5GEG" + "2GEG" + "HG3GHGHGEG", (pendant, table, names) =>
 			{
-				Until(() => table.Log.Contains("mdi "));
+				Assert.True(Ui.Until(() => table.Log.Contains("mdi "), 30000));
 				Assert.Contains("mdi G0 X1.500 Y2.000 Z-3.000", table.Log);
 				Assert.Contains("Function 6 ", Displays(pendant));
 				Assert.Contains("Enter Z? -3.000 ", Displays(pendant));
@@ -125,7 +114,7 @@ namespace welnelio.Tests
 			// The first digit replaces the shown 7, the next is appended, MINUS negates; then 1.25.
 			Pendant("NG1GEG" + "2G5GHGEG" + "1GHG2G5GEG", (pendant, table, names) =>
 			{
-				Until(() => SubconsoleCtrl.TempDouble == 1.25);
+				Assert.True(Ui.Until(() => SubconsoleCtrl.TempDouble == 1.25, 30000));
 				Assert.Equal(-25, SubconsoleCtrl.TempInteger);
 				List<string> shown = Displays(pendant);
 				int n = shown.IndexOf("Enter Integer? 7 ");
@@ -140,7 +129,7 @@ namespace welnelio.Tests
 			Reg.WriteRegistry(Title, "CommPort", port);
 			frmICUTInterface form = new frmICUTInterface();
 			form.Show(owner);
-			Until(() => form.Text != "frmICUTInterface");
+			Assert.True(Ui.Until(() => form.Text != "frmICUTInterface", 30000));
 			return form;
 		}
 
@@ -149,14 +138,14 @@ namespace welnelio.Tests
 		{
 			using (new Device(7, "table"))
 			using (Form owner = Ui.Owner())
-			using (frmICUTInterface form = Icut(owner, 8))
+			using (frmICUTInterface form = Icut(owner, 9))
 			{
 				TextBox port = Ui.Get<TextBox>(form, "textPortNumber");
-				Assert.Equal("8", port.Text);
+				Assert.Equal("9", port.Text);
 				port.Text = "7";
 				Ui.Call(form, "btnSetPortNumber_Click");
 				Assert.Equal("7", Reg.ReadRegistry(Title, "CommPort", null));
-				port.Text = "9";
+				port.Text = "8";
 				Ui.Call(form, "btnSetPortNumber_Click");
 				Assert.Equal("7", Reg.ReadRegistry(Title, "CommPort", null));
 				Assert.Equal("7", port.Text);

@@ -26,7 +26,7 @@ namespace welnelio.Tests
 					Assert.Equal("Machine[ROUTER01]  ID[1234]", form.Text);
 					Assert.Equal("7", reg.ReadRegistry(title, "CommPort", null));
 				}
-				Ui.Get<TextBox>(form, "txtCommPort").Text = "8";
+				Ui.Get<TextBox>(form, "txtCommPort").Text = "9";
 				Ui.Call(form, "btnApplyCommPort_Click");
 				Assert.Equal(title + " (No Connection)", form.Text);
 				Assert.Equal("7", reg.ReadRegistry(title, "CommPort", null));
