@@ -868,7 +868,6 @@ namespace garnobex
             try
             {
                 byte[] byteOS = File.ReadAllBytes(strPathname);
-                int nBlocks = (byteOS.Length + 255) / 256;
                 OpenAMC(miPort);
                 if (statusBar != null)
                 {
@@ -876,26 +875,9 @@ namespace garnobex
                     statusBar.Text = "Resetting Table OS...";
                 }
                 AMCResetOS();
-                if (progressBar != null)
-                {
-                    progressBar.Show();
-                    progressBar.Minimum = 0;
-                    progressBar.Maximum = nBlocks;
-                    progressBar.Value = 0;
-                }
-                for (int i = 0; i < nBlocks; i++)
-                {
-                    int nBytes = Math.Min(256, byteOS.Length - i * 256);
-                    byte[] byteBlock = new byte[nBytes];
-                    Array.Copy(byteOS, i * 256, byteBlock, 0, nBytes);
-                    WriteAMCBinCommand('o', byteBlock, (Int16)nBytes);
-                    ReadAMCReply();
-                    if (progressBar != null)
-                        progressBar.Value = i + 1;
-                    if (statusBar != null)
-                        statusBar.Text = string.Format("Downloading OS Block {0} of {1}", i + 1, nBlocks);
-                    Application.DoEvents();
-                }
+                // An upload cancelled earlier does not stop the OS image.
+                m_bCancel = false;
+                SendAMCBlocks('o', byteOS, "Downloading OS", progressBar, statusBar);
                 AMCSendEndOfOSBoot();
                 WriteToolInfo(dUnitScale);
                 Thread.Sleep(500);
@@ -954,7 +936,16 @@ namespace garnobex
             if (IsFileExist(strAMCFilename))
                 DeleteAMCFile(strAMCFilename);
             AMCCommand('W', strAMCFilename);
-            int nBlocks = (byteFile.Length + 255) / 256;
+            SendAMCBlocks('w', byteFile, "Sending " + strAMCFilename, progressBar, statusBar);
+            AMCCloseFile();
+        }
+        /// <summary>
+        /// Sends Data in Command frames of up to 256 bytes, each answered by the table, until all
+        /// are sent or CancelSendDSAFile was pressed; the bars, when given, count the blocks.
+        /// </summary>
+        void SendAMCBlocks(char Command, byte[] Data, string strAction, ProgressBar progressBar, StatusBar statusBar)
+        {
+            int nBlocks = (Data.Length + 255) / 256;
             if (progressBar != null)
             {
                 progressBar.Show();
@@ -966,18 +957,17 @@ namespace garnobex
                 statusBar.Show();
             for (int i = 0; i < nBlocks && !m_bCancel; i++)
             {
-                int nBytes = Math.Min(256, byteFile.Length - i * 256);
+                int nBytes = Math.Min(256, Data.Length - i * 256);
                 byte[] byteBlock = new byte[nBytes];
-                Array.Copy(byteFile, i * 256, byteBlock, 0, nBytes);
-                WriteAMCBinCommand('w', byteBlock, (Int16)nBytes);
+                Array.Copy(Data, i * 256, byteBlock, 0, nBytes);
+                WriteAMCBinCommand(Command, byteBlock, (Int16)nBytes);
                 ReadAMCReply();
                 if (progressBar != null)
                     progressBar.Value = i + 1;
                 if (statusBar != null)
-                    statusBar.Text = string.Format("Sending {0} Block {1} of {2}", strAMCFilename, i + 1, nBlocks);
+                    statusBar.Text = string.Format("{0} Block {1} of {2}", strAction, i + 1, nBlocks);
                 Application.DoEvents();
             }
-            AMCCloseFile();
         }
         public void ReadFlashInfo()
         {
