@@ -1203,7 +1203,7 @@ namespace welnelio
 			// 
 			this.grpNCPreferences.Location = new System.Drawing.Point(8, 8);
 			this.grpNCPreferences.Name = "grpNCPreferences";
-			this.grpNCPreferences.Size = new System.Drawing.Size(392, 104);
+			this.grpNCPreferences.Size = new System.Drawing.Size(288, 104);
 			this.grpNCPreferences.Text = "NC Files";
 			this.grpNCPreferences.Controls.Add(this.label1);
 			this.grpNCPreferences.Controls.Add(this.txtDownloadFolder);
@@ -1223,13 +1223,13 @@ namespace welnelio
 			// 
 			this.txtDownloadFolder.Location = new System.Drawing.Point(76, 20);
 			this.txtDownloadFolder.Name = "txtDownloadFolder";
-			this.txtDownloadFolder.Size = new System.Drawing.Size(232, 20);
+			this.txtDownloadFolder.Size = new System.Drawing.Size(128, 20);
 			this.txtDownloadFolder.TabIndex = 51;
 			this.txtDownloadFolder.Text = "";
 			// 
 			// btnDNCBrowseFolder
 			// 
-			this.btnDNCBrowseFolder.Location = new System.Drawing.Point(312, 19);
+			this.btnDNCBrowseFolder.Location = new System.Drawing.Point(208, 19);
 			this.btnDNCBrowseFolder.Name = "btnDNCBrowseFolder";
 			this.btnDNCBrowseFolder.Size = new System.Drawing.Size(72, 23);
 			this.btnDNCBrowseFolder.TabIndex = 52;
@@ -1254,7 +1254,7 @@ namespace welnelio
 			// 
 			// btnDNCApplyFileExtension
 			// 
-			this.btnDNCApplyFileExtension.Location = new System.Drawing.Point(312, 72);
+			this.btnDNCApplyFileExtension.Location = new System.Drawing.Point(208, 72);
 			this.btnDNCApplyFileExtension.Name = "btnDNCApplyFileExtension";
 			this.btnDNCApplyFileExtension.Size = new System.Drawing.Size(72, 23);
 			this.btnDNCApplyFileExtension.TabIndex = 54;
@@ -1265,7 +1265,7 @@ namespace welnelio
 			// 
 			this.grpDNCPrefCentFactor.Location = new System.Drawing.Point(8, 120);
 			this.grpDNCPrefCentFactor.Name = "grpDNCPrefCentFactor";
-			this.grpDNCPrefCentFactor.Size = new System.Drawing.Size(392, 150);
+			this.grpDNCPrefCentFactor.Size = new System.Drawing.Size(288, 150);
 			this.grpDNCPrefCentFactor.Text = "Centripetal Factor";
 			this.grpDNCPrefCentFactor.Controls.Add(this.lstRadiusFeedRate);
 			this.grpDNCPrefCentFactor.Controls.Add(this.btnDNCApplyCentFactor);
@@ -1274,7 +1274,7 @@ namespace welnelio
 			// 
 			this.lstRadiusFeedRate.Location = new System.Drawing.Point(8, 20);
 			this.lstRadiusFeedRate.Name = "lstRadiusFeedRate";
-			this.lstRadiusFeedRate.Size = new System.Drawing.Size(296, 120);
+			this.lstRadiusFeedRate.Size = new System.Drawing.Size(192, 120);
 			this.lstRadiusFeedRate.TabIndex = 55;
 			this.lstRadiusFeedRate.FullRowSelect = true;
 			this.lstRadiusFeedRate.GridLines = true;
@@ -1287,7 +1287,7 @@ namespace welnelio
 			// 
 			// btnDNCApplyCentFactor
 			// 
-			this.btnDNCApplyCentFactor.Location = new System.Drawing.Point(312, 20);
+			this.btnDNCApplyCentFactor.Location = new System.Drawing.Point(208, 20);
 			this.btnDNCApplyCentFactor.Name = "btnDNCApplyCentFactor";
 			this.btnDNCApplyCentFactor.Size = new System.Drawing.Size(72, 23);
 			this.btnDNCApplyCentFactor.TabIndex = 56;

@@ -813,7 +813,7 @@ namespace welnelio
 
 		private void mnuModeDNC_Click(object sender, System.EventArgs e)
 		{
-			new frmModeDNC().ShowDialog(this);
+			new frmModeDNC().Show(this);
 		}
 
 		private void mnuModeModBus_Click(object sender, System.EventArgs e)

@@ -33,8 +33,20 @@ namespace welnelio.Tests
 		/// <summary>DNC Mode opened from the main window, once it has connected to the table.</summary>
 		static frmModeDNC Open(Form owner)
 		{
-			frmModeDNC form = new frmModeDNC();
-			form.Show(owner);
+			frmModeDNC form = null;
+			if (owner is frmMain)
+			{
+				// Mode > DNC returns with the window open; a modal one is closed, so the test fails
+				// rather than waits.
+				Ui.OnWindow(f => f is frmModeDNC, f => { form = (frmModeDNC)f; if (f.Modal) f.Close(); });
+				Ui.Call(owner, "mnuModeDNC_Click");
+				Assert.True(Ui.Until(() => form != null, 10000) && form.Visible);
+			}
+			else
+			{
+				form = new frmModeDNC();
+				form.Show(owner);
+			}
 			Assert.True(Ui.Until(() => form.Text.StartsWith("Machine Name [ROUTER01]") && Ui.Get<Button>(form, "btnDNCModeReturn").Enabled, 10000), form.Text);
 			return form;
 		}
@@ -124,10 +136,12 @@ namespace welnelio.Tests
 				"gamma.nc", "G0 X2 Y2\nG1 Z-0.1 F5\nG1 X4 Y2\n", "notes.txt", "x");
 			string[] files = Directory.GetFiles(dir, "*.nc");
 			using (Device table = new Device(Port, "table file=2"))
-			using (Form owner = Ui.Owner())
-			using (frmModeDNC form = Open(owner))
+			using (frmMain owner = new frmMain(""))
 			{
+				owner.Show();
+				frmModeDNC form = Open(owner);
 				DncOn(form, table, "pulled");
+				Assert.True(owner.Enabled);
 				string name = Path.GetFileNameWithoutExtension(files[2]);
 				Assert.Contains("file 1 " + Path.GetFileNameWithoutExtension(files[1]) + "\n", table.Log);
 				Assert.Contains("file 2 " + name + "\n", table.Log);
@@ -149,6 +163,8 @@ namespace welnelio.Tests
 				Assert.True(table.WaitFor("got u", 5000));
 				Assert.True(form.Visible);
 				Assert.False(Ui.Get<NotifyIcon>(form, "ntfWELNELIO").Visible);
+				Ui.Call(form, "btnDNCModeReturn_Click");
+				Assert.True(form.IsDisposed);
 			}
 		}
 

@@ -55,6 +55,14 @@ namespace welnelio.Tests
 				Assert.False(Ui.Get<TabControl>(form, "tabMachineParam").Visible);
 				Ui.Call(form, "mnuViewDNC_Click");
 				Assert.True(Ui.Get<TabControl>(form, "tabDNC").Visible && Ui.Get<Button>(form, "btnStartDNC").Visible);
+				// The DNC view's groups and their buttons lie inside the window at its start size.
+				TabPage page = Ui.Get<TabPage>(form, "tabDNCPreferences");
+				foreach (Control group in page.Controls)
+				{
+					Assert.True(group.Right <= page.ClientSize.Width, group.Name);
+					foreach (Control control in group.Controls)
+						Assert.True(control.Right <= group.ClientSize.Width, control.Name);
+				}
 				Assert.False(Ui.Get<TabControl>(form, "tabFile").Visible);
 				Ui.Call(form, "mnuViewParam_Click");
 				Assert.True(Ui.Get<TabControl>(form, "tabMachineParam").Visible);
@@ -167,18 +175,20 @@ namespace welnelio.Tests
 					typeof(frmMonitorRS232), typeof(frmSubconsole), typeof(frmICUTInterface) };
 				for (int i = 0; i < handlers.Length; i++)
 				{
-					Form opened = null;
+					Form opened = null, owner = null;
 					Type window = windows[i];
 					Ui.OnWindow(f => f.GetType() == window, f =>
 					{
 						opened = f;
+						owner = f.Owner;
 						if (Ui.ReturnButton(f) != null)
 							Ui.ReturnButton(f).PerformClick();
 						else
 							f.Close();
 					});
 					Ui.Call(form, handlers[i]);
-					Assert.True(opened != null && opened.Owner == form && !opened.Visible, window.Name);
+					// DNC is not modal: the call returns with it open.
+					Assert.True(Ui.Until(() => opened != null && owner == form && !opened.Visible, 10000), window.Name);
 				}
 			}
 		}
