@@ -329,6 +329,13 @@ namespace galtarex
 		public void ConvertToDSA(ArrayList lines, garnobex.Rs232_AMC AMC, ProgressBar progressBar, StatusBar statusBar)
 		{
 			m_bConvertComplete = false;
+			// A reused CDSA starts from the constructor's extents and tool flag, which
+			// UpdateExtent and UpdateToolFlag only widen.
+			m_dXMBL = 0.0;
+			m_dYMBL = 0.0;
+			m_dXMTR = 0.0;
+			m_dYMTR = 0.0;
+			nsToolFlag = 0;
 			InitializeDSAHdr(AMC);
 			synetec.CPlotLineTo3D previousLine = new synetec.CPlotLineTo3D();
 			m_dsaShape = null;

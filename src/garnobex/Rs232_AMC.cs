@@ -917,7 +917,8 @@ namespace garnobex
         /// <summary>
         /// Uploads a DSA file under strAMCFilename with the port open: checks the memory, deletes
         /// a file of that name, opens it on the table ('W'), sends 'w' blocks of 256 bytes until
-        /// done or cancelled, and closes it. The file is hex text unless bBinaryFile.
+        /// done or cancelled, and closes it; a cancelled file is then deleted, so no part of it
+        /// stays under that name. The file is hex text unless bBinaryFile.
         /// </summary>
         public void SendDSAFile(string strAMCFilename, string strTempFile, bool bBinaryFile, ProgressBar progressBar, StatusBar statusBar)
         {
@@ -938,6 +939,8 @@ namespace garnobex
             AMCCommand('W', strAMCFilename);
             SendAMCBlocks('w', byteFile, "Sending " + strAMCFilename, progressBar, statusBar);
             AMCCloseFile();
+            if (m_bCancel)
+                DeleteAMCFile(strAMCFilename);
         }
         /// <summary>
         /// Sends Data in Command frames of up to 256 bytes, each answered by the table, until all

@@ -401,7 +401,10 @@ namespace welnelio
 		/// </summary>
 		private void btnSetPortNumber_Click(object sender, System.EventArgs e)
 		{
-			m_MDIMode.SetRegistryPortNumber(Convert.ToInt32(this.textPortNumber.Text), m_AInfo.Title);
+			// A box that holds no number stores nothing and shows the stored port again.
+			int nPort;
+			if (int.TryParse(this.textPortNumber.Text, out nPort))
+				m_MDIMode.SetRegistryPortNumber(nPort, m_AInfo.Title);
 			this.textPortNumber.Text = m_MDIMode.GetPortNumber(m_AInfo.Title).ToString();
 		}
 

@@ -2316,7 +2316,7 @@ namespace welnelio
 
 		/// <summary>
 		/// Boots the table with an OS image as Port Settings' Boot OS does; the tool info and
-		/// machine parameters are written back in the units shown.
+		/// machine parameters are written back in the table's units.
 		/// </summary>
 		private void btnBootAMCOS_Click(object sender, System.EventArgs e)
 		{
@@ -2326,7 +2326,7 @@ namespace welnelio
 			frmTaskProgress frmProgress = new frmTaskProgress();
 			frmProgress.Text = btnBootAMCOS.Text;
 			frmProgress.Show(this);
-			m_AMC.DownloadAMCOS(m_nPort, GetScreenUnit(), openFileDialog.FileName, frmProgress.progressBar, frmProgress.statusBar);
+			m_AMC.DownloadAMCOS(m_nPort, m_AMC.dUnits, openFileDialog.FileName, frmProgress.progressBar, frmProgress.statusBar);
 			frmProgress.Close();
 			btnBootAMCOS.Enabled = true;
 		}

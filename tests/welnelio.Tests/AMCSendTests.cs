@@ -145,7 +145,9 @@ namespace welnelio.Tests
 				Send(form, table);
 				Assert.StartsWith("Terminate Download|", boxes[0]);
 				Assert.Contains("Cancel Sending File?", boxes[0]);
-				Assert.True(table.WaitFor("stored CANCEL", 5000));
+				// The part sent is closed, then deleted: no program of that name stays on the table.
+				Assert.True(table.WaitFor("deleted CANCEL", 5000));
+				Assert.True(table.Log.IndexOf("stored CANCEL") < table.Log.IndexOf("deleted CANCEL"));
 				Assert.DoesNotContain(string.Format("stored CANCEL {0} bytes", Dsa().Length / 2), table.Log);
 				Assert.True(form.Visible);
 			}

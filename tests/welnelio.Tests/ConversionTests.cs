@@ -100,6 +100,15 @@ namespace welnelio.Tests
 			string text = File.ReadAllText(file.GetTempFilename());
 			Assert.StartsWith(dsa.dsaFileHdr.Value + cut.dsaShapeHdr.Value + cut.dsaShapeHdr.Value2, text);
 			Assert.Equal(96 + 4 * 60 + nVertices * 16, text.Length);
+
+			// A second program converted by the same CDSA, as AMC Send and its view do, gets its
+			// own extents and tool flag.
+			string second = "T1\nG0 X1 Y1\nG1 Z-0.1 F5\nG1 X2 Y1.5\n";
+			dsa.arShapes.Clear();
+			dsa.ConvertToDSA(Write(second), amc, NoCentAccel(), null, null);
+			CDSA fresh = Convert(second, amc, NoCentAccel());
+			Assert.Equal(new int[] { fresh.nXMTR, fresh.nYMTR, fresh.nsToolFlag }, new int[] { dsa.nXMTR, dsa.nYMTR, dsa.nsToolFlag });
+			Assert.Equal(1, dsa.nsToolFlag);
 		}
 
 		[Fact]

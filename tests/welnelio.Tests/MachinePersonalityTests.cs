@@ -160,6 +160,33 @@ namespace welnelio.Tests
 		}
 
 		[Fact]
+		public void BootAMCOSWritesTheParametersBackInTheTablesUnits()
+		{
+			string image = System.IO.Path.GetTempFileName();
+			System.IO.File.WriteAllBytes(image, new byte[300]);
+			using (Device table = new Device(7, "table"))
+			using (Form owner = Ui.Owner())
+			{
+				Rs232_AMC amc;
+				using (frmMachinePersonality form = Open(owner, out amc))
+				{
+					// Inches are picked but not written, so the table still holds millimetres.
+					Ui.Get<ComboBox>(form, "cmbUnits").SelectedIndex = 0;
+					Ui.ChooseFile(Ui.Get<FileDialog>(form, "openFileDialog"), image);
+					Ui.Call(form, "btnBootAMCOS_Click");
+				}
+				Assert.Contains("got E", table.Log);
+				amc.ReadMachineParam(7);
+				using (frmMachinePersonality form = new frmMachinePersonality(7, amc))
+				{
+					form.Show(owner);
+					// Up to the seek sensor acceleration, which the table keeps as a power of two.
+					Assert.StartsWith(Held.Substring(0, Held.IndexOf("|3.750|")), Shown(form));
+				}
+			}
+		}
+
+		[Fact]
 		public void InvalidEntriesAreRefused()
 		{
 			using (new Device(7, "table"))

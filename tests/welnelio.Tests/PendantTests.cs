@@ -149,6 +149,9 @@ namespace welnelio.Tests
 				Ui.Call(form, "btnSetPortNumber_Click");
 				Assert.Equal("7", Reg.ReadRegistry(Title, "CommPort", null));
 				Assert.Equal("7", port.Text);
+				port.Text = "";
+				Ui.Call(form, "btnSetPortNumber_Click");
+				Assert.Equal("7", port.Text);
 			}
 		}
 
