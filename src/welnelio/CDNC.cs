@@ -371,8 +371,12 @@ namespace welnelio
 		// ==================================
 		public void OpenNCFile(int nFileIndex)
 		{
-			// New forms per opened file; the download form title is set after the conversion
-			// finishes.
+			// New forms per opened file, the earlier file's closed; the download form title is set
+			// after the conversion finishes.
+			if (frmDownloadProgress != null)
+				frmDownloadProgress.Dispose();
+			if (frmrReadProgress != null)
+				frmrReadProgress.Dispose();
 			frmDownloadProgress = new frmDNCDownloadProgress();
 			frmrReadProgress = new frmReadNCFileProgress();
 

@@ -330,7 +330,8 @@ namespace welnelio
         MessageBox.Show("NC file with this Extension Not Found.\r\nChange Folder or File Extension\r\n", "NC File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
       this.btnDNCPrefApply.Enabled = false;
-      new Thread(new ThreadStart(this.TryConnectMachine)).Start();
+      // Queued on the form's own thread, since TryConnectMachine sets the controls and the title.
+      this.BeginInvoke(new frmModeDNC.TaskDelegate(this.TryConnectMachine));
     }
 
     private void btnDNCSelectFolder_Click(object sender, EventArgs e)
@@ -416,10 +417,18 @@ namespace welnelio
     {
       this.tmrReadCommPort.Enabled = false;
       // The timer is stopped first so no tick reads the port while the mode command and its reply
-      // use it. The port is closed only when the fourth reply character is 'u'.
-      if (this.m_AMC.SetDNCMode(this.m_nPort, 0)[3] != 'u')
-        return;
-      this.m_AMC.Close();
+      // use it. The port is closed only when the fourth reply character is 'u'; no reply or a
+      // shorter one ends in the message below.
+      try
+      {
+        if (this.m_AMC.SetDNCMode(this.m_nPort, 0)[3] != 'u')
+          return;
+        this.m_AMC.Close();
+      }
+      catch (Exception)
+      {
+        int num = (int) MessageBox.Show("Unable to communicate with Table");
+      }
     }
 
     private void tmrReadCommPort_Tick(object sender, EventArgs e)
@@ -429,9 +438,9 @@ namespace welnelio
 
     private void mnuCtxWELNELIO_Exit_Click(object sender, EventArgs e)
     {
-      // m_DNC is created only in SetDNCOn after a 'U' reply. During a run, leaving DNC mode needs
-      // an OK from the user; otherwise it proceeds at once.
-      if (this.m_DNC.DNCRunning)
+      // m_DNC is created only in SetDNCOn after a 'U' reply; without it no run is in progress.
+      // During a run, leaving DNC mode needs an OK from the user; otherwise it proceeds at once.
+      if (this.m_DNC != null && this.m_DNC.DNCRunning)
       {
         if (MessageBox.Show((IWin32Window) this, "Switching from DNC mode to AMC File mode \r\nwhen DNC run is in progress may fail.\r\n\r\nPress Cancel. And wait for run to complete\r\nor abort the program from the AMC subconsole.\r\n\r\nIf the DNC program cannot be completed or aborted \r\nPress OK to continue switching to AMC File Mode.", "Switch to AMC File Mode Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) != DialogResult.OK)
           return;
@@ -451,7 +460,7 @@ namespace welnelio
     {
       // Unlike the Exit menu item, a double-click never leaves DNC mode while a run is in
       // progress.
-      if (this.m_DNC.DNCRunning)
+      if (this.m_DNC != null && this.m_DNC.DNCRunning)
       {
         int num = (int) MessageBox.Show((IWin32Window) this, string.Format("Cannot switch from DNC mode to AMC File mode.\r\nDNC mode is currently running File({0}) ", (object) System.IO.Path.GetFileName(this.m_DNC.Filename)), "Switch to AMC File Mode Restricted", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
@@ -466,9 +475,9 @@ namespace welnelio
     private void btnAMCPortSettings_Click(object sender, EventArgs e)
     {
       new frmCommPortSettings(this.m_AMC).ShowDialog((IWin32Window) this);
-      // Reconnects after the dialog closes so the port chosen there is used, without blocking the
-      // form.
-      new frmModeDNC.TaskDelegate(this.TryConnectMachine).BeginInvoke((AsyncCallback) null, (object) null);
+      // Reconnects after the dialog closes so the port chosen there is used, queued on the form's
+      // own thread as at load.
+      this.BeginInvoke(new frmModeDNC.TaskDelegate(this.TryConnectMachine));
     }
 
     private void btnMachinePersonality_Click(object sender, EventArgs e)

@@ -280,11 +280,21 @@ namespace welnelio
 				psi.WindowStyle = ProcessWindowStyle.Maximized;
 				// need the " "  because of spaces in path name..."C:\Program Files\PRITATRA\Editor.exe"  c:\spaces file name.nc
 				psi.Arguments = string.Format(@"""{0}""", m_strFullPath);
-				Process p = Process.Start(psi);
-				// Blocks this thread until the editor exits, so the form reappears only after
-				// editing ends.
-				p.WaitForInputIdle();
-				p.WaitForExit();
+				// An editor that cannot be started is reported, and the form is shown again below.
+				try
+				{
+					using (Process p = Process.Start(psi))
+					{
+						// Blocks this thread until the editor exits, so the form reappears only after
+						// editing ends.
+						p.WaitForInputIdle();
+						p.WaitForExit();
+					}
+				}
+				catch (Exception exc)
+				{
+					MessageBox.Show(exc.Message, "NC Editor Not Started", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
 			this.BringToFront();
 			this.Show();

@@ -130,6 +130,47 @@ namespace welnelio.Tests
 		}
 
 		[Fact]
+		public void EditFileWithAMissingEditorShowsItsErrorAndTheFileListAgain()
+		{
+			Folder("*.nc", "a.nc", Square);
+			List<string> boxes = Ui.AnswerBoxes();
+			using (Form owner = Ui.Owner())
+			using (frmShowNCFiles form = new frmShowNCFiles())
+			{
+				form.Show(owner);
+				Ui.OnWindow(f => f is frmSelectEditor, f =>
+				{
+					Ui.Get<TextBox>(f, "txtEditorPath").Text = Path.Combine(Path.GetTempPath(), "no-such-editor");
+					Ui.Call(f, "btnOK_Click");
+				});
+				Ui.Call(form, "btnEditFile_Click");
+				Assert.True(Ui.Until(() => boxes.Count > 0, 5000));
+				Assert.True(form.Visible);
+			}
+		}
+
+		[Fact]
+		public void ConnectingAtLoadAndAfterPortSettingsRunsOnTheFormsThread()
+		{
+			Folder("*.nc", "a.nc", Square);
+			using (new Device(Port, "table"))
+			using (Form owner = Ui.Owner())
+			using (frmModeDNC form = new frmModeDNC())
+			{
+				List<bool> onFormThread = new List<bool>();
+				Thread ui = Thread.CurrentThread;
+				Ui.Get<StatusBar>(form, "statusBar").TextChanged += delegate { onFormThread.Add(Thread.CurrentThread == ui); };
+				form.Show(owner);
+				Assert.True(Ui.Until(() => onFormThread.Count == 2, 10000));
+				Ui.OnWindow(f => f is frmCommPortSettings, f => f.Close());
+				Ui.Call(form, "btnAMCPortSettings_Click");
+				Assert.True(Ui.Until(() => onFormThread.Count == 4, 10000));
+				Assert.Equal(new[] { true, true, true, true }, onFormThread);
+				Assert.True(form.Text.StartsWith("Machine Name [ROUTER01]"), form.Text);
+			}
+		}
+
+		[Fact]
 		public void DncModeOnPullsTheFileTheTableSelectsAndDoubleClickReturns()
 		{
 			string dir = Folder("*.nc", "alpha.nc", Square, "beta.nc", Square + "G0 X5 Y5\nG1 Z-0.2\nG1 X6 Y6\nG0 Z0.5\n",
@@ -247,6 +288,43 @@ namespace welnelio.Tests
 				Ui.Call(form, "mnuCtxWELNELIO_Exit_Click");
 				Assert.StartsWith("Switch to AMC File Mode Warning|", boxes[1]);
 				Assert.True(table.WaitFor("got u", 5000));
+				Assert.True(form.Visible);
+			}
+		}
+
+		[Fact]
+		public void ARefusedDncOnReturnsFromTheTrayByDoubleClickOrExit()
+		{
+			Folder("*.nc", "square.nc", Square);
+			using (Device table = new Device(Port, "table refuse=U"))
+			using (Form owner = Ui.Owner())
+			using (frmModeDNC form = Open(owner))
+			{
+				DncOn(form, table, "got U");
+				Ui.Call(form, "ntfWELNELIO_DoubleClick");
+				Assert.True(table.WaitFor("got u", 5000));
+				Assert.True(form.Visible);
+				DncOn(form, table, "got U");
+				Ui.Call(form, "mnuCtxWELNELIO_Exit_Click");
+				Assert.True(form.Visible);
+				Assert.False(Ui.Get<NotifyIcon>(form, "ntfWELNELIO").Visible);
+			}
+		}
+
+		[Fact]
+		public void AnUnansweredDncOffIsReported()
+		{
+			Folder("*.nc", "square.nc", Square);
+			using (Device table = new Device(Port, "table mute=u"))
+			using (Form owner = Ui.Owner())
+			using (frmModeDNC form = Open(owner))
+			{
+				DncOn(form, table, "pulled");
+				Assert.True(Ui.Until(() => !Ui.Get<CDNC>(form, "m_DNC").DNCRunning, 5000));
+				List<string> boxes = Ui.AnswerBoxes();
+				Ui.Call(form, "ntfWELNELIO_DoubleClick");
+				Assert.True(Ui.Until(() => boxes.Count > 0, 5000));
+				Assert.Contains("Unable to communicate with Table", boxes[0]);
 				Assert.True(form.Visible);
 			}
 		}
