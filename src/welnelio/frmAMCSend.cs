@@ -421,10 +421,9 @@ namespace welnelio {
 			this.m_AInfo = new AssemblyInfo();
 			this.m_Registry = new CAXYZReg();
 			this.m_DSA = new CDSA();
-			// Connecting runs on a separate thread so the form can appear while ReadMachineParam
-			// talks to the port. TryConnectMachine sets control state from that thread.
-			System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(this.TryConnectMachine));
-			thread.Start();
+			// Connecting is queued on the form's own thread, so Load returns and the form appears
+			// before ReadMachineParam talks to the port; TryConnectMachine sets control state there.
+			this.BeginInvoke(new frmAMCSend.TaskDelegate(this.TryConnectMachine));
 		}
 
 		private void btnMachinePersonality_Click(object sender, System.EventArgs e)
@@ -506,9 +505,9 @@ namespace welnelio {
 		private void btnAMCPortSettings_Click(object sender, System.EventArgs e)
 		{
 			new frmCommPortSettings(this.m_AMC).ShowDialog(this);
-			// Reconnects after the dialog closes so the port chosen there is used, without blocking
-			// the form.
-			new frmAMCSend.TaskDelegate(this.TryConnectMachine).BeginInvoke(null, null);
+			// Reconnects after the dialog closes so the port chosen there is used, queued on the
+			// form's own thread as the send is.
+			this.BeginInvoke(new frmAMCSend.TaskDelegate(this.TryConnectMachine));
 		}
 
 		private void btnAMCSendFile_Click(object sender, System.EventArgs e)
@@ -539,6 +538,7 @@ namespace welnelio {
 			frmViewDSA viewDsaForm = new frmViewDSA(this.m_strFullPath, this.m_AMC, this.m_DSA);
 			this.Hide();
 			viewDsaForm.ShowDialog(this);
+			viewDsaForm.Dispose();
 			this.BringToFront();
 			this.Show();
 		}

@@ -21,7 +21,8 @@ namespace welnelio
 		private System.ComponentModel.Container components;
 
 		/// <summary>
-		/// m_AMC stays null here, yet Load always calls TryConnectMachine, which dereferences it.
+		/// Opened without an AMC object (Port Settings of the main, Monitor, ATC ModBus and
+		/// Subconsole windows) it makes its own, which Load's TryConnectMachine uses.
 		/// </summary>
 		public frmCommPortSettings()
 		{

@@ -276,11 +276,9 @@ namespace welnelio
 			nTemp = m_MDIMode.GetPortNumber(m_AInfo.Title);
 			this.textPortNumber.Text = nTemp.ToString();
 			
-			// Create a new thread that connects the machine.
-			Thread thdConnect = new Thread(new ThreadStart(TryConnectMachine));
-			// The connection runs on its own thread so Load returns without waiting for the
-			// machine.
-			thdConnect.Start(); 
+			// The connection is queued on the form's own thread, so Load returns and the form
+			// appears before the machine is asked; the title and status bar are set on that thread.
+			this.BeginInvoke(new ThreadStart(TryConnectMachine));
 		}
 
 		private void btnHelp_Click(object sender, System.EventArgs e)
@@ -290,7 +288,7 @@ namespace welnelio
 
 		private void btnSend_Click(object sender, System.EventArgs e)
 		{
-			this.btnSendGCode.Enabled = false;
+			this.btnSend.Enabled = false;
 			// Both boxes are parsed with the current culture, so "12,5" or "12.5" is valid
 			// depending on locale settings.
 			m_MDIMode.SendMDIMove(Convert.ToDouble(textAbsX.Text), Convert.ToDouble(textAbsY.Text), 400.0, m_AInfo.Title);
@@ -305,18 +303,13 @@ namespace welnelio
 				// we can enable the "Send" Button.
 				Convert.ToDouble(textAbsX.Text);
 
-				// Anything other than the placeholder counts as entered, because the Y handler
-				// resets text that does not parse back to "AbsY".
-				if(String.Compare(textAbsY.Text, "AbsY") != 0)
-				{
-					this.btnSend.Enabled = true;
-				}
+				// Y must hold a number too; its placeholder does not parse.
+				Convert.ToDouble(textAbsY.Text);
+				this.btnSend.Enabled = true;
 			}
 			catch(Exception excp)
 			{
-				// The placeholder itself does not parse, so this reset never enables Send. An
-				// empty box also fails to parse and lands here.
-				textAbsX.Text = "AbsX";
+				// Text being typed ("-", an empty box) stays as it is; Send waits for a number.
 				this.btnSend.Enabled = false;
 			}
 		}
@@ -330,14 +323,11 @@ namespace welnelio
 				// we can enable the "Send" Button.
 				Convert.ToDouble(textAbsY.Text);
 
-				if(String.Compare(textAbsX.Text, "AbsX") != 0)
-				{
-					this.btnSend.Enabled = true;
-				}
+				Convert.ToDouble(textAbsX.Text);
+				this.btnSend.Enabled = true;
 			}
 			catch(Exception excp)
 			{
-				textAbsY.Text = "AbsY";
 				this.btnSend.Enabled = false;
 			}
 		}

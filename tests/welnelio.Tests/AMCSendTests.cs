@@ -32,7 +32,7 @@ namespace welnelio.Tests
 			new CAXYZReg().WriteRegistry(new AssemblyInfo().Title, "CommPort", port);
 			frmAMCSend form = new frmAMCSend();
 			form.Show(owner);
-			// The connecting thread sets the title, then enables the buttons again.
+			// The connect, queued on the form's thread, sets the title, then enables the buttons again.
 			Ui.Until(() => form.Text != "Send File - AMC Mode" && Ui.Get<Button>(form, "btnAMCSendReturn").Enabled, 10000);
 			return form;
 		}

@@ -165,11 +165,15 @@ namespace welnelio.Tests
 			using (frmICUTInterface form = Icut(owner, 7))
 			{
 				Assert.Equal("Machine[ROUTER01]  ID[1234]", form.Text);
-				Ui.Get<TextBox>(form, "textAbsX").Text = "10";
+				// X is typed key by key over its placeholder: a negative value starts with a lone "-".
+				TextBox x = Ui.Get<TextBox>(form, "textAbsX");
+				x.SelectAll();
+				foreach (char c in "-10")
+					x.SelectedText = c.ToString();
 				Ui.Get<TextBox>(form, "textAbsY").Text = "20.5";
 				Assert.True(Ui.Get<Button>(form, "btnSend").Enabled);
 				Ui.Call(form, "btnSend_Click");
-				Assert.Contains("mdi G1 X10.000 Y20.500 F400", table.Log);
+				Assert.Contains("mdi G1 X-10.000 Y20.500 F400", table.Log);
 
 				TextBox gcode = Ui.Get<TextBox>(form, "textGCODE");
 				Ui.Call(form, "textGCODE_Enter");
