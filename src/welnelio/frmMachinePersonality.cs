@@ -104,10 +104,14 @@ namespace welnelio
 	
 		/// <summary>
 		/// Row last clicked in lvPositionSettings, or the last row added by
-		/// lvPositionSettings_Load. The tool type combo and tblvTextBox write back into this row.
+		/// lvPositionSettings_Load. The tool type combo writes back into this row.
 		/// </summary>
 		private System.Windows.Forms.ListViewItem m_lvPositionSettingsItem;
 		private System.Windows.Forms.ListViewItem m_lvToolSettingsItem;
+		/// <summary>
+		/// Row of either list whose cell tblvTextBox was last opened over; the box writes back into it.
+		/// </summary>
+		private System.Windows.Forms.ListViewItem m_lvTextBoxItem;
 		
 		/// <summary>
 		/// Column found by the last MouseUp on either list view. Both lists share it, so a click in
@@ -1328,12 +1332,11 @@ namespace welnelio
 				{
 					string[] str = new string[4];
 					str[0]=string.Format("{0}",(i+1));
-					if(m_AMC.GetToolPosition(i)>0 || m_AMC.GetToolPosition(i)<4)
-					{
-						// GetToolPosition(i) must be 0 to 3 to index the four entries of
-						// m_strPositionToolType.
-						str[1]=string.Format("{0}",m_strPositionToolType[m_AMC.GetToolPosition(i)]);
-					}
+					// A stored position outside the four entries of m_strPositionToolType goes back
+					// to the first station, in m_AMC as well, as lvToolSettings_Reset does.
+					if(m_AMC.GetToolPosition(i)<0 || m_AMC.GetToolPosition(i)>3)
+						m_AMC.SetToolPosition(0,i);
+					str[1]=string.Format("{0}",m_strPositionToolType[m_AMC.GetToolPosition(i)]);
 					str[2]=string.Format("{0}",m_AMC.GetToolDescription(i));
 					double dDepth = m_AMC.GetToolBitDepth(i, m_AMC.dZCalib, GetScreenUnit());
 					str[3]=string.Format("{0:0.000}",dDepth);
@@ -1528,6 +1531,8 @@ namespace welnelio
 				m_AMC.SetToolPosition(k-1,i);
 				string strDesc = item.SubItems[2].Text;
 				m_AMC.SetToolDescription(strDesc,i);
+				// The tool tip is in the units shown, as dZCalib now is, so it is not scaled again.
+				m_AMC.SetToolBitDepth(Convert.ToDouble(item.SubItems[3].Text), i, m_AMC.dZCalib, 1);
 			}
 			
 			m_AMC.UpdateOSFlash(m_nPort, 1);	
@@ -1839,13 +1844,18 @@ namespace welnelio
 		}
 		private void UpdatePositionToolType()
 		{
+			// Typed text that is not one of the combo's tool types restores the cell's value.
+			if(cmbToolType.Items.IndexOf(cmbToolType.Text) < 0)
+			{
+				cmbToolType.Text = m_lvPositionSettingsItem.SubItems[m_nColumnClicked].Text;
+				return;
+			}
 			m_lvPositionSettingsItem.SubItems[m_nColumnClicked].Text = cmbToolType.Text;
 			int nPos = m_lvPositionSettingsItem.Index;
 			// Same mapping as btnMPUpdate_Click: the index in m_strToolType minus 1.
 			int nType = Convert.ToInt32(Array.IndexOf(m_strToolType,cmbToolType.Text))-1;
 			int k = nPos+1;
-			// Row index 1 with "Drill" gives "2-Drill". Typed text not in m_strToolType gives
-			// nType -2, and this index then throws.
+			// Row index 1 with "Drill" gives "2-Drill".
 			m_strPositionToolType[nPos]=string.Format("{0}-{1}",k,m_strToolType[nType+1]);
 			btnMPUpdate.Enabled = true;
 			Trace.WriteLine(string.Format("Position {0} Tool Type {1}",nPos,nType));
@@ -1867,21 +1877,24 @@ namespace welnelio
 			}
 		}
 		/// <summary>
-		/// Accepted numbers are written back with three decimals, so "1.5" becomes "1.500".
-		/// Rejected text restores the cell's value. The box is hidden either way.
+		/// A tool's description is kept as text, padded or cut to the 15 characters the table
+		/// holds. Other cells take numbers, written back with three decimals, so "1.5" becomes
+		/// "1.500". Rejected text restores the cell's value. The box is hidden either way.
 		/// </summary>
 		private void ValidateTexBox()
 		{
 			try
 			{
-				double dValue = Convert.ToDouble(tblvTextBox.Text);
-				m_lvPositionSettingsItem.SubItems[m_nColumnClicked].Text = string.Format("{0:0.000}",dValue);
+				string strText = tblvTextBox.Text.PadRight(15).Substring(0,15);
+				if(m_lvTextBoxItem.ListView != lvToolSettings || m_nColumnClicked != 2)
+					strText = string.Format("{0:0.000}",Convert.ToDouble(tblvTextBox.Text));
+				m_lvTextBoxItem.SubItems[m_nColumnClicked].Text = strText;
 				btnMPUpdate.Enabled = true;
 				tblvTextBox.Visible = false;			
 			}
 			catch(Exception)
 			{
-				tblvTextBox.Text = m_lvPositionSettingsItem.SubItems[m_nColumnClicked].Text;
+				tblvTextBox.Text = m_lvTextBoxItem.SubItems[m_nColumnClicked].Text;
 				tblvTextBox.Visible = false;			
 			}	
 		}
@@ -1899,7 +1912,7 @@ namespace welnelio
 					ValidateTexBox();
 					break;
 				case 27: // esc
-					tblvTextBox.Text = m_lvPositionSettingsItem.SubItems[m_nColumnClicked].Text;
+					tblvTextBox.Text = m_lvTextBoxItem.SubItems[m_nColumnClicked].Text;
 					tblvTextBox.Visible = false;
 					break;
 			}
@@ -2036,6 +2049,7 @@ namespace welnelio
                                 }
 
                                 tblvTextBox.Bounds = rw;
+                                m_lvTextBoxItem = m_lvPositionSettingsItem;
                                 tblvTextBox.Text = m_lvPositionSettingsItem.SubItems[m_nColumnClicked].Text;
                                 tblvTextBox.Visible = true;
                                 tblvTextBox.BringToFront();
@@ -2241,6 +2255,7 @@ namespace welnelio
 							}
 
 							tblvTextBox.Bounds = rw;
+							m_lvTextBoxItem = m_lvToolSettingsItem;
 							tblvTextBox.Text = m_lvToolSettingsItem.SubItems[m_nColumnClicked].Text;
 							tblvTextBox.Visible = true;
 							tblvTextBox.BringToFront();

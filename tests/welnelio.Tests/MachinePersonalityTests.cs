@@ -108,6 +108,13 @@ namespace welnelio.Tests
 					Assert.True(positions.Visible);
 					positions.SelectedIndex = 2;
 					Ui.Call(form, "cmbToolPosSettings_Leave");
+					TextBox cell = Ui.Get<TextBox>(form, "tblvTextBox");
+					Click(form, "lvToolSettings", 5, 2);
+					cell.Text = "Router bit";
+					Ui.Call(form, "tblvTextBox_KeyPress", cell, new KeyPressEventArgs('\r'));
+					Click(form, "lvToolSettings", 5, 3);
+					cell.Text = "2.4";
+					Ui.Call(form, "tblvTextBox_Leave");
 					edited = Shown(form);
 					var boxes = Ui.AnswerBoxes(DialogResult.Yes);
 					Ui.Call(form, "btnMPUpdate_Click");
@@ -116,7 +123,8 @@ namespace welnelio.Tests
 				Assert.Contains("tool info written", table.Log);
 				Assert.Contains("machine parameters written", table.Log);
 				string expected = Held.Replace("|50.000|50.000|", "|50.000|25.000|").Replace("800.000", "625.000")
-					.Replace("\n2;Plasma;", "\n2;Engraver;").Replace("2-Plasma", "2-Engraver").Replace("\n5;1-Drill;", "\n5;3-Air Tool;");
+					.Replace("\n2;Plasma;", "\n2;Engraver;").Replace("2-Plasma", "2-Engraver").Replace("\n5;1-Drill;", "\n5;3-Air Tool;")
+					.Replace("Tool 6         ;1.600;", "Router bit     ;2.400;");
 				Assert.Equal(expected, edited);
 				Assert.Contains("Tool 4         00000002 00000005 ", table.Log);
 				using (frmMachinePersonality form = new frmMachinePersonality(7, amc))
@@ -200,6 +208,12 @@ namespace welnelio.Tests
 					Assert.Equal("50.000", calibration.Text);
 					Shown(form);
 					ListView stations = Ui.Get<ListView>(form, "lvPositionSettings");
+					ComboBox type = Ui.Get<ComboBox>(form, "cmbToolType");
+					Click(form, "lvPositionSettings", 1, 1);
+					type.Text = "Lathe";
+					Ui.Call(form, "cmbToolType_KeyPress", type, new KeyPressEventArgs('\r'));
+					Assert.False(type.Visible);
+					Assert.Equal("Plasma", stations.Items[1].SubItems[1].Text);
 					TextBox cell = Ui.Get<TextBox>(form, "tblvTextBox");
 					Click(form, "lvPositionSettings", 1, 2);
 					Assert.True(cell.Visible);
@@ -221,10 +235,14 @@ namespace welnelio.Tests
 			using (new Device(7, "table"))
 			using (Form owner = Ui.Owner())
 			{
-				Rs232_AMC amc;
-				using (frmMachinePersonality form = Open(owner, out amc))
+				// As the table may report it at the start, and later while the form is open.
+				Rs232_AMC amc = new Rs232_AMC();
+				amc.ReadMachineParam(7);
+				amc.SetToolPosition(9, 4);
+				using (frmMachinePersonality form = new frmMachinePersonality(7, amc))
 				{
-					Shown(form);
+					form.Show(owner);
+					Assert.Equal(Held, Shown(form));
 					amc.SetToolPosition(9, 4);
 					CheckBox multiple = Ui.Get<CheckBox>(form, "chkboxMultipleTools");
 					multiple.Checked = false;
