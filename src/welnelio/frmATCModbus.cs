@@ -401,6 +401,7 @@ namespace welnelio
 		{
 			frmCommPortSettings PortClosed = new frmCommPortSettings();
 			PortClosed.ShowDialog(this);
+			PortClosed.Dispose();
 		}
 		#endregion
 		#region load
@@ -484,6 +485,7 @@ namespace welnelio
 			catch (Exception)
 			{
 				MessageBox.Show("Unable to communicate...");
+				m_Rs232MODBUS.Close();
 			}
 			finally
 			{

@@ -8,7 +8,8 @@ namespace welnelio
 {
     /// <summary>
     /// Service form for the inverter and tool changer. Each action opens the serial port on
-    /// m_nPort, runs its requests, and closes the port again.
+    /// m_nPort, runs its requests, and closes the port again; Monitor leaves it open and read
+    /// until the window closes or another action closes it.
     /// </summary>
     public class frmModeModBus : System.Windows.Forms.Form
     {
@@ -408,6 +409,7 @@ namespace welnelio
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "ModBus";
             this.Load += new System.EventHandler(this.frmModeModBus_Load);
+            this.Closed += new System.EventHandler(this.frmModeModBus_Closed);
             this.tabControl1.ResumeLayout(false);
             this.tabATC.ResumeLayout(false);
             this.tabInverter.ResumeLayout(false);
@@ -460,24 +462,24 @@ namespace welnelio
                 m_ModBus = new elretix.CModBus(m_Rs232MODBUS);
                 m_Rs232MODBUS.Close();
                 m_Rs232MODBUS.OpenModBus(m_nPort);
-                // With a 5 ms interval, ticks are only dispatched while DoEvents runs below, since
-                // Sleep holds the UI thread for the 200 ms before it.
+                // The timer keeps the port read every 5 ms until the window closes
+                // (frmModeModBus_Closed), which stops it and closes the port.
                 tmrReadCommPort.Interval = 5;
                 tmrReadCommPort.Enabled = true;
                 System.Threading.Thread.Sleep(200); //Use Delay to stop thrashing
                 System.Windows.Forms.Application.DoEvents();
-                m_Rs232MODBUS.Close();
             }
             catch (Exception)
             {
                 MessageBox.Show("Unable to communicate with Modem");
-            }
-            finally
-            {
-                // Runs on success and failure alike, so the timer never stays enabled after this
-                // handler returns.
                 tmrReadCommPort.Enabled = false;
             }
+        }
+
+        private void frmModeModBus_Closed(System.Object sender, System.EventArgs e)
+        {
+            tmrReadCommPort.Enabled = false;
+            m_Rs232MODBUS.Close();
         }
 
         /// <summary>
@@ -543,7 +545,8 @@ namespace welnelio
         {
             m_Rs232MODBUS.OpenModBus(m_nPort);
             byte bDevAddr = Convert.ToByte(txtDevAddr.Text);
-            InitInverter(bDevAddr);
+            if (!InitInverter(bDevAddr))
+                MessageBox.Show("Inverter did not initialize!!", "ModBus Comm Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             m_Rs232MODBUS.Close();
         }
 
@@ -843,13 +846,14 @@ namespace welnelio
 
         private void btnOpenJaw_Click(object sender, EventArgs e)
         {
+            // Uses the ATC address box, not the inverter address. It is read before the port
+            // opens, so text that is no address throws with the port still closed.
+            byte bDevAddr = Convert.ToByte(txtATCDeviceAddress.Text);
             m_Rs232MODBUS.OpenModBus(m_nPort);
 
             ushort[] arrRegInputs;
             byte[] bRequest;
             byte[] bResponse;
-            // Uses the ATC address box, not the inverter address.
-            byte bDevAddr = Convert.ToByte(txtATCDeviceAddress.Text);
             arrRegInputs = new ushort[14];
             arrRegInputs.Initialize();
             bResponse = new byte[256];
@@ -864,12 +868,12 @@ namespace welnelio
 
         private void btnCloseJaw_Click(object sender, EventArgs e)
         {
+            byte bDevAddr = Convert.ToByte(txtATCDeviceAddress.Text);
             m_Rs232MODBUS.OpenModBus(m_nPort);
 
             ushort[] arrRegInputs;
             byte[] bRequest;
             byte[] bResponse;
-            byte bDevAddr = Convert.ToByte(txtATCDeviceAddress.Text);
             arrRegInputs = new ushort[14];
             arrRegInputs.Initialize();
             bResponse = new byte[256];
@@ -885,12 +889,12 @@ namespace welnelio
 
         private void btnCheckToolEngaged_Click(object sender, EventArgs e)
         {
+            byte bDevAddr = Convert.ToByte(txtATCDeviceAddress.Text);
             m_Rs232MODBUS.OpenModBus(m_nPort);
 
             byte[] bResponse;
             ushort[] arrRegInputs;
             
-            byte bDevAddr = Convert.ToByte(txtATCDeviceAddress.Text);
             arrRegInputs = new ushort[14];
             arrRegInputs.Initialize();
             bResponse = new byte[256];

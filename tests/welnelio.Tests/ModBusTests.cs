@@ -88,6 +88,9 @@ namespace welnelio.Tests
 				Ui.Call(form, "btnCheckToolEngaged_Click");
 				Assert.EndsWith("tool changer: tool engaged 1\ntool changer: jaws closed\n"
 					+ "got 110300000002C69B\nread 0: 65535 1\n", atc.Log);
+				Ui.Get<TextBox>(form, "txtATCDeviceAddress").Text = "";
+				Assert.Throws<FormatException>(() => Ui.Call(form, "btnOpenJaw_Click"));
+				Assert.Null(Ui.Get<object>(Ui.Get<Rs232_MODBUS>(form, "m_Rs232MODBUS"), "m_Port"));
 			}
 		}
 
@@ -107,6 +110,12 @@ namespace welnelio.Tests
 					Ui.Call(form, "btnModeBusMonitor_Click");
 					listener.Flush();
 					Assert.Contains("[01][10][00][00][00][03][06][00][00][00][00][00][00][E6][80]", trace.ToString());
+					// The table repeats its unanswered request each second, and the monitor goes on reading it.
+					int read = trace.ToString().Length;
+					Assert.True(Ui.Until(() => { listener.Flush(); return trace.ToString().IndexOf("[01][10]", read) >= 0; }, 3000));
+					Ui.Call(form, "btnModBusExit_Click");
+					Assert.False(Ui.Get<Timer>(form, "tmrReadCommPort").Enabled);
+					Assert.Null(Ui.Get<object>(Ui.Get<Rs232_MODBUS>(form, "m_Rs232MODBUS"), "m_Port"));
 				}
 			}
 			finally
