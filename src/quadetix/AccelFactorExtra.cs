@@ -23,6 +23,7 @@ namespace quadetix
 			}
 			set 
 			{
+				value = value.Replace(" ", "");
 				this.nSeekSensorAccel = (int)UInt32.Parse(value.Substring(0,8),System.Globalization.NumberStyles.HexNumber);
 				this.nPlungeAccel = (int)UInt32.Parse(value.Substring(8,8),System.Globalization.NumberStyles.HexNumber);
 			}

@@ -33,15 +33,15 @@ namespace quadetix
 				return s;
 			}
 
-			// Reads contiguous 8-digit fields at offsets 0 and 8, so at least 16 characters are
-			// needed. HexNumber allows leading and trailing white space, and the unsigned parse
-			// followed by the cast keeps all 32 bits.
+			// Reads 8-digit fields at offsets 0 and 8 once the spaces are dropped, so at least 16
+			// digits are needed. The unsigned parse followed by the cast keeps all 32 bits.
 			set
 			{
 				//  We will convert the datum from the serial port into the members, value is 
 				// assumed to be one line with single space delimiters starting at the beginning
 
-				// Read the data from the datum as it comes in
+				// Read the data from the datum as it comes in, packed or spaced
+				value = value.Replace(" ", "");
 				nLinear =  (int)UInt32.Parse(value.Substring(0, 8), System.Globalization.NumberStyles.HexNumber);
 				nCentripetal =  (int)UInt32.Parse(value.Substring(8, 8), System.Globalization.NumberStyles.HexNumber);
 			}
@@ -67,13 +67,15 @@ namespace quadetix
 
 		public string Value
 		{
-			// Needs at least 24 characters, since fields are read at offsets 0, 8 and 16.
+			// Needs at least 24 digits, since fields are read at offsets 0, 8 and 16 once the spaces
+			// are dropped.
 			set
 			{
 				//  We will convert the datum from the serial port into the members, value is 
 				// assumed to be one line with single space delimiters starting at the beginning
 
-				// Read the data from the datum as it comes in
+				// Read the data from the datum as it comes in, packed or spaced
+				value = value.Replace(" ", "");
 				this.nx   = (int)UInt32.Parse(value.Substring(0, 8), System.Globalization.NumberStyles.HexNumber);
 				this.ny = (int)UInt32.Parse(value.Substring(8, 8), System.Globalization.NumberStyles.HexNumber);
 				this.nz   = (int)UInt32.Parse(value.Substring(16, 8), System.Globalization.NumberStyles.HexNumber);
@@ -112,7 +114,8 @@ namespace quadetix
 				//  We will convert the datum from the serial port into the members, value is 
 				// assumed to be one line with single space delimiters starting at the beginning
 
-				// Read the data from the datum as it comes in
+				// Read the data from the datum as it comes in, packed or spaced
+				value = value.Replace(" ", "");
 				this.nx   = (int)UInt32.Parse(value.Substring(0, 8), System.Globalization.NumberStyles.HexNumber);
 				this.ny = (int)UInt32.Parse(value.Substring(8, 8), System.Globalization.NumberStyles.HexNumber);
 				this.nz   = (int)UInt32.Parse(value.Substring(16, 8), System.Globalization.NumberStyles.HexNumber);	
@@ -144,7 +147,8 @@ namespace quadetix
 		}
 
 		/// <summary>
-		/// Reads 8-digit fields at offsets 0 and 8, so at least 16 characters are needed.
+		/// Reads 8-digit fields at offsets 0 and 8 once the spaces are dropped, so at least 16
+		/// digits are needed.
 		/// </summary>
 		public string Value
 		{
@@ -153,7 +157,8 @@ namespace quadetix
 				//  We will convert the datum from the serial port into the members, value is 
 				// assumed to be one line with single space delimiters starting at the beginning
 
-				// Read the data from the datum as it comes in
+				// Read the data from the datum as it comes in, packed or spaced
+				value = value.Replace(" ", "");
 				this.nCorner   = (int)UInt32.Parse(value.Substring(0, 8), System.Globalization.NumberStyles.HexNumber);
 				this.nStart = (int)UInt32.Parse(value.Substring(8, 8), System.Globalization.NumberStyles.HexNumber);
 			}
@@ -182,7 +187,8 @@ namespace quadetix
 		}
 
 		/// <summary>
-		/// Reads 8-digit fields at offsets 0 and 8, so at least 16 characters are needed.
+		/// Reads 8-digit fields at offsets 0 and 8 once the spaces are dropped, so at least 16
+		/// digits are needed.
 		/// </summary>
 		public string Value
 		{
@@ -191,7 +197,8 @@ namespace quadetix
 				//  We will convert the datum from the serial port into the members, value is 
 				// assumed to be one line with single space delimiters starting at the beginning
 
-				// Read the data from the datum as it comes in
+				// Read the data from the datum as it comes in, packed or spaced
+				value = value.Replace(" ", "");
 				this.nIntRate   = (int)UInt32.Parse(value.Substring(0, 8), System.Globalization.NumberStyles.HexNumber);
 				this.nVSpeed = (int)UInt32.Parse(value.Substring(8, 8), System.Globalization.NumberStyles.HexNumber);
 			}
@@ -223,7 +230,8 @@ namespace quadetix
 		}
 
 		/// <summary>
-		/// Reads 8-digit fields at offsets 0, 8 and 16, so at least 24 characters are needed.
+		/// Reads 8-digit fields at offsets 0, 8 and 16 once the spaces are dropped, so at least 24
+		/// digits are needed.
 		/// </summary>
 		public string Value
 		{
@@ -232,7 +240,8 @@ namespace quadetix
 				//  We will convert the datum from the serial port into the members, value is 
 				// assumed to be one line with single space delimiters starting at the beginning
 
-				// Read the data from the datum as it comes in
+				// Read the data from the datum as it comes in, packed or spaced
+				value = value.Replace(" ", "");
 				this.nx   = (int)UInt32.Parse(value.Substring(0, 8), System.Globalization.NumberStyles.HexNumber);
 				this.ny = (int)UInt32.Parse(value.Substring(8, 8), System.Globalization.NumberStyles.HexNumber);
 				this.nz   = (int)UInt32.Parse(value.Substring(16, 8), System.Globalization.NumberStyles.HexNumber);
@@ -274,15 +283,17 @@ namespace quadetix
 
 		public string Value
 		{
-			// Reads five 8-digit fields at offsets 0 through 32, so at least 40 characters are
-			// needed. The getter writes 45, nine per field including the trailing space.
+			// Reads five 8-digit fields at offsets 0 through 32 once the spaces are dropped, so at
+			// least 40 digits are needed. The getter writes 45, nine per field including the
+			// trailing space.
 			set
 			{
 				//  We will convert the datum from the serial port into the members, value is 
 				// assumed to be one line with single space delimiters starting at the beginning
 				// get the 5 values from the line
 
-				// Read the data from the datum as it comes in
+				// Read the data from the datum as it comes in, packed or spaced
+				value = value.Replace(" ", "");
 				this.nUnits   = (int)UInt32.Parse(value.Substring(0, 8), System.Globalization.NumberStyles.HexNumber);
 				this.nArcError = (int)UInt32.Parse(value.Substring(8, 8), System.Globalization.NumberStyles.HexNumber);
 				this.nConfigVer   = (int)UInt32.Parse(value.Substring(16, 8), System.Globalization.NumberStyles.HexNumber);

@@ -15,6 +15,7 @@ namespace quadetix
 		{
 			arrayPosition = new ArrayList();
 			nMaxPosition = 4;
+			this.Value = new string('0', 32 * nMaxPosition);
 
 		}
 		public string Value
@@ -41,6 +42,7 @@ namespace quadetix
 			set 
 			{
 				int pos = 0;
+				value = value.Replace(" ", "");
 				this.arrayPosition.Clear();
 				Position lpos;
 				int index1 = 0;

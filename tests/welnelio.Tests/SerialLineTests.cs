@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using garnobex;
 using pritatra_registry;
+using quadetix;
 using Xunit;
 
 namespace welnelio.Tests
@@ -75,6 +77,33 @@ namespace welnelio.Tests
 				Assert.Equal(4, amc.nToolType);
 				Assert.Equal(6350, amc.nPosYOffSet);
 				Assert.Equal(3, amc.GetToolPosition(15));
+			}
+		}
+
+		[Fact]
+		public void MachinePartsReadBackTheSpacedLineTheirGetterWrites()
+		{
+			PositionSettings positions = new PositionSettings();
+			positions.SetToolType(3, 1);
+			positions.SetXOffset(0x2EEF, 2);
+			positions.SetYOffset(0x18CF, 3);
+			object[] parts = {
+				new AccelFactor { nLinear = 0x21, nCentripetal = 0x14F },
+				new Calibration { nx = 0x32214F, ny = -0x32214F, nz = 0x4EBD7F },
+				new Origin { nx = 0x4F6, ny = 0x7DF, nz = 0x1F },
+				new Pause { nCorner = 0x2F, nStart = 0x3F },
+				new Speed { nIntRate = 0x22, nVSpeed = 0x31F },
+				new TableSize { nx = 0x254DF, ny = 0x12A6F, nz = 0xFA0F },
+				new UnitsAndResolution { nUnits = 2, nArcError = 0x1F, nConfigVer = 0x38F, nMinLength = 0x2F, nDriverType = 3 },
+				new AccelFactorExtra { nSeekSensorAccel = 0x1F, nPlungeAccel = 0x5DF },
+				positions };
+			foreach (object part in parts)
+			{
+				PropertyInfo value = part.GetType().GetProperty("Value");
+				string line = (string)value.GetValue(part);
+				object copy = Activator.CreateInstance(part.GetType());
+				value.SetValue(copy, line);
+				Assert.Equal(line, (string)value.GetValue(copy));
 			}
 		}
 
