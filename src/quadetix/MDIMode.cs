@@ -67,10 +67,11 @@ namespace quadetix
 				case (int)Plot_Move.GCODE_PLOT_3D_MOVE:
 				{
 						strPVTData = "M";
-						// Casting a negative product to uint wraps it to the two's-complement
-						// value, so negative moves are still sent as eight hex digits.
-						strPVTData += GetStrDWordHex((uint)(m_AMC.dXCalib * cplotTest.m_lfX));
-						strPVTData += GetStrDWordHex((uint)(m_AMC.dYCalib * cplotTest.m_lfY));
+						// Casting the product to long and then to uint wraps a negative one to
+						// the two's-complement value, so negative moves are still sent as eight
+						// hex digits.
+						strPVTData += GetStrDWordHex((uint)(long)(m_AMC.dXCalib * cplotTest.m_lfX));
+						strPVTData += GetStrDWordHex((uint)(long)(m_AMC.dYCalib * cplotTest.m_lfY));
 						// Feed is capped at the machine feed rate, then scaled to thousandths: a
 						// speed of half the machine rate gives 500.
 						if (cplotTest.m_lfSpeed < m_AMC.dFeedRate)
@@ -104,8 +105,8 @@ namespace quadetix
 		{
 			string strPVTData = "M";
 
-			strPVTData += GetStrDWordHex((uint)(m_AMC.dXCalib * dXMove));
-			strPVTData += GetStrDWordHex((uint)(m_AMC.dYCalib * dYMove));
+			strPVTData += GetStrDWordHex((uint)(long)(m_AMC.dXCalib * dXMove));
+			strPVTData += GetStrDWordHex((uint)(long)(m_AMC.dYCalib * dYMove));
 			// A fixed 1000 means full feed rate.
 			strPVTData += GetStrDWordHex(1000);
 			return strPVTData;
@@ -176,9 +177,9 @@ namespace quadetix
 
 		public string SendMDIMove(double dAbsX, double dAbsY, double dSpeed, string strAppTitle)
 		{
-			// Coordinates use three decimals and feed uses none, formatted with the current
-			// culture.
-			string strGCode = string.Format("G1 X{0:0.000} Y{1:0.000} F{2:0}", dAbsX, dAbsY, dSpeed);
+			// Coordinates use three decimals and feed uses none, with a point for the decimals
+			// whatever the culture, as the controller reads them.
+			string strGCode = string.Format(System.Globalization.CultureInfo.InvariantCulture, "G1 X{0:0.000} Y{1:0.000} F{2:0}", dAbsX, dAbsY, dSpeed);
 			return SendGCode(strGCode, strAppTitle);
 		}
 
@@ -215,17 +216,21 @@ namespace quadetix
 			dsaWriteFile.WriteFile(m_DSA, 
 				null, 
 				null);
-			// The port is opened only for the send and closed afterwards, so a failed send leaves
-			// it open.
+			// The port is opened only for the send and closed afterwards, also when the send fails.
 			m_AMC.OpenAMC(this.GetPortNumber(strApplicationTitle));
-			m_AMC.SendDSAFile(
-				strAMCFile,
-				dsaWriteFile.GetTempFilename(),
-				false,
-				null,
-				null);
-
-			m_AMC.Close();
+			try
+			{
+				m_AMC.SendDSAFile(
+					strAMCFile,
+					dsaWriteFile.GetTempFilename(),
+					false,
+					null,
+					null);
+			}
+			finally
+			{
+				m_AMC.Close();
+			}
 		}
 	}
 }

@@ -222,10 +222,10 @@ namespace quadetix
 			double dFactor = 1.0 / dUnitScale;
 			//
 			string strParam;
-			strParam = GetStrDWordHex((UInt32)(dXCalib * dFactor * 65536.0 + 0.5 ) );
-			strParam = strParam + 	GetStrDWordHex((UInt32)(dYCalib * dFactor * 65536.0 + 0.5 ) );
+			strParam = GetStrDWordHex((UInt32)(long)(dXCalib * dFactor * 65536.0 + 0.5 ) );
+			strParam = strParam + 	GetStrDWordHex((UInt32)(long)(dYCalib * dFactor * 65536.0 + 0.5 ) );
 			//all calibrations using 16k form for now
-			strParam = strParam + 	GetStrDWordHex((UInt32)(dZCalib * dFactor * 16384.0 + 0.5 ) );
+			strParam = strParam + 	GetStrDWordHex((UInt32)(long)(dZCalib * dFactor * 16384.0 + 0.5 ) );
 			strParam = strParam + 	GetStrDWordHex((UInt32)(Math.Abs(dXCalib) * dXSize) );
 			strParam = strParam + 	GetStrDWordHex((UInt32)(Math.Abs(dYCalib) * dYSize) );
 			strParam = strParam + 	GetStrDWordHex((UInt32)(Math.Abs(dZCalib) * dZSize) );

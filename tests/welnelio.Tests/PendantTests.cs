@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -170,6 +171,18 @@ namespace welnelio.Tests
 				Assert.True(Ui.Get<Button>(form, "btnSend").Enabled);
 				Ui.Call(form, "btnSend_Click");
 				Assert.Contains("mdi G1 X10.000 Y20.500 F400", table.Log);
+				CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				try
+				{
+					Ui.Get<TextBox>(form, "textAbsY").Text = "-3,25";
+					Ui.Call(form, "btnSend_Click");
+				}
+				finally
+				{
+					Thread.CurrentThread.CurrentCulture = culture;
+				}
+				Assert.Contains("mdi G1 X10.000 Y-3.250 F400", table.Log);
 
 				TextBox gcode = Ui.Get<TextBox>(form, "textGCODE");
 				Ui.Call(form, "textGCODE_Enter");
