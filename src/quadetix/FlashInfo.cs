@@ -47,7 +47,7 @@ namespace quadetix
 					}
 					// Each field is 8 hex digits, starting at offsets 3, 12, 21 and 30 with one
 					// separator character between them.
-					if ( value.Length > 32 )
+					if ( value.Length > 37 )
 					{
 						uID = UInt32.Parse(value.Substring(3, 8), System.Globalization.NumberStyles.HexNumber);
 						uTimeOn = UInt32.Parse(value.Substring(12, 8), System.Globalization.NumberStyles.HexNumber);
