@@ -114,7 +114,7 @@ namespace elretix
 			int nEnd;
 			nEnd = strData.IndexOf(' ', nStart) - nStart;
 
-			return Convert.ToDouble (strData.Substring(nStart, nEnd));
+			return Convert.ToDouble (strData.Substring(nStart, nEnd), System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		void ProcessPositionData(string strData)

@@ -509,9 +509,8 @@ namespace galtarex {
             else {
                 int nArVerticesCnt = arVertices.Count;
                 // 70000 vertices give 3 pieces: 0 to 32767, 32767 to 65534 and 65534 to 70000. An
-                // exact multiple such as 65534 gives a final piece with start equal to end and no
-                // vertices.
-                int nSplitDsaShapeCnt = (int)(nArVerticesCnt/32767)+1;
+                // exact multiple such as 65534 gives 2 full pieces.
+                int nSplitDsaShapeCnt = (int)((nArVerticesCnt-1)/32767)+1;
 
                 for(int nSplitDsaShapeIndex=0;nSplitDsaShapeIndex<nSplitDsaShapeCnt;nSplitDsaShapeIndex++) {
                     int nStart = nSplitDsaShapeIndex*32767;

@@ -416,17 +416,15 @@ namespace galtarex
 		public void WaitForShapeHeader(int nShapeIndex)
 		{
 			// Wait here until number of shapes is greater than the current shape index
-			if((arShapes.Count) < nShapeIndex)
+			if((arShapes.Count) <= nShapeIndex)
 			{
 				do
 				{
 					System.Threading.Thread.Sleep(50);
 				}
-				while((arShapes.Count) < nShapeIndex);
+				while((arShapes.Count) <= nShapeIndex);
 			}
 		
-			// Needs Count greater than nShapeIndex, but the wait above stops once Count equals
-			// nShapeIndex, so this index can still be out of range.
 			CDSAShape dsaShape = (arShapes[nShapeIndex] as CDSAShape);
 			// Wait here until the current shape created, current shape complete
 			if(!dsaShape.HeaderComplete)
@@ -466,15 +464,14 @@ namespace galtarex
 		public void WaitForBlockReady(int nShapeIndex, int nBlockIndex)
 		{
 			CDSAShape dsaShape = (arShapes[nShapeIndex] as CDSAShape);
-			// As with the shape wait, this returns once Count reaches nBlockIndex, which is one
-			// block short of the block at that index.
-			if((dsaShape.arBlocks.Count) < nBlockIndex)
+			// As with the shape wait, this waits until the block at that index exists.
+			if((dsaShape.arBlocks.Count) <= nBlockIndex)
 			{
 				do
 				{
 					System.Threading.Thread.Sleep(50);
 				}
-				while((dsaShape.arBlocks.Count) < nBlockIndex);
+				while((dsaShape.arBlocks.Count) <= nBlockIndex);
 			}
 		}
 		public byte[] GetBlock(int nShapeIndex, int nBlockIndex)

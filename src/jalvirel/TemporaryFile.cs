@@ -119,7 +119,7 @@ namespace jalvirel
 
 			try
 			{
-				File.Delete(m_Filename);
+				File.Delete(GetMonitorFolder() + "/" + m_Filename);
 				m_Filename = "";
 			}
 			catch (System.Exception )

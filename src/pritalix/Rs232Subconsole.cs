@@ -62,8 +62,10 @@ namespace pritalix
 		{
 			if(SubconsoleCtrl.m_bUpdateDisplay == true)
 			{
-				WriteSubconsole(SubconsoleCtrl.m_strDisplay);
+				// Cleared before the text is read, so text set while it is written goes out on
+				// the next tick.
 				SubconsoleCtrl.m_bUpdateDisplay = false;
+				WriteSubconsole(SubconsoleCtrl.m_strDisplay);
 			}
 		}
 		

@@ -185,7 +185,8 @@ namespace pritalix
 				int nLength;
 				// Only the first 8 characters of the name are shown: "bracket_left.nc" shows as
 				// "bracket_".
-				String FNameFull = Path.GetFileNameWithoutExtension(m_arNCFiles[m_nIndex] as String);
+				// With no .nc files in the folder the name is empty.
+				String FNameFull = m_arNCFiles.Length == 0 ? "" : Path.GetFileNameWithoutExtension(m_arNCFiles[m_nIndex] as String);
 				nLength = FNameFull.Length;
 				if(nLength > 8)
 					nLength = 8;
@@ -197,7 +198,7 @@ namespace pritalix
 		{
 			get 
 			{
-				return m_arNCFiles[m_nIndex] as String;
+				return m_arNCFiles.Length == 0 ? null : m_arNCFiles[m_nIndex] as String;
 			}
 		}
 
@@ -208,6 +209,7 @@ namespace pritalix
 		public static int GetIntVal(String strDisplay, int nValue)
 		{
 			int Value;
+			int nTemp;
 			bool bFirst = true;
 			m_bUpdateDisplay = true;
 			Value = nValue;
@@ -252,10 +254,11 @@ namespace pritalix
 								Value = 0;
 								bFirst=false;
 							}
-							// Each digit is appended as text: 12 then '3' gives "123". Too many
-							// digits overflow Int32, and Convert.ToInt32 then throws.
+							// Each digit is appended as text: 12 then '3' gives "123". A digit that
+							// would overflow Int32 is ignored.
 							strTemp = string.Format("{0}{1:g}",Value, m_chPrevKey.ToString());
-							Value = Convert.ToInt32(strTemp);
+							if(int.TryParse(strTemp, out nTemp))
+								Value = nTemp;
 							break;
 						}
 
@@ -290,12 +293,15 @@ namespace pritalix
 		public static double GetDoubleVal(String strDisplay, double dValue)
 		{
 			int nWholeNumberVal=0;
-			int nFracNumberVal=0;
+			int nTemp;
+			String strFracNumberVal="";
+			String strSign="";
 			double Value;
 			bool bFirst = true;
 
 			// In this method the first MINUS after a digit switches entry to the fraction part, as
-			// a decimal point would. A second MINUS negates the whole part.
+			// a decimal point would. A second MINUS negates the value. The fraction is kept as
+			// its digits, so 1, MINUS, 0, 5 gives 1.05.
 			bool bMinus;	//when'-' char pressed first time
 			bool bGotNumber;	//when got Number char first time
 
@@ -336,22 +342,22 @@ namespace pritalix
 							
 							if(bFirst)
 							{
-								nFracNumberVal = 0;
+								strFracNumberVal = "";
 								nWholeNumberVal = 0;
 								bFirst = false;
 							}
 
 							if(bMinus)
 							{
-								strTemp = string.Format("{0:0}{1:g}",nFracNumberVal, m_chPrevKey.ToString());
-								nFracNumberVal = Convert.ToInt32(strTemp);
+								strFracNumberVal += m_chPrevKey;
 							}
 							else
 							{
 								strTemp = string.Format("{0:0}{1:g}",nWholeNumberVal, m_chPrevKey.ToString());
-								nWholeNumberVal = Convert.ToInt32(strTemp);
+								if(int.TryParse(strTemp, out nTemp))
+									nWholeNumberVal = nTemp;
 							}
-							Value = Convert.ToDouble(string.Format("{0:0}.{1:0}",nWholeNumberVal, nFracNumberVal));
+							Value = Convert.ToDouble(string.Format("{0}{1:0}.{2}",strSign, nWholeNumberVal, strFracNumberVal), System.Globalization.CultureInfo.InvariantCulture);
 							break;
 						}
 
@@ -362,8 +368,8 @@ namespace pritalix
 							{
 								if(bMinus)
 								{
-									nWholeNumberVal = -nWholeNumberVal;
-									Value = Convert.ToDouble(String.Format("{0:0}.{1:0}",nWholeNumberVal, nFracNumberVal));
+									strSign = strSign == "" ? "-" : "";
+									Value = Convert.ToDouble(String.Format("{0}{1:0}.{2}",strSign, nWholeNumberVal, strFracNumberVal), System.Globalization.CultureInfo.InvariantCulture);
 								}
 								else
 								{
@@ -402,6 +408,8 @@ namespace pritalix
 		/// </summary>
 		public void RunFile(string strFilePath)
 		{
+			if(strFilePath == null)
+				return;
 			string strTitle = new welnelio.AssemblyInfo().Title;
 			MDIMode mdiMode = new MDIMode();
 			mdiMode.TryConnectMachine(strTitle, null, null);
@@ -421,8 +429,10 @@ namespace pritalix
 		static unsafe SubconsoleCtrl()
 		{
 			// Unmanaged memory sized for one TrajectoryCtrl, shared by every instance, with
-			// nothing in this class ever releasing it.
+			// nothing in this class ever releasing it. AllocHGlobal leaves it uninitialised, so a
+			// new TrajectoryCtrl is stored in it.
 			m_TrajectoryCtrl = (TrajectoryCtrl*)Marshal.AllocHGlobal(sizeof(TrajectoryCtrl)).ToPointer();
+			*m_TrajectoryCtrl = new TrajectoryCtrl();
 			m_soh = (char)1;
 			m_stx = (char)2;
 			m_etx = (char)3;

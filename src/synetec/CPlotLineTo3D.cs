@@ -79,9 +79,8 @@ namespace synetec
 			// Returns 0 whenever the Z values match, whatever the plan distance.
 			if (i != 0d)
 			{
-				// Uses half the Z difference, so a horizontal distance of 5 and a Z difference of
-				// 10 give Atan2(5, 5) = π/4.
-				result = System.Math.Atan2(@as, i * 0.5d);
+				// A horizontal distance of 5 and a Z difference of 5 give Atan2(5, 5) = π/4.
+				result = System.Math.Atan2(@as, i);
 			}
 			
 			return result;

@@ -518,19 +518,20 @@ namespace synetec
 						else
 							lfAlpha = 1.0;
 
+						// As in mode 1 the start, from which the arc is expanded, goes one radius out.
 						Circle = new CPlotLineTo3D(EndArc);
 
 						if (Math.Abs(m_lfNormalZ) == 1.0)
 						{
-							EndArc.m_lfY  += m_lfRadius * lfAlpha;
+							Start.m_lfY  += m_lfRadius * lfAlpha;
 						}
 						else if (Math.Abs(m_lfNormalX) == 1.0)
 						{
-							EndArc.m_lfZ  += m_lfRadius * lfAlpha;
+							Start.m_lfZ  += m_lfRadius * lfAlpha;
 						}
 						else
 						{
-							EndArc.m_lfX  += m_lfRadius * lfAlpha;
+							Start.m_lfX  += m_lfRadius * lfAlpha;
 						}
 					} //	if (lfTemp < MACHINE_TOLERANCE)
 					else

@@ -208,6 +208,21 @@ namespace welnelio.Tests
 		}
 
 		[Fact]
+		public void WaitsForABlockAndAShapeReturnOnceTheyExist()
+		{
+			CDSA dsa = new CDSA();
+			CDSAShape shape = new CDSAShape(), next = new CDSAShape();
+			shape.HeaderComplete = next.HeaderComplete = true;
+			dsa.arShapes.Add(shape);
+			shape.arBlocks.Add(new byte[0]);
+			new Thread(() => { Thread.Sleep(200); shape.arBlocks.Add(new byte[0]); Thread.Sleep(200); dsa.arShapes.Add(next); }).Start();
+			dsa.WaitForBlockReady(0, 1);
+			Assert.Equal(2, shape.arBlocks.Count);
+			dsa.WaitForShapeHeader(1);
+			Assert.Equal(2, dsa.GetTotalShapes());
+		}
+
+		[Fact]
 		public void AnInvalidValueAnswersTheLoadWithTheFailureReplyAndTheCodesMessage()
 		{
 			Folder("*.nc", "bad.nc", "G0 X1 Y1\nG1 X1.2.3 Y1 F5\n");

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using garnobex;
 using pritatra_registry;
@@ -155,6 +157,21 @@ namespace welnelio.Tests
 				Assert.Same(owner.Icon, form.Icon);
 				Ui.Call(form, "btnModBusExit_Click");
 				Assert.False(form.Visible);
+			}
+		}
+
+		[Fact]
+		public void PositionValuesKeepTheirDotUnderACommaCulture()
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(1.5, (double)Ui.Call(new elretix.CModBus(new Rs232_MODBUS()), "GetValue", "X1.5 Y2.0 Z0.25 ", 'X'));
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
 			}
 		}
 

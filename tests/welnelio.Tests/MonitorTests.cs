@@ -90,6 +90,19 @@ namespace welnelio.Tests
 		}
 
 		[Fact]
+		public void DeleteTempFileDeletesTheSavedLog()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "monitor-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			TemporaryFile log = new TemporaryFile("Position", "X Y Z");
+			log.SetMonitorFolder(dir);
+			log.SaveData(new StringCollection());
+			log.DeleteTempFile();
+			Assert.Empty(Directory.GetFiles(dir));
+			Directory.Delete(dir);
+		}
+
+		[Fact]
 		public void MonitorWithNothingOnThePortSaysSo()
 		{
 			File.Delete("COM9");

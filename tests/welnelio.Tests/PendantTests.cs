@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -17,10 +18,11 @@ namespace welnelio.Tests
 
 		/// <summary>
 		/// Opens the pendant (frmSubconsole, Subconsole) on port 5, where the stand-in presses keys,
-		/// in a working folder holding part1.nc..part3.nc, with the table on port 6. check runs once
-		/// the keys are sent, with the names in the order the loop lists them.
+		/// in a working folder holding part1.nc..part3.nc (or the first files of them), with the
+		/// table on port 6. check runs once the keys are sent, with the names in the order the loop
+		/// lists them.
 		/// </summary>
-		static void Pendant(string keys, Action<Device, Device, string[]> check)
+		static void Pendant(string keys, Action<Device, Device, string[]> check, int files = 3)
 		{
 			string cwd = Environment.CurrentDirectory, root = Device.Root;
 			string folder = Path.Combine(Path.GetTempPath(), "pendant" + Guid.NewGuid().ToString("N"));
@@ -28,7 +30,7 @@ namespace welnelio.Tests
 			Environment.CurrentDirectory = folder;
 			try
 			{
-				for (int i = 1; i <= 3; i++)
+				for (int i = 1; i <= files; i++)
 					File.WriteAllText("part" + i + ".nc", "G0 X1 Y1\nG1 X2 Y" + i + " F100\n");
 				string[] names = Directory.GetFiles(folder, "*.nc");
 				for (int i = 0; i < names.Length; i++)
@@ -82,6 +84,16 @@ namespace welnelio.Tests
 		}
 
 		[Fact]
+		public void WithoutNcFilesTheLoopShowsNoNameAndStartRunsNothing()
+		{
+			Pendant("FGSG", (pendant, table, names) =>
+			{
+				Assert.Equal(new[] { "(T1)  0 Ready " }, Displays(pendant));
+				Assert.DoesNotContain("got W", table.Log);
+			}, 0);
+		}
+
+		[Fact]
 		public void StartRunsTheShownFileOnTheTable()
 		{
 			Pendant("FGSG", (pendant, table, names) =>
@@ -96,14 +108,14 @@ namespace welnelio.Tests
 		[Fact]
 		public void FunctionSixMovesTheHeadOnTheTable()
 		{
-			// X 1 MINUS 5 is 1.5 (the first MINUS after a digit is the point); Y 2; Z: MINUS before a
-			// digit does nothing, the second MINUS negates: -3.
-			Pendant("NG6GEG" + "1GHG5GEG" + "2GEG" + "HG3GHGHGEG", (pendant, table, names) =>
+			// X 1 MINUS 5 is 1.5 (the first MINUS after a digit is the point); Y 2 MINUS 0 5 is 2.05;
+			// Z: MINUS before a digit does nothing, the second MINUS negates: -0.5.
+			Pendant("NG6GEG" + "1GHG5GEG" + "2GHG0G5GEG" + "HG0GHG5GHGEG", (pendant, table, names) =>
 			{
 				Assert.True(Ui.Until(() => table.Log.Contains("mdi "), 30000));
-				Assert.Contains("mdi G0 X1.500 Y2.000 Z-3.000", table.Log);
+				Assert.Contains("mdi G0 X1.500 Y2.050 Z-0.500", table.Log);
 				Assert.Contains("Function 6 ", Displays(pendant));
-				Assert.Contains("Enter Z? -3.000 ", Displays(pendant));
+				Assert.Contains("Enter Z? -0.500 ", Displays(pendant));
 			});
 		}
 
@@ -111,16 +123,26 @@ namespace welnelio.Tests
 		public void FunctionOneEntersAnIntegerAndADecimal()
 		{
 			SubconsoleCtrl.TempInteger = 7;
-			// The first digit replaces the shown 7, the next is appended, MINUS negates; then 1.25.
-			Pendant("NG1GEG" + "2G5GHGEG" + "1GHG2G5GEG", (pendant, table, names) =>
+			// The first digit replaces the shown 7, the next is appended, MINUS negates; then 1.25,
+			// on a system whose decimal separator is a comma.
+			CultureInfo culture = CultureInfo.DefaultThreadCurrentCulture;
+			CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+			try
 			{
-				Assert.True(Ui.Until(() => SubconsoleCtrl.TempDouble == 1.25, 30000));
-				Assert.Equal(-25, SubconsoleCtrl.TempInteger);
-				List<string> shown = Displays(pendant);
-				int n = shown.IndexOf("Enter Integer? 7 ");
-				Assert.Equal(new[] { "Enter Integer? 2 ", "Enter Integer? 25 ", "Enter Integer? -25 " }, shown.GetRange(n + 1, 3));
-				Assert.Contains("Enter Double? 1.250 ", shown);
-			});
+				Pendant("NG1GEG" + "2G5GHGEG" + "1GHG2G5GEG", (pendant, table, names) =>
+				{
+					Assert.True(Ui.Until(() => SubconsoleCtrl.TempDouble == 1.25, 30000));
+					Assert.Equal(-25, SubconsoleCtrl.TempInteger);
+					List<string> shown = Displays(pendant);
+					int n = shown.IndexOf("Enter Integer? 7 ");
+					Assert.Equal(new[] { "Enter Integer? 2 ", "Enter Integer? 25 ", "Enter Integer? -25 " }, shown.GetRange(n + 1, 3));
+					Assert.Contains("Enter Double? 1,250 ", shown);
+				});
+			}
+			finally
+			{
+				CultureInfo.DefaultThreadCurrentCulture = culture;
+			}
 		}
 
 		/// <summary>Shows the ICUT window on the registry's port and waits for its connection.</summary>
