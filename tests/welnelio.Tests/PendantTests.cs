@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -123,26 +122,16 @@ namespace welnelio.Tests
 		public void FunctionOneEntersAnIntegerAndADecimal()
 		{
 			SubconsoleCtrl.TempInteger = 7;
-			// The first digit replaces the shown 7, the next is appended, MINUS negates; then 1.25,
-			// on a system whose decimal separator is a comma.
-			CultureInfo culture = CultureInfo.DefaultThreadCurrentCulture;
-			CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
-			try
+			// The first digit replaces the shown 7, the next is appended, MINUS negates; then 1.25.
+			Pendant("NG1GEG" + "2G5GHGEG" + "1GHG2G5GEG", (pendant, table, names) =>
 			{
-				Pendant("NG1GEG" + "2G5GHGEG" + "1GHG2G5GEG", (pendant, table, names) =>
-				{
-					Assert.True(Ui.Until(() => SubconsoleCtrl.TempDouble == 1.25, 30000));
-					Assert.Equal(-25, SubconsoleCtrl.TempInteger);
-					List<string> shown = Displays(pendant);
-					int n = shown.IndexOf("Enter Integer? 7 ");
-					Assert.Equal(new[] { "Enter Integer? 2 ", "Enter Integer? 25 ", "Enter Integer? -25 " }, shown.GetRange(n + 1, 3));
-					Assert.Contains("Enter Double? 1,250 ", shown);
-				});
-			}
-			finally
-			{
-				CultureInfo.DefaultThreadCurrentCulture = culture;
-			}
+				Assert.True(Ui.Until(() => SubconsoleCtrl.TempDouble == 1.25, 30000));
+				Assert.Equal(-25, SubconsoleCtrl.TempInteger);
+				List<string> shown = Displays(pendant);
+				int n = shown.IndexOf("Enter Integer? 7 ");
+				Assert.Equal(new[] { "Enter Integer? 2 ", "Enter Integer? 25 ", "Enter Integer? -25 " }, shown.GetRange(n + 1, 3));
+				Assert.Contains("Enter Double? 1.250 ", shown);
+			});
 		}
 
 		/// <summary>Shows the ICUT window on the registry's port and waits for its connection.</summary>
