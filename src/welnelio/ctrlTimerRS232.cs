@@ -131,9 +131,8 @@ namespace welnelio
 			var nEndPos = strData.IndexOf(' ', nStartPos+1);
 
 			var strValue = strData.Substring(nStartPos+1, nEndPos-(nStartPos+1));
-			// Uses the current culture, so a line like "X12.500 " parses as 12.5 only where '.' is
-			// the decimal separator.
-			return Convert.ToDouble(strValue);
+			// The table writes '.' as the decimal separator, whatever the PC's culture.
+			return Convert.ToDouble(strValue, System.Globalization.CultureInfo.InvariantCulture);
             }
 
 		double nPrevX = 0;
@@ -172,8 +171,9 @@ namespace welnelio
 		void ProcessICData(string strData)
 		{
 			// Appending to Text copies the whole box on every line, so the cost grows with monitor
-			// length.
-			m_txtMonitor.Text += strData + "\r\n";
+			// length. The main window's monitor has no box; its lines are still logged.
+			if (m_txtMonitor != null)
+				m_txtMonitor.Text += strData + "\r\n";
 			m_pscICFile.Add(strData);
 		}
 
@@ -182,7 +182,8 @@ namespace welnelio
 		void ProcessData(string strData)
 		{
 			Trace.WriteLine(strData);
-			m_txtMonitor.Text += strData + "\r\n";
+			if (m_txtMonitor != null)
+				m_txtMonitor.Text += strData + "\r\n";
 
             m_pscICFile.Add(strData);
 

@@ -582,18 +582,27 @@ namespace welnelio
 		}
 
 		/// <summary>
-		/// Runs on a worker thread started by LoadNCFile, yet it touches form controls directly; it
-		/// is also called on the UI thread when the text box is edited.
+		/// Converts the NC code in the text box, as loaded from the file or as edited, on the
+		/// form's own thread: LoadNCFile queues it there, and an edit of the box calls it.
 		/// </summary>
 		void ConvertNCCodeToDSA()
 		{
 			// Send stays disabled until conversion finishes, and is re-enabled only when a machine
 			// is connected.
 			btnSend.Enabled = false;
-			LoadNCFileToView(m_strPath);
+			// The conversion reads a file, so the box's text goes through a temporary one.
+			string strNCCode = System.IO.Path.GetTempFileName();
+			System.IO.File.WriteAllLines(strNCCode, rtxtNCCode.Lines);
 			m_DSA = new galtarex.CDSA();	
-			m_DSA.ConvertToDSA(m_strPath, m_AMC, m_CentAccel,
-				progressBar, statusBar);
+			try
+			{
+				m_DSA.ConvertToDSA(strNCCode, m_AMC, m_CentAccel,
+					progressBar, statusBar);
+			}
+			finally
+			{
+				System.IO.File.Delete(strNCCode);
+			}
 
 			if (IsMachineConnected())
 			{
@@ -603,23 +612,30 @@ namespace welnelio
 
 		void LoadNCFileToView(string strFullpath)
 		{
-			// The flag stops rtxtNCCode_TextChanged from starting a second conversion while the
-			// file text is being loaded into the box.
-			m_bFileLoading = true;
-			rtxtNCCode.Clear();
-			// If LoadFile throws, the stream is not closed and the loading flag stays set, which
-			// then blocks conversions on later edits.
 			System.IO.FileStream fsNCSouceCode = System.IO.File.OpenRead(strFullpath);
-			rtxtNCCode.LoadFile(fsNCSouceCode, System.Windows.Forms.RichTextBoxStreamType.PlainText);
-			fsNCSouceCode.Close();
-			m_bFileLoading = false;
+			// The flag stops rtxtNCCode_TextChanged from starting a second conversion while the
+			// file text is being loaded into the box; it is cleared and the stream closed even
+			// when LoadFile throws.
+			m_bFileLoading = true;
+			try
+			{
+				rtxtNCCode.Clear();
+				rtxtNCCode.LoadFile(fsNCSouceCode, System.Windows.Forms.RichTextBoxStreamType.PlainText);
+			}
+			finally
+			{
+				fsNCSouceCode.Close();
+				m_bFileLoading = false;
+			}
 		}
 
 		void LoadNCFile(string strFullpath)
 		{
 			btnSend.Enabled = false;
 			m_strPath = strFullpath;
-			new System.Threading.Thread(new System.Threading.ThreadStart(ConvertNCCodeToDSA)).Start();
+			LoadNCFileToView(m_strPath);
+			// The conversion sets the form's controls, so it is queued on the form's own thread.
+			this.BeginInvoke(new System.Windows.Forms.MethodInvoker(this.ConvertNCCodeToDSA));
 		}
 		
 
@@ -628,11 +644,17 @@ namespace welnelio
 			// The port is opened for this send only and closed afterwards; the DSA file is written
 			// to a temporary file first and that file is what gets uploaded.
 			m_AMC.OpenAMC(m_nPort);
-			string strAMCFileName = m_AMC.GetAMCFilename(strFullpath, m_bAutorun);
-			m_AMC.SendDSAFile(strAMCFileName, 
-				dsaFile.GetTempFilename(), 
-				false, progressBar, statusBar);
-			m_AMC.Close();
+			try
+			{
+				string strAMCFileName = m_AMC.GetAMCFilename(strFullpath, m_bAutorun);
+				m_AMC.SendDSAFile(strAMCFileName, 
+					dsaFile.GetTempFilename(), 
+					false, progressBar, statusBar);
+			}
+			finally
+			{
+				m_AMC.Close();
+			}
 		}
 
 		private void mnuOpenFile_Click(object sender, System.EventArgs e)
@@ -642,9 +664,17 @@ namespace welnelio
 
 		private void rtxtNCCode_TextChanged(object sender, System.EventArgs e)
 		{
-			if (!m_bFileLoading)
+			// An edit of an opened file is converted as it stands; text that does not parse yet,
+			// such as a value being typed, leaves Send disabled until it does.
+			if (!m_bFileLoading && m_strPath != null)
 			{
-				ConvertNCCodeToDSA();
+				try
+				{
+					ConvertNCCodeToDSA();
+				}
+				catch (Exception)
+				{
+				}
 			}
 		}
 
@@ -652,9 +682,15 @@ namespace welnelio
 		{
 			m_AMC.OpenAMC(m_nPort);
 			// Only the first character of the command box is sent as the command; an empty box
-			// throws here.
-			txtAMCResponse.Text = m_AMC.AMCCommand(txtAMCCommand.Text[0], txtAMCParam.Text);
-			m_AMC.Close();
+			// throws here, and the port is closed all the same.
+			try
+			{
+				txtAMCResponse.Text = m_AMC.AMCCommand(txtAMCCommand.Text[0], txtAMCParam.Text);
+			}
+			finally
+			{
+				m_AMC.Close();
+			}
 		}
 
 		private void btnSend_Click(object sender, System.EventArgs e)
@@ -759,6 +795,8 @@ namespace welnelio
 				{
 					btnStartDNC.Text = "Set DNC Off";
 					m_DNC = new CDNC(m_AMC);
+					// The timer's ticks go to the DNC handler, also after the port was monitored.
+					m_bMonitorOnly = false;
 					tmrReadCommPort.Interval = 100;
 					tmrReadCommPort.Enabled = true;
 
@@ -781,12 +819,19 @@ namespace welnelio
 			// switched.
 			tmrReadCommPort.Enabled = false;
 
-			// Lower-case 'u' confirms DNC off; with any other reply the button keeps its "Off"
-			// text, so IsDNCOn still reports on.
-			if (m_AMC.SetDNCMode(m_nPort, 0)[3] == 'u')
+			// Lower-case 'u' confirms DNC off; with any other reply, or a short one or none, the
+			// button keeps its "Off" text, so IsDNCOn still reports on.
+			try
 			{
-				btnStartDNC.Text = "Set DNC On";
-				m_AMC.Close();
+				if (m_AMC.SetDNCMode(m_nPort, 0)[3] == 'u')
+				{
+					btnStartDNC.Text = "Set DNC On";
+					m_AMC.Close();
+				}
+			}
+			catch (Exception)
+			{
+				System.Windows.Forms.MessageBox.Show("Unable to communicate with Table");
 			}
 		}
 
@@ -917,8 +962,9 @@ namespace welnelio
 				tmrReadShapeArray.Interval = 1000;
 				tmrReadShapeArray.Enabled = true;
 			}
-			catch (Exception)
+			catch (Exception exception)
 			{
+				System.Windows.Forms.MessageBox.Show(exception.Message);
 			}
 		}
 
@@ -1035,22 +1081,14 @@ namespace welnelio
 				// it open.
 				m_AMC.Close();
 				m_AMC.OpenAMC(m_nPort);
+				// The timer keeps reading the port, through the window's own message loop, until
+				// DNC mode takes it over or is switched off, or the window closes.
 				tmrReadCommPort.Interval = 100;
 				tmrReadCommPort.Enabled = true;
-
-				System.Threading.Thread.Sleep(200);
-				System.Windows.Forms.Application.DoEvents();
-				m_AMC.Close();
-
 			}
 			catch (Exception)
 			{
 				System.Windows.Forms.MessageBox.Show("Unable to communicate with Modem");
-			}
-			finally
-			{
-				// The timer is always stopped on leaving, so monitoring runs only during the 200
-				// ms wait and the DoEvents call above.
 				tmrReadCommPort.Enabled = false;
 			}
 		}

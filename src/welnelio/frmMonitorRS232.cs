@@ -205,6 +205,7 @@ namespace welnelio
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "frmMonitorRS232";
             this.Load += new System.EventHandler(this.frmMonitorRS232_Load);
+            this.Closed += new System.EventHandler(this.frmMonitorRS232_Closed);
             this.ResumeLayout(false);
 
         }
@@ -281,21 +282,15 @@ namespace welnelio
                 m_nPort = GetPortNumber();
                 m_AMC.OpenAMC(m_nPort);
 
-                // The timer stays enabled only for the pause and the DoEvents pass below; the
-                // finally block stops it and closes the port.
+                // The timer keeps reading the port, through the window's own message loop, until
+                // the window closes (Return or its close box), which stops it and closes the port;
+                // the next Monitor click starts afresh.
                 tmrReadCommPort.Enabled = true;
-
-                System.Threading.Thread.Sleep(200);
-                System.Windows.Forms.Application.DoEvents();
             }
 
             catch (Exception)
             {
                 MessageBox.Show("Unable to communicate with Modem");
-                m_AMC.Close();
-            }
-            finally
-            {
                 tmrReadCommPort.Enabled = false; // Stop monitor
                 m_AMC.Close();
             }
@@ -344,6 +339,13 @@ namespace welnelio
             // Stopping the timer before Close keeps a tick from running while the form closes.
             tmrReadCommPort.Enabled = false;
             Close();
+        }
+
+        private void frmMonitorRS232_Closed(object sender, System.EventArgs e)
+        {
+            // Monitoring ends with the window: the timer stops and the port is released.
+            tmrReadCommPort.Enabled = false;
+            m_AMC.Close();
         }
 	}
 }

@@ -46,6 +46,7 @@ namespace welnelio
 				{
 					components.Dispose();
 				}
+				this.folderBrowserDialog.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -141,7 +142,9 @@ namespace welnelio
 		// change the Download Folder
 		private void btnDefaultFolder_Click(object sender, System.EventArgs e)
 		{
-			// A fresh dialog replaces the designer instance on every click.
+			// A fresh dialog replaces the designer instance on every click; the one it replaces is
+			// disposed, and the last one is disposed with the form.
+			this.folderBrowserDialog.Dispose();
 			this.folderBrowserDialog = new FolderBrowserDialog();
 			if(this.folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
 			{

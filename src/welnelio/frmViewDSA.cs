@@ -517,10 +517,12 @@ namespace welnelio
 			lstFileHdr.Items.Clear();
 			m_DSA.GetLVDSAFileHdr(lstFileHdr);
 
-			DisplayDSAShape(0);
+			// A program with no moves has no shape to show, and its picker stays at 0.
+			if (m_DSA.arShapes.Count > 0)
+				DisplayDSAShape(0);
 
 			// Shapes are picked by zero-based index, so 5 shapes give a range of 0 to 4.
-			decimal decMax				= new decimal(m_DSA.arShapes.Count-1);
+			decimal decMax				= new decimal(Math.Max(m_DSA.arShapes.Count-1, 0));
 			decimal decMin				= new decimal(0);
 			// Value is reset to 0 before the maximum is set, so a picker left on a high index from
 			// an earlier file is never above the new maximum.

@@ -139,6 +139,22 @@ namespace welnelio.Tests
 		}
 
 		[Fact]
+		public void ViewOfAProgramWithNoMovesOpensWithNoShape()
+		{
+			Exception thrown = null;
+			System.Threading.ThreadExceptionEventHandler caught = (sender, e) => thrown = e.Exception;
+			Application.ThreadException += caught;
+			using (Form owner = Ui.Owner())
+			using (frmViewDSA form = new frmViewDSA(Write("G90\n"), new Rs232_AMC(), new CDSA()))
+			{
+				form.Show(owner);
+				Application.ThreadException -= caught;
+				Assert.Null(thrown);
+				Assert.Equal(0, Ui.Get<NumericUpDown>(form, "numUDShapes").Maximum);
+			}
+		}
+
+		[Fact]
 		public void CentripetalSettingsSlowSmallArcs()
 		{
 			using (Form owner = Ui.Owner())

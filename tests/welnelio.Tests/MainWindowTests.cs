@@ -77,12 +77,22 @@ namespace welnelio.Tests
 			using (Device table = new Device(7, "table"))
 			using (frmMain form = Start(7))
 			{
+				// Typing with no file open converts nothing.
+				RichTextBox code = Ui.Get<RichTextBox>(form, "rtxtNCCode");
+				code.Text = "G1 X1";
+				Button send = Ui.Get<Button>(form, "btnSend");
+				int convertedOn = 0;
+				send.EnabledChanged += delegate { convertedOn = System.Threading.Thread.CurrentThread.ManagedThreadId; };
 				Ui.ChooseFile(Ui.Get<FileDialog>(form, "openFileDialog"), path);
 				Ui.Call(form, "mnuOpenFile_Click");
-				Button send = Ui.Get<Button>(form, "btnSend");
 				Assert.True(Ui.Until(() => send.Enabled, 20000));
-				Assert.Contains("G2 X2 Y2 I0 J1", Ui.Get<RichTextBox>(form, "rtxtNCCode").Text);
+				Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, convertedOn);
+				Assert.Contains("G2 X2 Y2 I0 J1", code.Text);
 				Assert.True(Ui.Get<TabControl>(form, "tabFile").Visible);
+				// An edit stays in the box and is what is converted and sent.
+				code.Text = code.Text.Replace("G1 X0 Y2", "G1 X5 Y2");
+				Assert.Contains("G1 X5 Y2", code.Text);
+				Assert.Equal((int)(Ui.Get<garnobex.Rs232_AMC>(form, "m_AMC").dXCalib * 5), Ui.Get<galtarex.CDSA>(form, "m_DSA").nXMTR);
 				Ui.Call(form, "btnSend_Click");
 				Assert.True(table.WaitFor("stored PART ", 10000));
 			}

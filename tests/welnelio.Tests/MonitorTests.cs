@@ -17,15 +17,20 @@ namespace welnelio.Tests
 			"1.500 1.000 -0.250", "1.000 1.000 -0.250", "0.500 1.000 -0.250", "0.000 1.000 -0.250",
 			"0.000 0.500 -0.250", "0.000 0.000 -0.250", "0.000 0.000 -0.125", "0.000 0.000 0.000" };
 
-		/// <summary>Shows the monitor window on port n and clicks Monitor once the table's job has printed.</summary>
-		static frmMonitorRS232 Monitor(Form owner, Device table)
+		/// <summary>
+		/// Shows the monitor window on port n, clicks Monitor once the table's job has printed and
+		/// pumps the window until the job's end is shown; the port is read every interval ms.
+		/// </summary>
+		static frmMonitorRS232 Monitor(Form owner, Device table, int interval = 100)
 		{
 			new CAXYZReg().WriteRegistry(new AssemblyInfo().Title, "CommPort", table.Port);
 			Assert.True(table.WaitFor("monitor Job end", 20000));
 			frmMonitorRS232 form = new frmMonitorRS232();
 			form.Show(owner);
 			Application.DoEvents();
+			Ui.Get<Timer>(form, "tmrReadCommPort").Interval = interval;
 			Ui.Call(form, "btnMonitorRS232_Click");
+			Ui.Until(() => Ui.Get<TextBox>(form, "txtMonitor").Text.EndsWith("Job end\r\n"), 5000);
 			return form;
 		}
 
@@ -39,6 +44,38 @@ namespace welnelio.Tests
 				Assert.Equal("Job start\r\nI OUT=01\r\nI OUT=00\r\nJob end\r\n", Ui.Get<TextBox>(form, "txtMonitor").Text);
 				ctrlTimerRS232 ctrl = Ui.Get<ctrlTimerRS232>(form, "m_CtrlTimerRs232");
 				Assert.Equal(Positions, Ui.Get<StringCollection>(ctrl, "m_pscPosition").Cast<string>());
+			}
+		}
+
+		[Fact]
+		public void MonitorKeepsReadingAfterTheClickUntilReturn()
+		{
+			using (Device table = new Device(7, "table monitor"))
+			using (Form owner = Ui.Owner())
+			using (frmMonitorRS232 form = Monitor(owner, table, 400))
+			{
+				// The port is first read 400 ms after the click, as text the table sends later.
+				Assert.EndsWith("Job end\r\n", Ui.Get<TextBox>(form, "txtMonitor").Text);
+				Ui.ReturnButton(form).PerformClick();
+				Assert.Null(Ui.Get<System.IO.Ports.SerialPort>(Ui.Get<garnobex.Rs232_AMC>(form, "m_AMC"), "m_Port"));
+			}
+		}
+
+		[Fact]
+		public void MainWindowMonitorLogsTheTextAndIOLines()
+		{
+			new CAXYZReg().WriteRegistry(new AssemblyInfo().Title, "CommPort", 7);
+			using (frmMain form = new frmMain(""))
+			{
+				form.Show();
+				using (Device table = new Device(7, "table monitor"))
+				{
+					Assert.True(table.WaitFor("monitor Job end", 20000));
+					Ui.Call(form, "btnMonitor_Click");
+					ctrlTimerRS232 ctrl = Ui.Get<ctrlTimerRS232>(form, "m_CtrlTimerRs232");
+					Ui.Until(() => Ui.Get<StringCollection>(ctrl, "m_pscMonitor").Contains("Job end"), 5000);
+					Assert.Equal(new[] { "Job start", "I OUT=01", "I OUT=00", "Job end" }, Ui.Get<StringCollection>(ctrl, "m_pscICFile").Cast<string>());
+				}
 			}
 		}
 
