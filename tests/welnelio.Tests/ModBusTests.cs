@@ -116,7 +116,7 @@ namespace welnelio.Tests
 					int read = trace.ToString().Length;
 					Assert.True(Ui.Until(() => { listener.Flush(); return trace.ToString().IndexOf("[01][10]", read) >= 0; }, 3000));
 					Ui.Call(form, "btnModBusExit_Click");
-					Assert.False(Ui.Get<Timer>(form, "tmrReadCommPort").Enabled);
+					Assert.False(Ui.Get<System.Windows.Forms.Timer>(form, "tmrReadCommPort").Enabled);
 					Assert.Null(Ui.Get<object>(Ui.Get<Rs232_MODBUS>(form, "m_Rs232MODBUS"), "m_Port"));
 				}
 			}
