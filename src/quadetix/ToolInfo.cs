@@ -62,7 +62,7 @@ namespace quadetix
 				{
 					if (value[1] == 'A')
 					{
-						this.m_bIsMultipleTools = ((uint)UInt32.Parse(value.Substring(3 , 8),System.Globalization.NumberStyles.HexNumber )  == 0 ) ? false : true;
+						this.m_bIsMultipleTools = (UInt32.Parse(value.Substring(3 , 8),System.Globalization.NumberStyles.HexNumber )  == 0 ) ? false : true;
 						m_nAMCYOffset = (int)(UInt32.Parse(value.Substring(11, 8),System.Globalization.NumberStyles.HexNumber ) );
 						m_nAMCZOffset = (int)(UInt32.Parse(value.Substring(19, 8),System.Globalization.NumberStyles.HexNumber ));
 						int nIndex = 27;

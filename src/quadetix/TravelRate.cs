@@ -23,8 +23,7 @@ namespace quadetix
 			}
 			set 
 			{
-				UInt32 value4 = UInt32.Parse(value.Substring(0,8),System.Globalization.NumberStyles.HexNumber);
-				this.nTravelRate = (int)(value4);
+				this.nTravelRate = (int)UInt32.Parse(value.Substring(0,8),System.Globalization.NumberStyles.HexNumber);
 			}
 		}
 		public int nTravelRate;
