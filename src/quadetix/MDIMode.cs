@@ -44,24 +44,24 @@ namespace quadetix
 
 			m_CNC = new CNC(m_AMC);
 	
-			StringCollection m_strNCCode = new StringCollection();
-			m_strNCCode.Add(strNCCode);
+			StringCollection strLines = new StringCollection();
+			strLines.Add(strNCCode);
 			m_CNC.ParseNCCode(
-				m_strNCCode,
+				strLines,
 				true, 
 				null, 
 				null);
 
-			CPlotMoveTo3D cplotTest;
+			CPlotMoveTo3D cplotMove;
 			// Only the first parsed move is used; anything that is not a CPlotMoveTo3D gives null
 			// here and throws below.
-			cplotTest = m_CNC.arMoves[0] as CPlotMoveTo3D;
+			cplotMove = m_CNC.arMoves[0] as CPlotMoveTo3D;
                 
 			double dFeedRate;
 			dFeedRate = m_AMC.dFeedRate;
 
 			int nMoveType;
-			nMoveType = cplotTest.m_nType;
+			nMoveType = cplotMove.m_nType;
 			switch (nMoveType)
 			{
 				case (int)Plot_Move.GCODE_PLOT_3D_MOVE:
@@ -70,12 +70,12 @@ namespace quadetix
 						// Casting the product to long and then to uint wraps a negative one to
 						// the two's-complement value, so negative moves are still sent as eight
 						// hex digits.
-						strPVTData += GetStrDWordHex((uint)(long)(m_AMC.dXCalib * cplotTest.m_lfX));
-						strPVTData += GetStrDWordHex((uint)(long)(m_AMC.dYCalib * cplotTest.m_lfY));
+						strPVTData += GetStrDWordHex((uint)(long)(m_AMC.dXCalib * cplotMove.m_lfX));
+						strPVTData += GetStrDWordHex((uint)(long)(m_AMC.dYCalib * cplotMove.m_lfY));
 						// Feed is capped at the machine feed rate, then scaled to thousandths: a
 						// speed of half the machine rate gives 500.
-						if (cplotTest.m_lfSpeed < m_AMC.dFeedRate)
-							dFeedRate = cplotTest.m_lfSpeed;
+						if (cplotMove.m_lfSpeed < m_AMC.dFeedRate)
+							dFeedRate = cplotMove.m_lfSpeed;
 						// Speeds below the machine rate yield under 1000, so 1000 means full feed
 						// rate.
 						strPVTData += GetStrDWordHex((uint)(dFeedRate * 1000.0 / m_AMC.dFeedRate));

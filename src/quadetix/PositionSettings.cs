@@ -45,7 +45,7 @@ namespace quadetix
 				value = value.Replace(" ", "");
 				this.arrayPosition.Clear();
 				Position lpos;
-				int index1 = 0;
+				int index = 0;
 				if (0 < nMaxPosition) 
 				{
 					do 
@@ -60,8 +60,8 @@ namespace quadetix
 						lpos.nYOffset = (int)(UInt32.Parse(value.Substring(pos,8),System.Globalization.NumberStyles.HexNumber));
 						pos += 8;
 						this.arrayPosition.Add(lpos);
-						index1 += 1;
-					} while (index1 < nMaxPosition);
+						index += 1;
+					} while (index < nMaxPosition);
 				}
  
 			}

@@ -28,7 +28,7 @@ namespace quadetix
 			
 			arrayToolInfo = new ArrayList();
 			Tool lTool;
-			UInt32 num = 16;
+			UInt32 uToolsLeft = 16;
 			do
 			{
 				lTool = new Tool();
@@ -44,8 +44,8 @@ namespace quadetix
 				Trace.WriteLine(String.Format("{0:X8} ", itemp) );
 				Trace.WriteLine(String.Format("{0} ",  lTool.Description ) );
 				arrayToolInfo.Add( lTool);
-				--num;
-			} while (num > 0);
+				--uToolsLeft;
+			} while (uToolsLeft > 0);
 			Trace.WriteLine("*********************End Set Default Value");
 			return;
 		}
@@ -72,7 +72,7 @@ namespace quadetix
 						Trace.WriteLine(String.Format("{0:X8} ", m_nAMCZOffset) );
 						this.arrayToolInfo = new System.Collections.ArrayList();
 						Tool lTool;
-						UInt32 num = 16;
+						UInt32 uToolsLeft = 16;
 						do
 						{
 							lTool = new Tool();
@@ -93,8 +93,8 @@ namespace quadetix
 							Trace.WriteLine(String.Format("{0} ", lTool.Description ) );
 							 
 							this.arrayToolInfo.Add(lTool);
-							--num;
-						} while (num > 0);
+							--uToolsLeft;
+						} while (uToolsLeft > 0);
 						 
 						Trace.WriteLine("*******************End Load ToolInfo Values From Machine");
 					}
