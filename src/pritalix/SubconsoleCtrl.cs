@@ -186,7 +186,7 @@ namespace pritalix
 				// Only the first 8 characters of the name are shown: "bracket_left.nc" shows as
 				// "bracket_".
 				// With no .nc files in the folder the name is empty.
-				String FNameFull = m_arNCFiles.Length == 0 ? "" : Path.GetFileNameWithoutExtension(m_arNCFiles[m_nIndex] as String);
+				String FNameFull = m_arNCFiles.Length == 0 ? "" : Path.GetFileNameWithoutExtension(m_arNCFiles[m_nIndex]);
 				nLength = FNameFull.Length;
 				if(nLength > 8)
 					nLength = 8;
@@ -198,7 +198,7 @@ namespace pritalix
 		{
 			get 
 			{
-				return m_arNCFiles.Length == 0 ? null : m_arNCFiles[m_nIndex] as String;
+				return m_arNCFiles.Length == 0 ? null : m_arNCFiles[m_nIndex];
 			}
 		}
 
@@ -438,10 +438,8 @@ namespace pritalix
 			m_etx = (char)3;
 			m_eot = (char)4;
 			m_etb = (char)23;
-			AutoResetEvent local1 = new AutoResetEvent(false);
-			WaitForSubcKey = local1;
-			AutoResetEvent local2 = new AutoResetEvent(false);
-			WaitForDisplay = local2;
+			WaitForSubcKey = new AutoResetEvent(false);
+			WaitForDisplay = new AutoResetEvent(false);
 			m_nSpeed = 0;
 			m_bJogging = false;
 
