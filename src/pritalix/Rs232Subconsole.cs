@@ -106,9 +106,7 @@ namespace pritalix
 		
 		private void ExtractSubconsoleKey(string strData)
 		{
-			int i;
-			i = strData[3];
-			SubconsoleCtrl.m_chKey = (char)ConvertKey((char)i);
+			SubconsoleCtrl.m_chKey = ConvertKey(strData[3]);
 			Trace.WriteLine(String.Format("Subconsole Key Pressed " + SubconsoleCtrl.m_chKey));
 			SubconsoleCtrl.m_bUpdateKey = true;
 			SubconsoleCtrl.WaitForSubcKey.Set();
@@ -117,7 +115,7 @@ namespace pritalix
 					
 		private void ProcessSubconsoleKey([MarshalAs(UnmanagedType.U2)] char chSubcKey)
 		{
-			SubconsoleCtrl.m_chKey = (char)ConvertKey(chSubcKey);
+			SubconsoleCtrl.m_chKey = ConvertKey(chSubcKey);
 			SubconsoleCtrl.m_bUpdateKey = true;
 			SubconsoleCtrl.WaitForSubcKey.Set();
 			// Pauses so the waiting loop can take this key before a second key in the same batch
