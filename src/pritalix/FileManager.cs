@@ -15,7 +15,7 @@ namespace pritalix
 		/// Runs forever; each pass shows the current file and index, then blocks until a key press
 		/// sets WaitForSubcKey.
 		/// </summary>
-		public static void Main(SubconsoleCtrl m_SubcCtrl)
+		public static void Main(SubconsoleCtrl aSubcCtrl)
 		{
 			SubconsoleCtrl.InitFileArray();
 			SubconsoleCtrl.m_bUpdateDisplay = true;
@@ -63,7 +63,7 @@ namespace pritalix
 						SubconsoleCtrl.m_bUpdateKey = true;
 					break;
 					case 'N':
-						Function.Main(m_SubcCtrl);
+						Function.Main(aSubcCtrl);
 						SubconsoleCtrl.m_bUpdateKey = true;
 					break;
 					default:
