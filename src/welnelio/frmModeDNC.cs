@@ -59,8 +59,7 @@ namespace welnelio
 
     private void InitializeComponent()
     {
-      this.components = (IContainer) new System.ComponentModel.Container();
-      MenuItem[] items = new MenuItem[1];
+      this.components = new System.ComponentModel.Container();
       ResourceManager resourceManager = new ResourceManager(typeof (frmModeDNC));
       this.btnMachinePersonality = new Button();
       this.btnAMCPortSettings = new Button();
@@ -137,8 +136,7 @@ namespace welnelio
       this.ntfWELNELIO.Icon = (Icon) resourceManager.GetObject("ntfWELNELIO.Icon");
       this.ntfWELNELIO.Text = "notifyIcon1";
       this.ntfWELNELIO.DoubleClick += new EventHandler(this.ntfWELNELIO_DoubleClick);
-      items[0] = this.mnuCtxWELNELIO_Exit;
-      this.mnuCtxWELNELIO.MenuItems.AddRange(items);
+      this.mnuCtxWELNELIO.MenuItems.AddRange(new MenuItem[] { this.mnuCtxWELNELIO_Exit });
       this.mnuCtxWELNELIO_Exit.Index = 0;
       this.mnuCtxWELNELIO_Exit.Text = "Exit";
       this.mnuCtxWELNELIO_Exit.Click += new EventHandler(this.mnuCtxWELNELIO_Exit_Click);
@@ -187,13 +185,13 @@ namespace welnelio
       this.btnShowNCFiles.Click += new EventHandler(this.btnShowNCFiles_Click);
       this.panel1.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
       this.panel1.BorderStyle = BorderStyle.FixedSingle;
-      this.panel1.Controls.Add((Control) this.btnDNCModeOn);
-      this.panel1.Controls.Add((Control) this.btnShowNCFiles);
-      this.panel1.Controls.Add((Control) this.btnDNCPrefApply);
-      this.panel1.Controls.Add((Control) this.txtDNCDownloadFolder);
-      this.panel1.Controls.Add((Control) this.txtDNCFileExtension);
-      this.panel1.Controls.Add((Control) this.label1);
-      this.panel1.Controls.Add((Control) this.label3);
+      this.panel1.Controls.Add(this.btnDNCModeOn);
+      this.panel1.Controls.Add(this.btnShowNCFiles);
+      this.panel1.Controls.Add(this.btnDNCPrefApply);
+      this.panel1.Controls.Add(this.txtDNCDownloadFolder);
+      this.panel1.Controls.Add(this.txtDNCFileExtension);
+      this.panel1.Controls.Add(this.label1);
+      this.panel1.Controls.Add(this.label3);
       this.panel1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, (byte) 0);
       this.panel1.Location = new Point(192, 8);
       this.panel1.Name = "panel1";
@@ -216,14 +214,14 @@ namespace welnelio
       this.btnCentAccel.Click += new EventHandler(this.btnCentAccel_Click);
       this.AutoScaleBaseSize = new Size(6, 13);
       this.ClientSize = new Size(542, 260);
-      this.Controls.Add((Control) this.statusBar);
-      this.Controls.Add((Control) this.panel1);
-      this.Controls.Add((Control) this.btnMachinePersonality);
-      this.Controls.Add((Control) this.btnAMCPortSettings);
-      this.Controls.Add((Control) this.btnDNCSelectFolder);
-      this.Controls.Add((Control) this.btnAMCSendHelp);
-      this.Controls.Add((Control) this.btnDNCModeReturn);
-      this.Controls.Add((Control) this.btnCentAccel);
+      this.Controls.Add(this.statusBar);
+      this.Controls.Add(this.panel1);
+      this.Controls.Add(this.btnMachinePersonality);
+      this.Controls.Add(this.btnAMCPortSettings);
+      this.Controls.Add(this.btnDNCSelectFolder);
+      this.Controls.Add(this.btnAMCSendHelp);
+      this.Controls.Add(this.btnDNCModeReturn);
+      this.Controls.Add(this.btnCentAccel);
       this.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, (byte) 0);
       this.FormBorderStyle = FormBorderStyle.Fixed3D;
       this.MaximizeBox = false;
@@ -242,8 +240,7 @@ namespace welnelio
     /// </summary>
     private int GetPortNumber()
     {
-      object defaultValue = (object) 1;
-      return Convert.ToInt32(this.m_Registry.ReadRegistry(this.m_AInfo.Title, "CommPort", defaultValue));
+      return Convert.ToInt32(this.m_Registry.ReadRegistry(this.m_AInfo.Title, "CommPort", 1));
     }
 
     /// <summary>
@@ -285,7 +282,7 @@ namespace welnelio
       {
         this.m_strMachineName = this.m_AMC.MachineName;
         // X4 prints the ID as four hex digits, so 300 shows as 012C.
-        this.Text = string.Format("Machine Name [{0}]  Flash ID [{1:X4}]", (object) this.m_strMachineName, (object) this.m_nFlashID);
+        this.Text = string.Format("Machine Name [{0}]  Flash ID [{1:X4}]", this.m_strMachineName, this.m_nFlashID);
         if (this.m_AMC.NCFileCountInFolder > 0)
           this.EnableButtons(true);
         else
@@ -293,7 +290,7 @@ namespace welnelio
       }
       else
       {
-        this.Text = string.Format("{0} (No Connection)", (object) this.m_AInfo.Title);
+        this.Text = string.Format("{0} (No Connection)", this.m_AInfo.Title);
         this.EnableButtons(false);
       }
       this.statusBar.Text = "";
@@ -331,7 +328,7 @@ namespace welnelio
       }
       this.btnDNCPrefApply.Enabled = false;
       // Queued on the form's own thread, since TryConnectMachine sets the controls and the title.
-      this.BeginInvoke(new frmModeDNC.TaskDelegate(this.TryConnectMachine));
+      this.BeginInvoke(new TaskDelegate(this.TryConnectMachine));
     }
 
     private void btnDNCSelectFolder_Click(object sender, EventArgs e)
@@ -342,7 +339,7 @@ namespace welnelio
       if (this.txtDNCDownloadFolder.Text != "")
         folderBrowserDialog.SelectedPath = this.txtDNCDownloadFolder.Text;
       folderBrowserDialog.Description = "Select the path to the folder where the NC files will be selected.";
-      if (folderBrowserDialog.ShowDialog((IWin32Window) this) != DialogResult.OK)
+      if (folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
         return;
       if (this.m_AMC.GetNCFileCountInFolder(folderBrowserDialog.SelectedPath, this.txtDNCFileExtension.Text) > 0)
       {
@@ -351,7 +348,7 @@ namespace welnelio
       }
       else
       {
-        int num = (int) MessageBox.Show("NC file with this Extension Not Found.\r\nChange Folder or File Extension\r\n", "NC File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show("NC file with this Extension Not Found.\r\nChange Folder or File Extension\r\n", "NC File Not Found", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
     }
 
@@ -409,7 +406,7 @@ namespace welnelio
       }
       catch (Exception)
       {
-        int num = (int) MessageBox.Show("Unable to communicate with Table");
+        MessageBox.Show("Unable to communicate with Table");
       }
     }
 
@@ -427,7 +424,7 @@ namespace welnelio
       }
       catch (Exception)
       {
-        int num = (int) MessageBox.Show("Unable to communicate with Table");
+        MessageBox.Show("Unable to communicate with Table");
       }
     }
 
@@ -442,7 +439,7 @@ namespace welnelio
       // During a run, leaving DNC mode needs an OK from the user; otherwise it proceeds at once.
       if (this.m_DNC != null && this.m_DNC.DNCRunning)
       {
-        if (MessageBox.Show((IWin32Window) this, "Switching from DNC mode to AMC File mode \r\nwhen DNC run is in progress may fail.\r\n\r\nPress Cancel. And wait for run to complete\r\nor abort the program from the AMC subconsole.\r\n\r\nIf the DNC program cannot be completed or aborted \r\nPress OK to continue switching to AMC File Mode.", "Switch to AMC File Mode Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) != DialogResult.OK)
+        if (MessageBox.Show(this, "Switching from DNC mode to AMC File mode \r\nwhen DNC run is in progress may fail.\r\n\r\nPress Cancel. And wait for run to complete\r\nor abort the program from the AMC subconsole.\r\n\r\nIf the DNC program cannot be completed or aborted \r\nPress OK to continue switching to AMC File Mode.", "Switch to AMC File Mode Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) != DialogResult.OK)
           return;
         this.ntfWELNELIO.Visible = false;
         this.Show();
@@ -462,7 +459,7 @@ namespace welnelio
       // progress.
       if (this.m_DNC != null && this.m_DNC.DNCRunning)
       {
-        int num = (int) MessageBox.Show((IWin32Window) this, string.Format("Cannot switch from DNC mode to AMC File mode.\r\nDNC mode is currently running File({0}) ", (object) System.IO.Path.GetFileName(this.m_DNC.Filename)), "Switch to AMC File Mode Restricted", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(this, string.Format("Cannot switch from DNC mode to AMC File mode.\r\nDNC mode is currently running File({0}) ", System.IO.Path.GetFileName(this.m_DNC.Filename)), "Switch to AMC File Mode Restricted", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
       else
       {
@@ -474,10 +471,10 @@ namespace welnelio
 
     private void btnAMCPortSettings_Click(object sender, EventArgs e)
     {
-      new frmCommPortSettings(this.m_AMC).ShowDialog((IWin32Window) this);
+      new frmCommPortSettings(this.m_AMC).ShowDialog(this);
       // Reconnects after the dialog closes so the port chosen there is used, queued on the form's
       // own thread as at load.
-      this.BeginInvoke(new frmModeDNC.TaskDelegate(this.TryConnectMachine));
+      this.BeginInvoke(new TaskDelegate(this.TryConnectMachine));
     }
 
     private void btnMachinePersonality_Click(object sender, EventArgs e)
@@ -485,9 +482,9 @@ namespace welnelio
       this.Hide();
       // The title is rebuilt from MachineName after the dialog closes, keeping the Flash ID
       // already read.
-      new frmMachinePersonality(this.m_nPort, this.m_AMC).ShowDialog((IWin32Window) this);
+      new frmMachinePersonality(this.m_nPort, this.m_AMC).ShowDialog(this);
       this.m_strMachineName = this.m_AMC.MachineName;
-      this.Text = string.Format("Machine Name [{0}]  Flash ID [{1:X4}]", (object) this.m_strMachineName, (object) this.m_nFlashID);
+      this.Text = string.Format("Machine Name [{0}]  Flash ID [{1:X4}]", this.m_strMachineName, this.m_nFlashID);
       this.BringToFront();
       this.Show();
     }
@@ -502,7 +499,7 @@ namespace welnelio
     {
       frmShowNCFiles frmShowNcFiles = new frmShowNCFiles();
       this.Hide();
-      int num = (int) frmShowNcFiles.ShowDialog((IWin32Window) this);
+      frmShowNcFiles.ShowDialog(this);
       this.BringToFront();
       this.Show();
     }
@@ -511,7 +508,7 @@ namespace welnelio
     {
       frmCentAccel frmCentAccel = new frmCentAccel();
       this.Hide();
-      int num = (int) frmCentAccel.ShowDialog((IWin32Window) this);
+      frmCentAccel.ShowDialog(this);
       this.BringToFront();
       this.Show();
     }
