@@ -497,18 +497,18 @@ namespace welnelio
 
     private void btnShowNCFiles_Click(object sender, EventArgs e)
     {
-      frmShowNCFiles frmShowNcFiles = new frmShowNCFiles();
+      frmShowNCFiles dlgShowNCFiles = new frmShowNCFiles();
       this.Hide();
-      frmShowNcFiles.ShowDialog(this);
+      dlgShowNCFiles.ShowDialog(this);
       this.BringToFront();
       this.Show();
     }
 
     private void btnCentAccel_Click(object sender, EventArgs e)
     {
-      frmCentAccel frmCentAccel = new frmCentAccel();
+      frmCentAccel dlgCentAccel = new frmCentAccel();
       this.Hide();
-      frmCentAccel.ShowDialog(this);
+      dlgCentAccel.ShowDialog(this);
       this.BringToFront();
       this.Show();
     }
