@@ -262,7 +262,7 @@ namespace welnelio
 
 			// The stored value comes back as a string; a non-numeric entry makes the conversion
 			// below throw.
-			strPort = m_Registry.ReadRegistry(m_AInfo.Title, "CommPort", (Object)m_nPort);
+			strPort = m_Registry.ReadRegistry(m_AInfo.Title, "CommPort", m_nPort);
 
 			m_nPort = System.Convert.ToInt32(strPort);
 		}
@@ -316,7 +316,7 @@ namespace welnelio
 			// is read.
 			if (strCmdLine[0] == '-')
 			{
-				if (char.IsLetter((char)Char.ToUpper(strCmdLine[1])) && ((char)Char.ToUpper(strCmdLine[1]) == 'S'))
+				if (char.IsLetter(Char.ToUpper(strCmdLine[1])) && (Char.ToUpper(strCmdLine[1]) == 'S'))
 				{
 					// The third character picks the send mode: a space sends without autorun on a
 					// worker thread, 'R' sends with autorun and 'W' sends without it, both on the
@@ -368,7 +368,7 @@ namespace welnelio
 		{
 			string strFolder;
 
-			strFolder = m_Registry.ReadRegistry(m_AInfo.Title, "Download Folder", (Object)"");
+			strFolder = m_Registry.ReadRegistry(m_AInfo.Title, "Download Folder", "");
 
 			// A backslash is added only for a non-empty folder, so with no folder stored the file
 			// name is used as given, relative to the working directory.

@@ -308,7 +308,7 @@ namespace welnelio
 			// file.
 			int nWhich			= lstNCFiles.FocusedItem.Index;
 			string[] strFiles	= Directory.GetFiles(strDNCDownloadFolder, strDNCFileExtension);
-			m_strFullPath		= strFiles[nWhich] as string;
+			m_strFullPath		= strFiles[nWhich];
 			System.Diagnostics.Trace.WriteLine(string.Format("Index={0} {1}", nWhich, m_strFullPath));
 		}
 
