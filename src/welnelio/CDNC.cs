@@ -30,7 +30,7 @@ namespace welnelio
 		private int m_nBlockIndex;
 
 		private frmDNCDownloadProgress		frmDownloadProgress;
-		private frmReadNCFileProgress		frmrReadProgress;
+		private frmReadNCFileProgress		frmReadProgress;
 		private StringBuilder				m_sbRequest = new StringBuilder();
 
 
@@ -59,11 +59,11 @@ namespace welnelio
 		/// </summary>
 		private void ConvertNCCodeToDSA()
 		{
-			if (frmrReadProgress != null)
+			if (frmReadProgress != null)
 			{
-				frmrReadProgress.Text = string.Format("Reading: {0}", Path.GetFileName(Filename));
-				frmrReadProgress.Show();
-				frmrReadProgress.Refresh();
+				frmReadProgress.Text = string.Format("Reading: {0}", Path.GetFileName(Filename));
+				frmReadProgress.Show();
+				frmReadProgress.Refresh();
 				// Hidden also when the conversion throws on an invalid value.
 				try
 				{
@@ -71,13 +71,13 @@ namespace welnelio
 						Filename, 
 						m_AMC,
 						m_CentAccel,
-						frmrReadProgress.progressReadNCFile, 
-						frmrReadProgress.statusReadNCFile);
+						frmReadProgress.progressReadNCFile, 
+						frmReadProgress.statusReadNCFile);
 				}
 				finally
 				{
-					frmrReadProgress.Hide();
-					frmrReadProgress.Refresh();
+					frmReadProgress.Hide();
+					frmReadProgress.Refresh();
 				}
 			}
 			else
@@ -131,21 +131,21 @@ namespace welnelio
 		}
 
 		// ==================================
-		private void ProcessAMCRequest(string strSubKey)
+		private void ProcessAMCRequest(string strRequest)
 		{
-			// Index 3 holds the request kind, so strSubKey must be at least four characters; the
+			// Index 3 holds the request kind, so strRequest must be at least four characters; the
 			// rest after index 3 is the payload.
-			switch (strSubKey[3])
+			switch (strRequest[3])
 			{
 				case 'D':	// Debug
 				{
 					Trace.WriteLine("==== FeedBack");
-					Trace.WriteLine(strSubKey.Substring(4));
+					Trace.WriteLine(strRequest.Substring(4));
 					break;
 				}
 				case 'K':
 				{
-					ProcessSubconsoleKey(strSubKey.Substring(4));
+					ProcessSubconsoleKey(strRequest.Substring(4));
 					break;
 				}
 			}
@@ -375,10 +375,10 @@ namespace welnelio
 			// after the conversion finishes.
 			if (frmDownloadProgress != null)
 				frmDownloadProgress.Dispose();
-			if (frmrReadProgress != null)
-				frmrReadProgress.Dispose();
+			if (frmReadProgress != null)
+				frmReadProgress.Dispose();
 			frmDownloadProgress = new frmDNCDownloadProgress();
-			frmrReadProgress = new frmReadNCFileProgress();
+			frmReadProgress = new frmReadNCFileProgress();
 
 			string strFilename;
 			strFilename = m_AMC.GetSelectedFilename(nFileIndex);
@@ -409,16 +409,16 @@ namespace welnelio
 						{
 						
 							byte[] arByte;
-							StringBuilder text;
+							StringBuilder sbBin;
 							arByte = dsaShape.dsaShapeHdr.BinValue;
-							text = new StringBuilder();
+							sbBin = new StringBuilder();
 							// Traces the first 30 header bytes, so BinValue must hold at least 30.
 							for (i=0; i<30; i += 1)
 							{
-								text.Append(string.Format("{0:X2}", arByte[i]));
+								sbBin.Append(string.Format("{0:X2}", arByte[i]));
 							}
 							string strBin;
-							strBin = text.ToString();
+							strBin = sbBin.ToString();
 							Trace.WriteLine("Binary Data");
 							Trace.WriteLine(strBin);
 

@@ -141,21 +141,21 @@ namespace welnelio
 		void ProcessPositionData(string strData)
 		{
 			double y ,z;
-			var strX = GetValue(strData, 'X');
+			var x = GetValue(strData, 'X');
 			y = GetValue(strData, 'Y');
 			z = GetValue(strData, 'Z');
 
 			// A position is recorded only when one axis differs exactly from the last recorded
 			// one, so repeated samples are dropped. The first sample at 0,0,0 is never stored.
-			if (strX != nPrevX || y != nPrevY || z != nPrevZ)
+			if (x != nPrevX || y != nPrevY || z != nPrevZ)
 			{
 				
 				// Three decimals per axis, e.g. 12.5, -3 and 0.25 give "12.500 -3.000 0.250".
-				var strResult = string.Format("{0:0.000} {1:0.000} {2:0.000}", strX, y, z); 
+				var strResult = string.Format("{0:0.000} {1:0.000} {2:0.000}", x, y, z); 
 				m_pscPosition.Add(strResult);
 				Trace.WriteLine(strResult);
 
-				nPrevX = strX;
+				nPrevX = x;
 				nPrevY = y;
 				nPrevZ = z;            
 			}

@@ -278,7 +278,7 @@ namespace welnelio.Tests
 				Assert.StartsWith("Invalid NC Parameter Value Found|", boxes[0]);
 				Assert.Contains("Error Found at Line Number 2.\r\nInvalid X Value", boxes[0]);
 				Assert.False(Ui.Get<CDNC>(form, "m_DNC").DNCRunning);
-				Assert.False(Ui.Get<Form>(Ui.Get<CDNC>(form, "m_DNC"), "frmrReadProgress").Visible);
+				Assert.False(Ui.Get<Form>(Ui.Get<CDNC>(form, "m_DNC"), "frmReadProgress").Visible);
 			}
 		}
 
