@@ -244,9 +244,9 @@ namespace galtarex {
             // Positions are converted to machine counts by the per-axis calibration and truncated
             // toward zero. These become the running position that later relative steps are
             // measured from.
-            m_nPrevX = (int)(AMC.dXCalib * (double)Line.m_lfX);
-            m_nPrevY = (int)(AMC.dYCalib * (double)Line.m_lfY);
-            m_nPrevZ = (int)(AMC.dZCalib * (double)Line.m_lfZ);
+            m_nPrevX = (int)(AMC.dXCalib * Line.m_lfX);
+            m_nPrevY = (int)(AMC.dYCalib * Line.m_lfY);
+            m_nPrevZ = (int)(AMC.dZCalib * Line.m_lfZ);
 
             nXStart = m_nPrevX;
             nYStart = m_nPrevY;
@@ -287,7 +287,7 @@ namespace galtarex {
             // RPM is stored in hundredths, so 12000 becomes 120.
             nsRPM = (short)(int)( Line.m_nsRPM*0.01);
             Trace.Write(string.Format("< Speed PR{0:0.000} lfVS{1:0.000} {2} >\r\n",
-                AMC.dPlungeRate, Line.m_lfVSpeed, (short)(nsVSpeed)));
+                AMC.dPlungeRate, Line.m_lfVSpeed, nsVSpeed));
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace galtarex {
             // A Z-only step of one thousandth of the Z calibration, truncated toward zero, so the
             // Z move is made before any X-Y motion. If the calibration is under 1000 the step
             // truncates to 0.
-            double dZ = AMC.dZCalib*(double)0.001;
+            double dZ = AMC.dZCalib*0.001;
             
             // This speed uses the line's vertical speed but scales it by the X-Y feed maximum, not
             // the plunge maximum, and it is not capped.
@@ -382,7 +382,7 @@ namespace galtarex {
                                 System.Math.Max(System.Math.Abs(nX), System.Math.Abs(nY)))*0.0000307578740157480+1);
                 // The +1 above makes nNumVert at least 1, so this division and the check below
                 // always hold for a nonzero move.
-                double fDiv = 1.0/(double)nNumVert;
+                double fDiv = 1.0/nNumVert;
                 nX = nX*fDiv;
                 nY = nY*fDiv;
                 nZ = nZ*fDiv;
@@ -393,13 +393,12 @@ namespace galtarex {
                     short val1 = (short)(int)nX;
                     short val2 = (short)(int)nY;
                     short val3 = (short)(int)nZ;
-                    short val4 = (short)nsSpeed;
                     for(int i=0;i<nNumVert;i++) {
                         CDSAVertex dsaVertex = new CDSAVertex();
                         dsaVertex.nX = val1;
                         dsaVertex.nY = val2;
                         dsaVertex.nZ = val3;
-                        dsaVertex.nsFeedRate = val4;
+                        dsaVertex.nsFeedRate = nsSpeed;
                         arVertices.Add(dsaVertex);
                         m_nPrevX += dsaVertex.nX;
                         m_nPrevY += dsaVertex.nY;
@@ -451,7 +450,7 @@ namespace galtarex {
             if(nVtxCnt == 0) {
                 Trace.WriteLine(string.Format("lastLine->m_nMCodeType={0}", lastLine.m_nMCodeType));
                 if(lastLine.m_nType == -2) {
-                    MCode = (short)(int)lastLine.m_nMCodeType;
+                    MCode = (short)lastLine.m_nMCodeType;
                     switch(MCode) {
                         case 999:           // M0 - Pause
                             Trace.WriteLine("M00000000000 - pause");
@@ -462,9 +461,9 @@ namespace galtarex {
                         case 800:           // Write to Auxiliary Control
                             // MCode is set above, before RegisterValue, so the 800 encoding in
                             // that setter applies.
-                            DeviceAddress = (int)(uint)lastLine.m_byteDeviceAddress;
-                            RegisterValue = (int)lastLine.m_uRegisterValue;
-                            RegisterAddress = (short)(uint)lastLine.m_uRegisterAddress;
+                            DeviceAddress = lastLine.m_byteDeviceAddress;
+                            RegisterValue = lastLine.m_uRegisterValue;
+                            RegisterAddress = (short)lastLine.m_uRegisterAddress;
                             break;
                         default:            // Others - Invalid m-code
                             break;
@@ -510,7 +509,7 @@ namespace galtarex {
                 int nArVerticesCnt = arVertices.Count;
                 // 70000 vertices give 3 pieces: 0 to 32767, 32767 to 65534 and 65534 to 70000. An
                 // exact multiple such as 65534 gives 2 full pieces.
-                int nSplitDsaShapeCnt = (int)((nArVerticesCnt-1)/32767)+1;
+                int nSplitDsaShapeCnt = ((nArVerticesCnt-1)/32767)+1;
 
                 for(int nSplitDsaShapeIndex=0;nSplitDsaShapeIndex<nSplitDsaShapeCnt;nSplitDsaShapeIndex++) {
                     int nStart = nSplitDsaShapeIndex*32767;
