@@ -390,14 +390,14 @@ namespace galtarex {
                 if(nNumVert>0) {
                     // Each step is truncated, so the total can fall short by up to nNumVert-1
                     // counts per axis. The running position records what was actually stored.
-                    short val1 = (short)(int)nX;
-                    short val2 = (short)(int)nY;
-                    short val3 = (short)(int)nZ;
+                    short nsStepX = (short)(int)nX;
+                    short nsStepY = (short)(int)nY;
+                    short nsStepZ = (short)(int)nZ;
                     for(int i=0;i<nNumVert;i++) {
                         CDSAVertex dsaVertex = new CDSAVertex();
-                        dsaVertex.nX = val1;
-                        dsaVertex.nY = val2;
-                        dsaVertex.nZ = val3;
+                        dsaVertex.nX = nsStepX;
+                        dsaVertex.nY = nsStepY;
+                        dsaVertex.nZ = nsStepZ;
                         dsaVertex.nsFeedRate = nsSpeed;
                         arVertices.Add(dsaVertex);
                         m_nPrevX += dsaVertex.nX;
