@@ -38,7 +38,7 @@ namespace galtarex
 			m_bConvertComplete		= false;				
 			// The constructor starts every job at version 3 with MaxDim 3, which selects the 3D NC
 			// vertex form in HexDump.
-			nsMaxDim	= 3;
+			nsMaxDim	= (short)DSAMaxDim.xyz;
 			nsDSAVer	= 3;
 		}
 		#region DSA Member Variables
@@ -271,7 +271,7 @@ namespace galtarex
 						case(1):
 							strValue = dsaVertex.Value;
 							break;
-						case(3):
+						case((short)DSAMaxDim.xyz):
 							strValue = dsaVertex.Value3DNC;
 							break;
 					}
