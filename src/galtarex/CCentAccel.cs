@@ -35,42 +35,42 @@ namespace galtarex {
         //! CCentAccel::ReadCentAccelFromRegistry()
         //! Read centripetal acceleration parameters from registry
         public void ReadCentAccelFromRegistry() {
-            string strKey;
-            string strValue;
+            string strDefault;
+            string strValueName;
             string strRegValue;
 
-            strValue = "CCentAccelMaxRadius";
+            strValueName = "CCentAccelMaxRadius";
             // The current value is formatted to three decimals and passed along with the value
             // name.
-            strKey = string.Format("{0:0.000}", MaxRadius);
-            strRegValue = m_Registry.ReadRegistry(strValue,strKey);
+            strDefault = string.Format("{0:0.000}", MaxRadius);
+            strRegValue = m_Registry.ReadRegistry(strValueName,strDefault);
             MaxRadius = Convert.ToDouble(strRegValue);
 
-            strValue = "CCentAccelMaxFeedRate";
-            strKey = string.Format("{0:0.000}",MaxFeedRate);
-            strRegValue = m_Registry.ReadRegistry(strValue, strKey);
+            strValueName = "CCentAccelMaxFeedRate";
+            strDefault = string.Format("{0:0.000}",MaxFeedRate);
+            strRegValue = m_Registry.ReadRegistry(strValueName, strDefault);
             MaxFeedRate = Convert.ToDouble(strRegValue);
 
-            strValue = "CCentAccelMinRadius";
-            strKey = string.Format("{0:0.000}", MinRadius);
-            strRegValue = m_Registry.ReadRegistry(strValue, strKey);
+            strValueName = "CCentAccelMinRadius";
+            strDefault = string.Format("{0:0.000}", MinRadius);
+            strRegValue = m_Registry.ReadRegistry(strValueName, strDefault);
             MinRadius = Convert.ToDouble(strRegValue);
 
-            strValue = "CCentAccelMinFeedRate";
-            strKey = string.Format("{0:0.000}",MinFeedRate);
-            strRegValue = m_Registry.ReadRegistry(strValue, strKey);
+            strValueName = "CCentAccelMinFeedRate";
+            strDefault = string.Format("{0:0.000}",MinFeedRate);
+            strRegValue = m_Registry.ReadRegistry(strValueName, strDefault);
             MinFeedRate = Convert.ToDouble(strRegValue);
             
-            strValue = "CCentAccelApplyFlag";
-            strKey = string.Format("{0}", ApplyFlag);
-            strRegValue = m_Registry.ReadRegistry(strValue, strKey);
+            strValueName = "CCentAccelApplyFlag";
+            strDefault = string.Format("{0}", ApplyFlag);
+            strRegValue = m_Registry.ReadRegistry(strValueName, strDefault);
             // Convert.ToBoolean accepts only "True" or "False", ignoring case, which is what "{0}"
             // formatting of a bool produces.
             ApplyFlag = Convert.ToBoolean(strRegValue);
 
-            strValue = "CCentAccelLinearAcceleration";
-            strKey = string.Format("{0:0.000}", LinearAcceleration);
-            strRegValue = m_Registry.ReadRegistry(strValue, strKey);
+            strValueName = "CCentAccelLinearAcceleration";
+            strDefault = string.Format("{0:0.000}", LinearAcceleration);
+            strRegValue = m_Registry.ReadRegistry(strValueName, strDefault);
             LinearAcceleration = Convert.ToDouble(strRegValue);
             
         }//! CCentAccel::ReadCentAccelFromRegistry()
@@ -79,40 +79,40 @@ namespace galtarex {
         //! Write centripetal acceleration parameters to registry
         public void WriteCentAccelToRegistry( ) {
             // Same value names as the read. The order of writes does not matter.
+            string strValueName;
+            double dValue;
             string strValue;
-            double dKey;
-            string strKey;
 
             // Three decimals are kept, so finer values are rounded when saved.
-            dKey = MaxRadius;
-            strKey = string.Format("{0:0.000}", dKey);
-            strValue = "CCentAccelMaxRadius";
-            m_Registry.WriteRegistry(strValue, strKey);
+            dValue = MaxRadius;
+            strValue = string.Format("{0:0.000}", dValue);
+            strValueName = "CCentAccelMaxRadius";
+            m_Registry.WriteRegistry(strValueName, strValue);
 
-            dKey = MinFeedRate;
-            strKey = string.Format("{0:0.000}", dKey);
-            strValue = "CCentAccelMinFeedRate";
-            m_Registry.WriteRegistry(strValue, strKey);
+            dValue = MinFeedRate;
+            strValue = string.Format("{0:0.000}", dValue);
+            strValueName = "CCentAccelMinFeedRate";
+            m_Registry.WriteRegistry(strValueName, strValue);
 
-            dKey = MinRadius;
-            strKey = string.Format("{0:0.000}", dKey);
-            strValue = "CCentAccelMinRadius";
-            m_Registry.WriteRegistry(strValue, strKey);
+            dValue = MinRadius;
+            strValue = string.Format("{0:0.000}", dValue);
+            strValueName = "CCentAccelMinRadius";
+            m_Registry.WriteRegistry(strValueName, strValue);
 
-            dKey = MaxFeedRate;
-            strKey = string.Format("{0:0.000}", dKey);
-            strValue = "CCentAccelMaxFeedRate";
-            m_Registry.WriteRegistry(strValue, strKey);
+            dValue = MaxFeedRate;
+            strValue = string.Format("{0:0.000}", dValue);
+            strValueName = "CCentAccelMaxFeedRate";
+            m_Registry.WriteRegistry(strValueName, strValue);
 
-            bool bKey = ApplyFlag;
-            strKey = string.Format("{0}", bKey);
-            strValue = "CCentAccelApplyFlag";
-            m_Registry.WriteRegistry(strValue, strKey);
+            bool bValue = ApplyFlag;
+            strValue = string.Format("{0}", bValue);
+            strValueName = "CCentAccelApplyFlag";
+            m_Registry.WriteRegistry(strValueName, strValue);
 
-            dKey = LinearAcceleration;
-            strKey = string.Format("{0:0.000}", dKey);
-            strValue = "CCentAccelLinearAcceleration";
-            m_Registry.WriteRegistry(strValue, strKey);
+            dValue = LinearAcceleration;
+            strValue = string.Format("{0:0.000}", dValue);
+            strValueName = "CCentAccelLinearAcceleration";
+            m_Registry.WriteRegistry(strValueName, strValue);
         }//! CCentAccel::WriteCentAccelToRegistry()
 
         
