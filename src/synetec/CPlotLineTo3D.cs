@@ -63,24 +63,24 @@ namespace synetec
 		/// </summary>
 		public double GetAngle(CPlotLineTo3D Move)
 		{
-			double e;
-			double i = this.m_lfX - Move.m_lfX;
-			e = this.m_lfY - Move.m_lfY;
-			return System.Math.Atan2(i, e);
+			double lfDeltaY;
+			double lfDeltaX = this.m_lfX - Move.m_lfX;
+			lfDeltaY = this.m_lfY - Move.m_lfY;
+			return System.Math.Atan2(lfDeltaX, lfDeltaY);
 		}
 		
 		public double GetAngleZ(CPlotLineTo3D Move)
 		{
 			double result;
 			
-			double i = this.m_lfZ - Move.m_lfZ;
-			double @as = System.Math.Sqrt((this.m_lfY - Move.m_lfY) * (this.m_lfY - Move.m_lfY) + (this.m_lfX - Move.m_lfX) * (this.m_lfX - Move.m_lfX));
+			double lfDeltaZ = this.m_lfZ - Move.m_lfZ;
+			double lfPlanDistance = System.Math.Sqrt((this.m_lfY - Move.m_lfY) * (this.m_lfY - Move.m_lfY) + (this.m_lfX - Move.m_lfX) * (this.m_lfX - Move.m_lfX));
 			result = 0d;
 			// Returns 0 whenever the Z values match, whatever the plan distance.
-			if (i != 0d)
+			if (lfDeltaZ != 0d)
 			{
 				// A horizontal distance of 5 and a Z difference of 5 give Atan2(5, 5) = π/4.
-				result = System.Math.Atan2(@as, i);
+				result = System.Math.Atan2(lfPlanDistance, lfDeltaZ);
 			}
 			
 			return result;
