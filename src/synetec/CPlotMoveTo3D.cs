@@ -243,9 +243,9 @@ namespace synetec
 
 			// Flag bits 3, 4 and 5 choose which of the X, Y and Z centre offsets apply in delta
 			// mode. An axis with its bit clear takes the reference point's coordinate unchanged.
-			int nArcDirection = (m_nFlags >> 3) & 0x01;
-			int nArcDirectionY = (m_nFlags >> 4) & 0x01;
-			int nArcDirectionZ = (m_nFlags >> 5) & 0x01;
+			int nCenterOffsetX = (m_nFlags >> 3) & 0x01;
+			int nCenterOffsetY = (m_nFlags >> 4) & 0x01;
+			int nCenterOffsetZ = (m_nFlags >> 5) & 0x01;
 
 			// Mode 0 takes the centre as absolute coordinates and derives the radius from the
 			// start point, overwriting any programmed radius.
@@ -284,7 +284,7 @@ namespace synetec
 				// In mode 1 with moveDelta, the centre offsets are measured from the start point.
 				if ((m_nFlags & (int)MoveFlags.moveDelta) != 0)
 				{
-					if (nArcDirection != 0)
+					if (nCenterOffsetX != 0)
 					{
 						lfX = Start.m_lfX + m_lfCenterX;
 					}
@@ -294,7 +294,7 @@ namespace synetec
 					}
 
 					Circle.m_lfX = lfX;
-					if (nArcDirectionY != 0)
+					if (nCenterOffsetY != 0)
 					{
 						lfY = Start.m_lfY + m_lfCenterY;
 					}
@@ -304,7 +304,7 @@ namespace synetec
 					}
 
 					Circle.m_lfY = lfY;
-					if (nArcDirectionZ != 0)
+					if (nCenterOffsetZ != 0)
 					{
 						lfZ = Start.m_lfZ + m_lfCenterZ;
 					}
@@ -449,21 +449,21 @@ namespace synetec
 				// mode 1's.
 				if ((m_nFlags & (int)MoveFlags.moveDelta) != 0)
 				{
-					if (nArcDirection != 0)
+					if (nCenterOffsetX != 0)
 						lfX = EndArc.m_lfX + m_lfCenterX;
 					else
 						lfX = EndArc.m_lfX;
 
 					Circle.m_lfX = lfX;
 
-					if (nArcDirectionY != 0)
+					if (nCenterOffsetY != 0)
 						lfY = EndArc.m_lfY + m_lfCenterY;
 					else
 						lfY = EndArc.m_lfY;
 					
 					Circle.m_lfY = lfY;
 
-					if (nArcDirectionZ != 0)
+					if (nCenterOffsetZ != 0)
 						lfZ = EndArc.m_lfZ + m_lfCenterZ;
 					else
 						lfZ = EndArc.m_lfZ;
