@@ -70,7 +70,7 @@ namespace synetec {
                 // 2500.
                 ret *=   dScale;
             }
-            catch( Exception e ) {
+            catch( Exception ) {
                 ThrowErrorMsg( nLineNumber, strNCCode );
             }
 
@@ -100,7 +100,7 @@ namespace synetec {
             try {
                 ret = System.Convert.ToDouble(m_strCodeVal);
             }
-            catch( Exception e ) {
+            catch( Exception ) {
                 ThrowErrorMsg( nLineNumber, strNCCode );
             }
 
@@ -130,7 +130,7 @@ namespace synetec {
                 // Text with a fraction, such as "2.5", does not parse and is reported as invalid.
                 ret = System.Convert.ToInt32(m_strCodeVal);
             }
-            catch( Exception e ) {
+            catch( Exception ) {
                 ThrowErrorMsg( nLineNumber, strNCCode );
             }
 
@@ -160,7 +160,7 @@ namespace synetec {
                 // Negative text is out of range for uint and is reported as invalid.
                 ret = System.Convert.ToUInt32(m_strCodeVal);
             }
-            catch( Exception e ) {
+            catch( Exception ) {
                 ThrowErrorMsg( nLineNumber, strNCCode );
             }
 
@@ -192,7 +192,7 @@ namespace synetec {
                     ThrowErrorMsg( nLineNumber, "Tool( Value Out of Range)" );
                 }
             }
-            catch(Exception e ) {
+            catch(Exception ) {
                 ThrowErrorMsg( nLineNumber, "Tool" );
             }
             
@@ -221,7 +221,7 @@ namespace synetec {
                     ThrowErrorMsg( nLineNumber, "Tool Type(Value Out of Range)" );
                 }
             }
-            catch(Exception e ) {
+            catch(Exception ) {
                 ThrowErrorMsg( nLineNumber, "Tool Type" );
             }
 
