@@ -174,17 +174,17 @@ namespace synetec {
         /// </summary>
         public int ToPRITATRATool(int nLineNumber) {
 
-            int ret;
-            int ret2 = 0;
+            int nTool;
+            int nToolMask = 0;
 
             try {
-                ret = System.Convert.ToInt32(m_strCodeVal);
-                if(ret>0 && ret<=16) {
-                    ret2 = (1 << (ret-1));
+                nTool = System.Convert.ToInt32(m_strCodeVal);
+                if(nTool>0 && nTool<=16) {
+                    nToolMask = (1 << (nTool-1));
                 }
-                else if(ret>100 && ret <=116) {
-                    ret = -100;
-                    ret2 = 0;
+                else if(nTool>100 && nTool <=116) {
+                    nTool = -100;
+                    nToolMask = 0;
                 }
                 else {
                     // Thrown inside the try, so the catch below receives it and reports it again
@@ -196,7 +196,7 @@ namespace synetec {
                 ThrowErrorMsg( nLineNumber, "Tool" );
             }
             
-            return ret2;
+            return nToolMask;
         }
 
         /// <summary>
@@ -204,16 +204,16 @@ namespace synetec {
         /// 2, which FinalizeShapeHdr treats as never parking.
         /// </summary>
         public int ToPRITATRAToolType(int nLineNumber) {
-            int ret;
-            int retType = 0;
+            int nTool;
+            int nToolType = 0;
 
             try {
-                ret = System.Convert.ToInt32(m_strCodeVal);
-                if(ret>0 && ret<=16) {
-                    retType = 1;
+                nTool = System.Convert.ToInt32(m_strCodeVal);
+                if(nTool>0 && nTool<=16) {
+                    nToolType = 1;
                 }
-                else if(ret>100 && ret <=116) {
-                    retType = 2;
+                else if(nTool>100 && nTool <=116) {
+                    nToolType = 2;
                 }
                 else {
                     // As in ToPRITATRATool, this is caught below and reported again as "Tool
@@ -225,7 +225,7 @@ namespace synetec {
                 ThrowErrorMsg( nLineNumber, "Tool Type" );
             }
 
-            return retType;
+            return nToolType;
         }
 
         /// <summary>
