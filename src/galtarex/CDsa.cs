@@ -239,13 +239,13 @@ namespace galtarex
 		{
 			CDSAShape dsaShape;
 
-			string		value;
+			string		strFileHdr;
 			string		strShapeHdr;
 			string		strValue = null;
 			CDSAVertex	dsaVertex;
 
-			value = dsaFileHdr.Value;                    
-			AddText(fs, value);
+			strFileHdr = dsaFileHdr.Value;                    
+			AddText(fs, strFileHdr);
 		
 			for (int i = 0; i < arShapes.Count; i++)
 			{
