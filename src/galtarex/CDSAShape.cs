@@ -353,19 +353,19 @@ namespace galtarex {
             // The delta is taken from the running position of the vertices already stored, not
             // from the previous line. Any truncation lost in earlier steps is therefore made up
             // here.
-            double nX = AMC.dXCalib*currentLine.m_lfX - m_nPrevX;
-            double nY = AMC.dYCalib*currentLine.m_lfY - m_nPrevY;
-            double nZ;
+            double dX = AMC.dXCalib*currentLine.m_lfX - m_nPrevX;
+            double dY = AMC.dYCalib*currentLine.m_lfY - m_nPrevY;
+            double dZ;
             // In 2.5D mode Z steps are always zero. Z is fixed once, by the line that adds the
             // first vertex.
             if(IsTwoAndHalfD) {
-                nZ = 0;
+                dZ = 0;
                 if(arVertices.Count == 0) {
                     nZStart = (int)(AMC.dZCalib*currentLine.m_lfZ);
                 }
             }
             else {
-                nZ = AMC.dZCalib*currentLine.m_lfZ - m_nPrevZ;
+                dZ = AMC.dZCalib*currentLine.m_lfZ - m_nPrevZ;
             }
 
             // Feed speed in thousandths of the machine maximum. Unlike SetFeedRate this is not
@@ -374,25 +374,25 @@ namespace galtarex {
 
             // A move under one count on every axis adds no vertex. It is carried into the next
             // line's delta through the unchanged running position.
-            if( (int)nX!=0 || (int)nY!=0 ||  (int)nZ!=0) {
+            if( (int)dX!=0 || (int)dY!=0 ||  (int)dZ!=0) {
                 // The longest axis decides how many equal steps to use. 1 divided by the factor is
                 // about 32512, so each step stays within the short range. A delta of 70000 gives 3
                 // steps of 23333.
-                int nNumVert = (int) (System.Math.Max(System.Math.Abs(nZ),
-                                System.Math.Max(System.Math.Abs(nX), System.Math.Abs(nY)))*0.0000307578740157480+1);
+                int nNumVert = (int) (System.Math.Max(System.Math.Abs(dZ),
+                                System.Math.Max(System.Math.Abs(dX), System.Math.Abs(dY)))*0.0000307578740157480+1);
                 // The +1 above makes nNumVert at least 1, so this division and the check below
                 // always hold for a nonzero move.
                 double fDiv = 1.0/nNumVert;
-                nX = nX*fDiv;
-                nY = nY*fDiv;
-                nZ = nZ*fDiv;
+                dX = dX*fDiv;
+                dY = dY*fDiv;
+                dZ = dZ*fDiv;
 
                 if(nNumVert>0) {
                     // Each step is truncated, so the total can fall short by up to nNumVert-1
                     // counts per axis. The running position records what was actually stored.
-                    short nsStepX = (short)(int)nX;
-                    short nsStepY = (short)(int)nY;
-                    short nsStepZ = (short)(int)nZ;
+                    short nsStepX = (short)(int)dX;
+                    short nsStepY = (short)(int)dY;
+                    short nsStepZ = (short)(int)dZ;
                     for(int i=0;i<nNumVert;i++) {
                         CDSAVertex dsaVertex = new CDSAVertex();
                         dsaVertex.nX = nsStepX;
@@ -407,7 +407,7 @@ namespace galtarex {
                     } // end of for(int i=0;i<nNumVert;i++)
                 } // end of if(nNumVert>0)
 
-            } // end of if (int)nX!=0 || (int)nY!=0 ||  (int)nZ!=0)
+            } // end of if (int)dX!=0 || (int)dY!=0 ||  (int)dZ!=0)
 
         } // end of AddVertex( CPlotLineTo3D, CPlotLineTo3D, Rs232_AMC )
 
