@@ -244,9 +244,9 @@ namespace galtarex {
             // Positions are converted to machine counts by the per-axis calibration and truncated
             // toward zero. These become the running position that later relative steps are
             // measured from.
-            m_nPrevX = (int)(AMC.dXCalib * (double)Line.m_lfX);
-            m_nPrevY = (int)(AMC.dYCalib * (double)Line.m_lfY);
-            m_nPrevZ = (int)(AMC.dZCalib * (double)Line.m_lfZ);
+            m_nPrevX = (int)(AMC.dXCalib * Line.m_lfX);
+            m_nPrevY = (int)(AMC.dYCalib * Line.m_lfY);
+            m_nPrevZ = (int)(AMC.dZCalib * Line.m_lfZ);
 
             nXStart = m_nPrevX;
             nYStart = m_nPrevY;
@@ -287,7 +287,7 @@ namespace galtarex {
             // RPM is stored in hundredths, so 12000 becomes 120.
             nsRPM = (short)(int)( Line.m_nsRPM*0.01);
             Trace.Write(string.Format("< Speed PR{0:0.000} lfVS{1:0.000} {2} >\r\n",
-                AMC.dPlungeRate, Line.m_lfVSpeed, (short)(nsVSpeed)));
+                AMC.dPlungeRate, Line.m_lfVSpeed, nsVSpeed));
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace galtarex {
             // A Z-only step of one thousandth of the Z calibration, truncated toward zero, so the
             // Z move is made before any X-Y motion. If the calibration is under 1000 the step
             // truncates to 0.
-            double dZ = AMC.dZCalib*(double)0.001;
+            double dZ = AMC.dZCalib*0.001;
             
             // This speed uses the line's vertical speed but scales it by the X-Y feed maximum, not
             // the plunge maximum, and it is not capped.
@@ -353,19 +353,19 @@ namespace galtarex {
             // The delta is taken from the running position of the vertices already stored, not
             // from the previous line. Any truncation lost in earlier steps is therefore made up
             // here.
-            double nX = AMC.dXCalib*currentLine.m_lfX - m_nPrevX;
-            double nY = AMC.dYCalib*currentLine.m_lfY - m_nPrevY;
-            double nZ;
+            double dX = AMC.dXCalib*currentLine.m_lfX - m_nPrevX;
+            double dY = AMC.dYCalib*currentLine.m_lfY - m_nPrevY;
+            double dZ;
             // In 2.5D mode Z steps are always zero. Z is fixed once, by the line that adds the
             // first vertex.
             if(IsTwoAndHalfD) {
-                nZ = 0;
+                dZ = 0;
                 if(arVertices.Count == 0) {
                     nZStart = (int)(AMC.dZCalib*currentLine.m_lfZ);
                 }
             }
             else {
-                nZ = AMC.dZCalib*currentLine.m_lfZ - m_nPrevZ;
+                dZ = AMC.dZCalib*currentLine.m_lfZ - m_nPrevZ;
             }
 
             // Feed speed in thousandths of the machine maximum. Unlike SetFeedRate this is not
@@ -374,32 +374,31 @@ namespace galtarex {
 
             // A move under one count on every axis adds no vertex. It is carried into the next
             // line's delta through the unchanged running position.
-            if( (int)nX!=0 || (int)nY!=0 ||  (int)nZ!=0) {
+            if( (int)dX!=0 || (int)dY!=0 ||  (int)dZ!=0) {
                 // The longest axis decides how many equal steps to use. 1 divided by the factor is
                 // about 32512, so each step stays within the short range. A delta of 70000 gives 3
                 // steps of 23333.
-                int nNumVert = (int) (System.Math.Max(System.Math.Abs(nZ),
-                                System.Math.Max(System.Math.Abs(nX), System.Math.Abs(nY)))*0.0000307578740157480+1);
+                int nNumVert = (int) (System.Math.Max(System.Math.Abs(dZ),
+                                System.Math.Max(System.Math.Abs(dX), System.Math.Abs(dY)))*0.0000307578740157480+1);
                 // The +1 above makes nNumVert at least 1, so this division and the check below
                 // always hold for a nonzero move.
-                double fDiv = 1.0/(double)nNumVert;
-                nX = nX*fDiv;
-                nY = nY*fDiv;
-                nZ = nZ*fDiv;
+                double fDiv = 1.0/nNumVert;
+                dX = dX*fDiv;
+                dY = dY*fDiv;
+                dZ = dZ*fDiv;
 
                 if(nNumVert>0) {
                     // Each step is truncated, so the total can fall short by up to nNumVert-1
                     // counts per axis. The running position records what was actually stored.
-                    short val1 = (short)(int)nX;
-                    short val2 = (short)(int)nY;
-                    short val3 = (short)(int)nZ;
-                    short val4 = (short)nsSpeed;
+                    short nsStepX = (short)(int)dX;
+                    short nsStepY = (short)(int)dY;
+                    short nsStepZ = (short)(int)dZ;
                     for(int i=0;i<nNumVert;i++) {
                         CDSAVertex dsaVertex = new CDSAVertex();
-                        dsaVertex.nX = val1;
-                        dsaVertex.nY = val2;
-                        dsaVertex.nZ = val3;
-                        dsaVertex.nsFeedRate = val4;
+                        dsaVertex.nX = nsStepX;
+                        dsaVertex.nY = nsStepY;
+                        dsaVertex.nZ = nsStepZ;
+                        dsaVertex.nsFeedRate = nsSpeed;
                         arVertices.Add(dsaVertex);
                         m_nPrevX += dsaVertex.nX;
                         m_nPrevY += dsaVertex.nY;
@@ -408,7 +407,7 @@ namespace galtarex {
                     } // end of for(int i=0;i<nNumVert;i++)
                 } // end of if(nNumVert>0)
 
-            } // end of if (int)nX!=0 || (int)nY!=0 ||  (int)nZ!=0)
+            } // end of if (int)dX!=0 || (int)dY!=0 ||  (int)dZ!=0)
 
         } // end of AddVertex( CPlotLineTo3D, CPlotLineTo3D, Rs232_AMC )
 
@@ -451,7 +450,7 @@ namespace galtarex {
             if(nVtxCnt == 0) {
                 Trace.WriteLine(string.Format("lastLine->m_nMCodeType={0}", lastLine.m_nMCodeType));
                 if(lastLine.m_nType == -2) {
-                    MCode = (short)(int)lastLine.m_nMCodeType;
+                    MCode = (short)lastLine.m_nMCodeType;
                     switch(MCode) {
                         case 999:           // M0 - Pause
                             Trace.WriteLine("M00000000000 - pause");
@@ -462,9 +461,9 @@ namespace galtarex {
                         case 800:           // Write to Auxiliary Control
                             // MCode is set above, before RegisterValue, so the 800 encoding in
                             // that setter applies.
-                            DeviceAddress = (int)(uint)lastLine.m_byteDeviceAddress;
-                            RegisterValue = (int)lastLine.m_uRegisterValue;
-                            RegisterAddress = (short)(uint)lastLine.m_uRegisterAddress;
+                            DeviceAddress = lastLine.m_byteDeviceAddress;
+                            RegisterValue = lastLine.m_uRegisterValue;
+                            RegisterAddress = (short)lastLine.m_uRegisterAddress;
                             break;
                         default:            // Others - Invalid m-code
                             break;
@@ -510,7 +509,7 @@ namespace galtarex {
                 int nArVerticesCnt = arVertices.Count;
                 // 70000 vertices give 3 pieces: 0 to 32767, 32767 to 65534 and 65534 to 70000. An
                 // exact multiple such as 65534 gives 2 full pieces.
-                int nSplitDsaShapeCnt = (int)((nArVerticesCnt-1)/32767)+1;
+                int nSplitDsaShapeCnt = ((nArVerticesCnt-1)/32767)+1;
 
                 for(int nSplitDsaShapeIndex=0;nSplitDsaShapeIndex<nSplitDsaShapeCnt;nSplitDsaShapeIndex++) {
                     int nStart = nSplitDsaShapeIndex*32767;

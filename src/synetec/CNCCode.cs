@@ -70,7 +70,7 @@ namespace synetec {
                 // 2500.
                 ret *=   dScale;
             }
-            catch( Exception e ) {
+            catch( Exception ) {
                 ThrowErrorMsg( nLineNumber, strNCCode );
             }
 
@@ -100,7 +100,7 @@ namespace synetec {
             try {
                 ret = System.Convert.ToDouble(m_strCodeVal);
             }
-            catch( Exception e ) {
+            catch( Exception ) {
                 ThrowErrorMsg( nLineNumber, strNCCode );
             }
 
@@ -130,7 +130,7 @@ namespace synetec {
                 // Text with a fraction, such as "2.5", does not parse and is reported as invalid.
                 ret = System.Convert.ToInt32(m_strCodeVal);
             }
-            catch( Exception e ) {
+            catch( Exception ) {
                 ThrowErrorMsg( nLineNumber, strNCCode );
             }
 
@@ -160,7 +160,7 @@ namespace synetec {
                 // Negative text is out of range for uint and is reported as invalid.
                 ret = System.Convert.ToUInt32(m_strCodeVal);
             }
-            catch( Exception e ) {
+            catch( Exception ) {
                 ThrowErrorMsg( nLineNumber, strNCCode );
             }
 
@@ -174,17 +174,17 @@ namespace synetec {
         /// </summary>
         public int ToPRITATRATool(int nLineNumber) {
 
-            int ret;
-            int ret2 = 0;
+            int nTool;
+            int nToolMask = 0;
 
             try {
-                ret = System.Convert.ToInt32(m_strCodeVal);
-                if(ret>0 && ret<=16) {
-                    ret2 = (1 << (ret-1));
+                nTool = System.Convert.ToInt32(m_strCodeVal);
+                if(nTool>0 && nTool<=16) {
+                    nToolMask = (1 << (nTool-1));
                 }
-                else if(ret>100 && ret <=116) {
-                    ret = -100;
-                    ret2 = 0;
+                else if(nTool>100 && nTool <=116) {
+                    nTool = -100;
+                    nToolMask = 0;
                 }
                 else {
                     // Thrown inside the try, so the catch below receives it and reports it again
@@ -192,11 +192,11 @@ namespace synetec {
                     ThrowErrorMsg( nLineNumber, "Tool( Value Out of Range)" );
                 }
             }
-            catch(Exception e ) {
+            catch(Exception ) {
                 ThrowErrorMsg( nLineNumber, "Tool" );
             }
             
-            return ret2;
+            return nToolMask;
         }
 
         /// <summary>
@@ -204,16 +204,16 @@ namespace synetec {
         /// 2, which FinalizeShapeHdr treats as never parking.
         /// </summary>
         public int ToPRITATRAToolType(int nLineNumber) {
-            int ret;
-            int retType = 0;
+            int nTool;
+            int nToolType = 0;
 
             try {
-                ret = System.Convert.ToInt32(m_strCodeVal);
-                if(ret>0 && ret<=16) {
-                    retType = 1;
+                nTool = System.Convert.ToInt32(m_strCodeVal);
+                if(nTool>0 && nTool<=16) {
+                    nToolType = 1;
                 }
-                else if(ret>100 && ret <=116) {
-                    retType = 2;
+                else if(nTool>100 && nTool <=116) {
+                    nToolType = 2;
                 }
                 else {
                     // As in ToPRITATRATool, this is caught below and reported again as "Tool
@@ -221,11 +221,11 @@ namespace synetec {
                     ThrowErrorMsg( nLineNumber, "Tool Type(Value Out of Range)" );
                 }
             }
-            catch(Exception e ) {
+            catch(Exception ) {
                 ThrowErrorMsg( nLineNumber, "Tool Type" );
             }
 
-            return retType;
+            return nToolType;
         }
 
         /// <summary>
