@@ -96,30 +96,30 @@ namespace elretix
             Trace.WriteLine(string.Format("****Count {0}", nLength));
             if (nLength > 0)
             {
-                int num = 0;
+                int i = 0;
                 do
                 {
-                    Trace.Write(string.Format("[{0:X2}]", bRecvBuffer[num]));
-                    num++;
+                    Trace.Write(string.Format("[{0:X2}]", bRecvBuffer[i]));
+                    i++;
                 }
-                while (num < nLength);
+                while (i < nLength);
             }
             Trace.WriteLine(string.Format("***Comparing {0}", nLength));
-            bool flag = true;
-            int num1 = 0;
+            bool bMatch = true;
+            int j = 0;
             do
             {
-                Trace.Write(string.Format("[{0:X2}={1:X2}]", bCmdBuffer[num1], bRecvBuffer[num1]));
-                if (bCmdBuffer[num1] != bRecvBuffer[num1])
+                Trace.Write(string.Format("[{0:X2}={1:X2}]", bCmdBuffer[j], bRecvBuffer[j]));
+                if (bCmdBuffer[j] != bRecvBuffer[j])
                 {
-                    flag = false;
+                    bMatch = false;
                     break;
                 }
-                num1++;
+                j++;
             }
-            while (num1 < 6);
+            while (j < 6);
             Trace.WriteLine(string.Format("***EndComparing {0}", nLength));
-            return flag;
+            return bMatch;
         }
 
         /// <summary>
@@ -132,31 +132,31 @@ namespace elretix
             Trace.WriteLine(string.Format("****Count {0}", nLength));
             if (nLength > 0)
             {
-                int num = 0;
+                int i = 0;
                 do
                 {
-                    Trace.Write(string.Format("[{0:X2}]", bRecvBuffer[num]));
-                    num++;
+                    Trace.Write(string.Format("[{0:X2}]", bRecvBuffer[i]));
+                    i++;
                 }
-                while (num < nLength);
+                while (i < nLength);
             }
 
             Trace.WriteLine(string.Format("***Comparing {0}", nLength));
-            bool flag = true;
-            int num1 = 0;
+            bool bMatch = true;
+            int j = 0;
             do
             {
-                Trace.Write(string.Format("[{0:X2}={1:X2}]", bCmdBuffer[num1], bRecvBuffer[num1]));
-                if (bCmdBuffer[num1] != bRecvBuffer[num1])
+                Trace.Write(string.Format("[{0:X2}={1:X2}]", bCmdBuffer[j], bRecvBuffer[j]));
+                if (bCmdBuffer[j] != bRecvBuffer[j])
                 {
-                    flag = false;
+                    bMatch = false;
                     break;
                 }
-                num1++;
+                j++;
             }
-            while (num1 < 2);
+            while (j < 2);
             Trace.WriteLine(string.Format("***EndComparing {0}", nLength));
-            if (flag)
+            if (bMatch)
             {
                 if (bRecvBuffer[3] == (byte)(uValue >> 8) && bRecvBuffer[4] == (byte)uValue)
                 {
