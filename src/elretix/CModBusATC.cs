@@ -387,7 +387,7 @@ namespace elretix
 		/// </summary>
 		public void ProcessAMCRequest(byte[] byteData, int nCount)
 		{
-			int nFunction = (int) byteData[1];
+			int nFunction = byteData[1];
 
 			switch (nFunction)
 			{

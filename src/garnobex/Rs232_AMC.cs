@@ -718,7 +718,7 @@ namespace garnobex
                         ReadMachineParam();
                         if (uFlashID > 0)
                         {
-                            uint uMachineID = (uint)this.uFlashID;
+                            uint uMachineID = this.uFlashID;
                             strMachineID = string.Format("Machine[{0}]  ID[{1:X4}]", MachineName, uMachineID);
                         }
                     }
@@ -1151,7 +1151,7 @@ namespace garnobex
 		{
 			if (nIndex >= m_NCFiles.Length)
 				nIndex =0;
-			return m_NCFiles[nIndex] as string;
+			return m_NCFiles[nIndex];
 		}
 		#endregion
 
@@ -1355,7 +1355,7 @@ namespace garnobex
 		{
 			if(nFileIndex == -1)
 				nFileIndex = m_NCFiles.Length-1;
-			string strFilename = (string)m_NCFiles[nFileIndex];
+			string strFilename = m_NCFiles[nFileIndex];
 			m_fs = File.OpenRead(strFilename);
 		}
 		public void OpenSelectedFile()
@@ -1385,7 +1385,7 @@ namespace garnobex
 				nCurSelectedNCFileIndex = m_NCFiles.Length-1;
 			if(m_NCFiles.Length > 0)
 			{
-				string strFilename = (string)m_NCFiles[nCurSelectedNCFileIndex];
+				string strFilename = m_NCFiles[nCurSelectedNCFileIndex];
 				Trace.WriteLine(String.Format("Current Indexc {0}, Current File {1}", nCurSelectedNCFileIndex, strFilename));
 				// This runs on the watcher's thread, not the UI thread.
 				m_NCFiles = Directory.GetFiles (strDNCDownloadFolder, strDNCFileExtension);
