@@ -63,9 +63,9 @@ namespace jalvirel
 			}
 			catch (System.Exception )
 			{
-				string ttl = "Unable to create a TEMP file or set its attributes.";
-				string msg = "Create File Error";
-				MessageBox.Show(ttl, msg, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				string strText = "Unable to create a TEMP file or set its attributes.";
+				string strCaption = "Create File Error";
+				MessageBox.Show(strText, strCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
