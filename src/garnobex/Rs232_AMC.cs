@@ -582,10 +582,10 @@ namespace garnobex
 		/// Closes any open port first, then opens at 19200 baud, 8 data bits, no parity, 1 stop
 		/// bit, with a 4096-byte buffer.
 		/// </summary>
-		public void OpenAMC(int miPort)
+		public void OpenAMC(int nPort)
 		{
             this.Close();
-            this.Open(miPort, 19200, 8, Rs232.DataParity.Parity_None, Rs232.DataStopBit.StopBit_1, 4096);
+            this.Open(nPort, 19200, 8, Rs232.DataParity.Parity_None, Rs232.DataStopBit.StopBit_1, 4096);
 		}
 		public void Write(string Buffer)
 		{
@@ -700,12 +700,12 @@ namespace garnobex
         /// both are present. If an exception occurs, it returns whatever was set so far, possibly
         /// null. The port is always closed before returning.
         /// </summary>
-        public string CheckMachineConnection(int miPort)
+        public string CheckMachineConnection(int nPort)
         {
             string strMachineID = null;
             try
             {
-                OpenAMC(miPort);
+                OpenAMC(nPort);
                 ReadFlashInfo();
                 if (IsMachineConnected != 0)
                 {
@@ -863,12 +863,12 @@ namespace garnobex
         /// Resets the OS ('X'), sends the image in 'o' frames of 256 bytes, ends the boot ('E'),
         /// then writes the tool info and machine parameters back as UpdateOSFlash does.
         /// </summary>
-        public void DownloadAMCOS(int miPort, double dUnitScale, string strPathname, ProgressBar progressBar, StatusBar statusBar)
+        public void DownloadAMCOS(int nPort, double dUnitScale, string strPathname, ProgressBar progressBar, StatusBar statusBar)
         {
             try
             {
                 byte[] byteOS = File.ReadAllBytes(strPathname);
-                OpenAMC(miPort);
+                OpenAMC(nPort);
                 if (statusBar != null)
                 {
                     statusBar.Show();
@@ -1033,11 +1033,11 @@ namespace garnobex
         /// Opens and closes the port itself. Errors are swallowed, leaving whatever values were
         /// read before the failure.
         /// </summary>
-        public void ReadMachineParam(int miPort)
+        public void ReadMachineParam(int nPort)
         {
             try
             {
-                OpenAMC(miPort);
+                OpenAMC(nPort);
                 ReadMachineParam();
                 Close();
             }
@@ -1252,11 +1252,11 @@ namespace garnobex
 			Trace.WriteLine(string.Format("WriteToolInfo_______________Response[{0}]", strReply));
 			Thread.Sleep(100);
 		}
-		public void UpdateOSFlash(int miPort, double dUnitScale)
+		public void UpdateOSFlash(int nPort, double dUnitScale)
 		{
 			try
 			{
-				OpenAMC(miPort);
+				OpenAMC(nPort);
 				int nCount;
 				//Retry Send Command
 				for(nCount = 0;;nCount++)
@@ -1287,9 +1287,9 @@ namespace garnobex
 				Close();
 			}
 		}
-        public void DownloadAMCOS(int miPort, double dUnitScale, string strPathname)
+        public void DownloadAMCOS(int nPort, double dUnitScale, string strPathname)
         {
-            DownloadAMCOS(miPort, dUnitScale, strPathname, null, null);
+            DownloadAMCOS(nPort, dUnitScale, strPathname, null, null);
         }
 
 		#region 'Filewatcher
