@@ -1,4 +1,3 @@
-using welnelio;
 using pritatra_registry;
 using galtarex;
 using garnobex;
@@ -345,7 +344,7 @@ namespace welnelio {
 			this.m_DSA = new CDSA();
 			// Connecting is queued on the form's own thread, so Load returns and the form appears
 			// before ReadMachineParam talks to the port; TryConnectMachine sets control state there.
-			this.BeginInvoke(new frmAMCSend.TaskDelegate(this.TryConnectMachine));
+			this.BeginInvoke(new TaskDelegate(this.TryConnectMachine));
 		}
 
 		private void btnMachinePersonality_Click(object sender, System.EventArgs e)
@@ -365,7 +364,7 @@ namespace welnelio {
 		{
 			// BeginInvoke queues AMCSendFile on the form's own thread and returns at once, so the
 			// click handler does not wait for the send; the send's DoEvents keeps Cancel working.
-			this.BeginInvoke(new frmAMCSend.TaskDelegate(this.AMCSendFile));
+			this.BeginInvoke(new TaskDelegate(this.AMCSendFile));
 		}
 
 		private void AMCSendFile()
@@ -384,14 +383,9 @@ namespace welnelio {
 			this.m_DSA.nsMaxDim = 3;
 			// Shapes from an earlier conversion are cleared so they are not sent again.
 			this.m_DSA.arShapes.Clear();
-			string path = this.m_strFullPath;
-			Rs232_AMC amc = this.m_AMC;
-			CCentAccel centAccel = this.m_CentAccel;
-			System.Windows.Forms.ProgressBar barProg = this.progressBar;
-			System.Windows.Forms.StatusBar statBar = this.statusBar;
 			// The steps run in this order: convert, write the temp file, open the port, send,
 			// close. The send reads the file that WriteFile produced.
-			this.m_DSA.ConvertToDSA(path, amc, centAccel, barProg, statBar);
+			this.m_DSA.ConvertToDSA(this.m_strFullPath, this.m_AMC, this.m_CentAccel, this.progressBar, this.statusBar);
 			CDSAFile cDSAFile = new CDSAFile();
 			cDSAFile.WriteFile(this.m_DSA, this.progressBar, this.statusBar);
 			this.m_AMC.OpenAMC(this.m_nPort);
@@ -429,7 +423,7 @@ namespace welnelio {
 			new frmCommPortSettings(this.m_AMC).ShowDialog(this);
 			// Reconnects after the dialog closes so the port chosen there is used, queued on the
 			// form's own thread as the send is.
-			this.BeginInvoke(new frmAMCSend.TaskDelegate(this.TryConnectMachine));
+			this.BeginInvoke(new TaskDelegate(this.TryConnectMachine));
 		}
 
 		private void btnAMCSendFile_Click(object sender, System.EventArgs e)
@@ -441,8 +435,7 @@ namespace welnelio {
 		{
 			if (this.btnAMCSendReturn.Text == "Cancel")
 			{
-				string caption = "Terminate Download";
-				if (System.Windows.Forms.MessageBox.Show("Cancel Sending File?", caption, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Yes)
+				if (System.Windows.Forms.MessageBox.Show("Cancel Sending File?", "Terminate Download", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Yes)
 				{
 					this.m_AMC.CancelSendDSAFile();
 					this.btnAMCSendReturn.Text = "Return";
