@@ -380,7 +380,7 @@ namespace welnelio {
 			// Hiding the control box stops the window being closed by its title bar while a send
 			// runs.
 			this.ControlBox = false;
-			this.m_DSA.nsMaxDim = 3;
+			this.m_DSA.nsMaxDim = (int)DSAMaxDim.xyz;
 			// Shapes from an earlier conversion are cleared so they are not sent again.
 			this.m_DSA.arShapes.Clear();
 			// The steps run in this order: convert, write the temp file, open the port, send,
