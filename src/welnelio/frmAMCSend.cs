@@ -360,7 +360,7 @@ namespace welnelio {
 		}
 
 		[System.Diagnostics.DebuggerStepThrough()]
-		private void AMCSendFileTheThread()
+		private void QueueAMCSendFile()
 		{
 			// BeginInvoke queues AMCSendFile on the form's own thread and returns at once, so the
 			// click handler does not wait for the send; the send's DoEvents keeps Cancel working.
@@ -428,7 +428,7 @@ namespace welnelio {
 
 		private void btnAMCSendFile_Click(object sender, System.EventArgs e)
 		{
-			this.AMCSendFileTheThread();
+			this.QueueAMCSendFile();
 		}
 
 		private void btnAMCSendReturn_Click(object sender, System.EventArgs e)
