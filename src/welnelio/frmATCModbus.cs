@@ -399,9 +399,9 @@ namespace welnelio
 		#region btn Closed for comm port change
 		private void btnAMCPortSettings_Click(object sender, System.EventArgs e)
 		{
-			frmCommPortSettings PortClosed = new frmCommPortSettings();
-			PortClosed.ShowDialog(this);
-			PortClosed.Dispose();
+			frmCommPortSettings frmPortSettings = new frmCommPortSettings();
+			frmPortSettings.ShowDialog(this);
+			frmPortSettings.Dispose();
 		}
 		#endregion
 		#region load

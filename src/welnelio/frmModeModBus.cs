@@ -428,8 +428,8 @@ namespace welnelio
             m_nPort = 1;
             // m_nPort = 1 is passed as the default; a non-numeric stored value makes the
             // conversion below throw.
-            string nPort = m_Registry.ReadRegistry(m_AInfo.Title, "CommPort", m_nPort);
-            m_nPort = System.Convert.ToInt32(nPort);
+            string sPort = m_Registry.ReadRegistry(m_AInfo.Title, "CommPort", m_nPort);
+            m_nPort = System.Convert.ToInt32(sPort);
             m_bDevAddr = 17;
             m_nMaxRPM = 3000;
             m_nSetRPM = 3000;
