@@ -284,8 +284,7 @@ namespace welnelio {
 		private int GetPortNumber()
 		{
 			// Port 1 is used when the registry holds no CommPort value.
-			object defaultPort = 1;
-			return System.Convert.ToInt32(this.m_Registry.ReadRegistry(this.m_AInfo.Title, "CommPort", defaultPort));
+			return System.Convert.ToInt32(this.m_Registry.ReadRegistry(this.m_AInfo.Title, "CommPort", 1));
 		}
 
 		private void EnableButtons(bool bFlag)

@@ -161,8 +161,7 @@ namespace welnelio {
         /// numeric makes Convert throw, and OpenSubconsole reports that as a failure.
         /// </summary>
         private int GetPortNumber() {
-            object default_value = 1;
-            return Convert.ToInt32(this.m_Registry.ReadRegistry(this.m_AInfo.Title, "CommPort", default_value));
+            return Convert.ToInt32(this.m_Registry.ReadRegistry(this.m_AInfo.Title, "CommPort", 1));
         }
 
         /// <summary>
