@@ -1,4 +1,3 @@
-using welnelio;
 using pritatra_registry;
 using galtarex;
 using garnobex;
@@ -119,39 +118,27 @@ namespace welnelio {
 			this.SuspendLayout();
 			this.btnAMCSendReturn.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnAMCSendReturn.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Size size = default(System.Drawing.Size);
-			System.Drawing.Point location = default(System.Drawing.Point);
-			location = new System.Drawing.Point(16, 192);
-			this.btnAMCSendReturn.Location = location;
+			this.btnAMCSendReturn.Location = new System.Drawing.Point(16, 192);
 			this.btnAMCSendReturn.Name = "btnAMCSendReturn";
-			size = new System.Drawing.Size(150, 23);
-			this.btnAMCSendReturn.Size = size;
+			this.btnAMCSendReturn.Size = new System.Drawing.Size(150, 23);
 			this.btnAMCSendReturn.TabIndex = 21;
 			this.btnAMCSendReturn.Text = "Return";
 			this.btnAMCSendReturn.Click += new System.EventHandler(this.btnAMCSendReturn_Click);
 			this.btnAMCSendHelp.Enabled = false;
 			this.btnAMCSendHelp.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnAMCSendHelp.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Size size2 = default(System.Drawing.Size);
-			System.Drawing.Point location2 = default(System.Drawing.Point);
-			location2 = new System.Drawing.Point(16, 160);
-			this.btnAMCSendHelp.Location = location2;
+			this.btnAMCSendHelp.Location = new System.Drawing.Point(16, 160);
 			this.btnAMCSendHelp.Name = "btnAMCSendHelp";
-			size2 = new System.Drawing.Size(150, 23);
-			this.btnAMCSendHelp.Size = size2;
+			this.btnAMCSendHelp.Size = new System.Drawing.Size(150, 23);
 			this.btnAMCSendHelp.TabIndex = 20;
 			this.btnAMCSendHelp.Text = "Help";
 			this.btnAMCSendHelp.Visible = false;
 			this.btnAMCSendFile.Enabled = false;
 			this.btnAMCSendFile.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnAMCSendFile.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Size size3 = default(System.Drawing.Size);
-			System.Drawing.Point location3 = default(System.Drawing.Point);
-			location3 = new System.Drawing.Point(24, 184);
-			this.btnAMCSendFile.Location = location3;
+			this.btnAMCSendFile.Location = new System.Drawing.Point(24, 184);
 			this.btnAMCSendFile.Name = "btnAMCSendFile";
-			size3 = new System.Drawing.Size(280, 23);
-			this.btnAMCSendFile.Size = size3;
+			this.btnAMCSendFile.Size = new System.Drawing.Size(280, 23);
 			this.btnAMCSendFile.TabIndex = 16;
 			this.btnAMCSendFile.Text = "Send File";
 			this.btnAMCSendFile.Click += new System.EventHandler(this.btnAMCSendFile_Click);
@@ -166,180 +153,114 @@ namespace welnelio {
 			this.panel1.Controls.Add(this.label3);
 			this.panel1.Controls.Add(this.btnShowOutput);
 			this.panel1.Controls.Add(this.btnAMCSendFile);
-			System.Drawing.Point location4 = default(System.Drawing.Point);
-			location4 = new System.Drawing.Point(192, 16);
-			this.panel1.Location = location4;
+			this.panel1.Location = new System.Drawing.Point(192, 16);
 			this.panel1.Name = "panel1";
-			System.Drawing.Size size4 = default(System.Drawing.Size);
-			size4 = new System.Drawing.Size(328, 224);
-			this.panel1.Size = size4;
+			this.panel1.Size = new System.Drawing.Size(328, 224);
 			this.panel1.TabIndex = 22;
 			this.btnAMCEditFile.Enabled = false;
 			this.btnAMCEditFile.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnAMCEditFile.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Size size5 = default(System.Drawing.Size);
-			System.Drawing.Point location5 = default(System.Drawing.Point);
-			location5 = new System.Drawing.Point(24, 144);
-			this.btnAMCEditFile.Location = location5;
+			this.btnAMCEditFile.Location = new System.Drawing.Point(24, 144);
 			this.btnAMCEditFile.Name = "btnAMCEditFile";
-			size5 = new System.Drawing.Size(130, 23);
-			this.btnAMCEditFile.Size = size5;
+			this.btnAMCEditFile.Size = new System.Drawing.Size(130, 23);
 			this.btnAMCEditFile.TabIndex = 30;
 			this.btnAMCEditFile.Text = "Edit";
 			this.btnAMCEditFile.Click += new System.EventHandler(this.btnAMCEditFile_Click);
-			System.Drawing.Point location6 = default(System.Drawing.Point);
-			location6 = new System.Drawing.Point(32, 64);
-			this.txtFolder.Location = location6;
+			this.txtFolder.Location = new System.Drawing.Point(32, 64);
 			this.txtFolder.Name = "txtFolder";
 			this.txtFolder.ReadOnly = true;
-			System.Drawing.Size size6 = default(System.Drawing.Size);
-			size6 = new System.Drawing.Size(264, 20);
-			this.txtFolder.Size = size6;
+			this.txtFolder.Size = new System.Drawing.Size(264, 20);
 			this.txtFolder.TabIndex = 29;
 			this.txtFolder.Text = "";
 			this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Point location7 = default(System.Drawing.Point);
-			location7 = new System.Drawing.Point(19, 48);
-			this.label2.Location = location7;
+			this.label2.Location = new System.Drawing.Point(19, 48);
 			this.label2.Name = "label2";
-			System.Drawing.Size size7 = default(System.Drawing.Size);
-			size7 = new System.Drawing.Size(152, 16);
-			this.label2.Size = size7;
+			this.label2.Size = new System.Drawing.Size(152, 16);
 			this.label2.TabIndex = 28;
 			this.label2.Text = "From this Folder:";
-			System.Drawing.Point location8 = default(System.Drawing.Point);
-			location8 = new System.Drawing.Point(32, 24);
-			this.txtNCFilename.Location = location8;
+			this.txtNCFilename.Location = new System.Drawing.Point(32, 24);
 			this.txtNCFilename.Name = "txtNCFilename";
 			this.txtNCFilename.ReadOnly = true;
-			System.Drawing.Size size8 = default(System.Drawing.Size);
-			size8 = new System.Drawing.Size(264, 20);
-			this.txtNCFilename.Size = size8;
+			this.txtNCFilename.Size = new System.Drawing.Size(264, 20);
 			this.txtNCFilename.TabIndex = 27;
 			this.txtNCFilename.Text = "";
 			this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Point location9 = default(System.Drawing.Point);
-			location9 = new System.Drawing.Point(19, 8);
-			this.label1.Location = location9;
+			this.label1.Location = new System.Drawing.Point(19, 8);
 			this.label1.Name = "label1";
-			System.Drawing.Size size9 = default(System.Drawing.Size);
-			size9 = new System.Drawing.Size(88, 16);
-			this.label1.Size = size9;
+			this.label1.Size = new System.Drawing.Size(88, 16);
 			this.label1.TabIndex = 26;
 			this.label1.Text = "Send this File:";
-			System.Drawing.Point location10 = default(System.Drawing.Point);
-			location10 = new System.Drawing.Point(32, 104);
-			this.txtAMCFilename.Location = location10;
+			this.txtAMCFilename.Location = new System.Drawing.Point(32, 104);
 			this.txtAMCFilename.MaxLength = 8;
 			this.txtAMCFilename.Name = "txtAMCFilename";
-			System.Drawing.Size size10 = default(System.Drawing.Size);
-			size10 = new System.Drawing.Size(264, 20);
-			this.txtAMCFilename.Size = size10;
+			this.txtAMCFilename.Size = new System.Drawing.Size(264, 20);
 			this.txtAMCFilename.TabIndex = 7;
 			this.txtAMCFilename.Text = "";
 			this.label3.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Point location11 = default(System.Drawing.Point);
-			location11 = new System.Drawing.Point(16, 88);
-			this.label3.Location = location11;
+			this.label3.Location = new System.Drawing.Point(16, 88);
 			this.label3.Name = "label3";
-			System.Drawing.Size size11 = default(System.Drawing.Size);
-			size11 = new System.Drawing.Size(176, 16);
-			this.label3.Size = size11;
+			this.label3.Size = new System.Drawing.Size(176, 16);
 			this.label3.TabIndex = 6;
 			this.label3.Text = "Use this  Filename in AMC";
 			this.btnShowOutput.Enabled = false;
 			this.btnShowOutput.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnShowOutput.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Point location12 = default(System.Drawing.Point);
-			location12 = new System.Drawing.Point(168, 144);
-			this.btnShowOutput.Location = location12;
+			this.btnShowOutput.Location = new System.Drawing.Point(168, 144);
 			this.btnShowOutput.Name = "btnShowOutput";
-			System.Drawing.Size size12 = default(System.Drawing.Size);
-			size12 = new System.Drawing.Size(130, 23);
-			this.btnShowOutput.Size = size12;
+			this.btnShowOutput.Size = new System.Drawing.Size(130, 23);
 			this.btnShowOutput.TabIndex = 25;
 			this.btnShowOutput.Text = "Show Conversion";
 			this.btnShowOutput.Click += new System.EventHandler(this.btnShowOutput_Click);
 			this.btnCentAccel.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnCentAccel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Point location13 = default(System.Drawing.Point);
-			location13 = new System.Drawing.Point(16, 128);
-			this.btnCentAccel.Location = location13;
+			this.btnCentAccel.Location = new System.Drawing.Point(16, 128);
 			this.btnCentAccel.Name = "btnCentAccel";
-			System.Drawing.Size size13 = default(System.Drawing.Size);
-			size13 = new System.Drawing.Size(150, 23);
-			this.btnCentAccel.Size = size13;
+			this.btnCentAccel.Size = new System.Drawing.Size(150, 23);
 			this.btnCentAccel.TabIndex = 8;
 			this.btnCentAccel.Text = "Centripetal Acceleration";
 			this.btnCentAccel.Visible = false;
 			this.btnCentAccel.Click += new System.EventHandler(this.btnCentAccel_Click);
 			this.btnAMCPortSettings.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnAMCPortSettings.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Point location14 = default(System.Drawing.Point);
-			location14 = new System.Drawing.Point(16, 64);
-			this.btnAMCPortSettings.Location = location14;
+			this.btnAMCPortSettings.Location = new System.Drawing.Point(16, 64);
 			this.btnAMCPortSettings.Name = "btnAMCPortSettings";
-			System.Drawing.Size size14 = default(System.Drawing.Size);
-			size14 = new System.Drawing.Size(150, 23);
-			this.btnAMCPortSettings.Size = size14;
+			this.btnAMCPortSettings.Size = new System.Drawing.Size(150, 23);
 			this.btnAMCPortSettings.TabIndex = 23;
 			this.btnAMCPortSettings.Text = "Port Settings";
 			this.btnAMCPortSettings.Click += new System.EventHandler(this.btnAMCPortSettings_Click);
 			this.btnMachinePersonality.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnMachinePersonality.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Point location15 = default(System.Drawing.Point);
-			location15 = new System.Drawing.Point(16, 96);
-			this.btnMachinePersonality.Location = location15;
+			this.btnMachinePersonality.Location = new System.Drawing.Point(16, 96);
 			this.btnMachinePersonality.Name = "btnMachinePersonality";
-			System.Drawing.Size size15 = default(System.Drawing.Size);
-			size15 = new System.Drawing.Size(150, 23);
-			this.btnMachinePersonality.Size = size15;
+			this.btnMachinePersonality.Size = new System.Drawing.Size(150, 23);
 			this.btnMachinePersonality.TabIndex = 24;
 			this.btnMachinePersonality.Text = "Machine Personality";
 			this.btnMachinePersonality.Click += new System.EventHandler(this.btnMachinePersonality_Click);
-			System.Drawing.Point location16 = default(System.Drawing.Point);
-			location16 = new System.Drawing.Point(0, 268);
-			this.statusBar.Location = location16;
+			this.statusBar.Location = new System.Drawing.Point(0, 268);
 			this.statusBar.Name = "statusBar";
-			System.Drawing.Size size16 = default(System.Drawing.Size);
-			size16 = new System.Drawing.Size(540, 16);
-			this.statusBar.Size = size16;
+			this.statusBar.Size = new System.Drawing.Size(540, 16);
 			this.statusBar.SizingGrip = false;
 			this.statusBar.TabIndex = 26;
 			this.progressBar.Dock = System.Windows.Forms.DockStyle.Bottom;
-			System.Drawing.Point location17 = default(System.Drawing.Point);
-			location17 = new System.Drawing.Point(0, 258);
-			this.progressBar.Location = location17;
+			this.progressBar.Location = new System.Drawing.Point(0, 258);
 			this.progressBar.Name = "progressBar";
-			System.Drawing.Size size17 = default(System.Drawing.Size);
-			size17 = new System.Drawing.Size(540, 10);
-			this.progressBar.Size = size17;
+			this.progressBar.Size = new System.Drawing.Size(540, 10);
 			this.progressBar.TabIndex = 27;
-			System.Drawing.Point location18 = default(System.Drawing.Point);
-			location18 = new System.Drawing.Point(176, 40);
-			this.textBox1.Location = location18;
+			this.textBox1.Location = new System.Drawing.Point(176, 40);
 			this.textBox1.Name = "textBox1";
 			this.textBox1.TabIndex = 0;
 			this.textBox1.Text = "";
 			this.btnSelectFile.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnSelectFile.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			System.Drawing.Point location19 = default(System.Drawing.Point);
-			location19 = new System.Drawing.Point(16, 32);
-			this.btnSelectFile.Location = location19;
+			this.btnSelectFile.Location = new System.Drawing.Point(16, 32);
 			this.btnSelectFile.Name = "btnSelectFile";
-			System.Drawing.Size size18 = default(System.Drawing.Size);
-			size18 = new System.Drawing.Size(150, 23);
-			this.btnSelectFile.Size = size18;
+			this.btnSelectFile.Size = new System.Drawing.Size(150, 23);
 			this.btnSelectFile.TabIndex = 26;
 			this.btnSelectFile.Text = "Select File";
 			this.btnSelectFile.Click += new System.EventHandler(this.btnSelectFile_Click);
 			this.AutoScale = false;
-			System.Drawing.Size size19 = default(System.Drawing.Size);
-			size19 = new System.Drawing.Size(5, 13);
-			this.AutoScaleBaseSize = size19;
-			System.Drawing.Size size20 = default(System.Drawing.Size);
-			size20 = new System.Drawing.Size(540, 284);
-			this.ClientSize = size20;
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(540, 284);
 			this.Controls.Add(this.progressBar);
 			this.Controls.Add(this.statusBar);
 			this.Controls.Add(this.btnMachinePersonality);
@@ -363,8 +284,7 @@ namespace welnelio {
 		private int GetPortNumber()
 		{
 			// Port 1 is used when the registry holds no CommPort value.
-			object defaultPort = 1;
-			return System.Convert.ToInt32(this.m_Registry.ReadRegistry(this.m_AInfo.Title, "CommPort", defaultPort));
+			return System.Convert.ToInt32(this.m_Registry.ReadRegistry(this.m_AInfo.Title, "CommPort", 1));
 		}
 
 		private void EnableButtons(bool bFlag)
@@ -423,7 +343,7 @@ namespace welnelio {
 			this.m_DSA = new CDSA();
 			// Connecting is queued on the form's own thread, so Load returns and the form appears
 			// before ReadMachineParam talks to the port; TryConnectMachine sets control state there.
-			this.BeginInvoke(new frmAMCSend.TaskDelegate(this.TryConnectMachine));
+			this.BeginInvoke(new TaskDelegate(this.TryConnectMachine));
 		}
 
 		private void btnMachinePersonality_Click(object sender, System.EventArgs e)
@@ -439,11 +359,11 @@ namespace welnelio {
 		}
 
 		[System.Diagnostics.DebuggerStepThrough()]
-		private void AMCSendFileTheThread()
+		private void QueueAMCSendFile()
 		{
 			// BeginInvoke queues AMCSendFile on the form's own thread and returns at once, so the
 			// click handler does not wait for the send; the send's DoEvents keeps Cancel working.
-			this.BeginInvoke(new frmAMCSend.TaskDelegate(this.AMCSendFile));
+			this.BeginInvoke(new TaskDelegate(this.AMCSendFile));
 		}
 
 		private void AMCSendFile()
@@ -459,17 +379,12 @@ namespace welnelio {
 			// Hiding the control box stops the window being closed by its title bar while a send
 			// runs.
 			this.ControlBox = false;
-			this.m_DSA.nsMaxDim = 3;
+			this.m_DSA.nsMaxDim = (int)DSAMaxDim.xyz;
 			// Shapes from an earlier conversion are cleared so they are not sent again.
 			this.m_DSA.arShapes.Clear();
-			string path = this.m_strFullPath;
-			Rs232_AMC amc = this.m_AMC;
-			CCentAccel centAccel = this.m_CentAccel;
-			System.Windows.Forms.ProgressBar barProg = this.progressBar;
-			System.Windows.Forms.StatusBar statBar = this.statusBar;
 			// The steps run in this order: convert, write the temp file, open the port, send,
 			// close. The send reads the file that WriteFile produced.
-			this.m_DSA.ConvertToDSA(path, amc, centAccel, barProg, statBar);
+			this.m_DSA.ConvertToDSA(this.m_strFullPath, this.m_AMC, this.m_CentAccel, this.progressBar, this.statusBar);
 			CDSAFile cDSAFile = new CDSAFile();
 			cDSAFile.WriteFile(this.m_DSA, this.progressBar, this.statusBar);
 			this.m_AMC.OpenAMC(this.m_nPort);
@@ -507,20 +422,19 @@ namespace welnelio {
 			new frmCommPortSettings(this.m_AMC).ShowDialog(this);
 			// Reconnects after the dialog closes so the port chosen there is used, queued on the
 			// form's own thread as the send is.
-			this.BeginInvoke(new frmAMCSend.TaskDelegate(this.TryConnectMachine));
+			this.BeginInvoke(new TaskDelegate(this.TryConnectMachine));
 		}
 
 		private void btnAMCSendFile_Click(object sender, System.EventArgs e)
 		{
-			this.AMCSendFileTheThread();
+			this.QueueAMCSendFile();
 		}
 
 		private void btnAMCSendReturn_Click(object sender, System.EventArgs e)
 		{
 			if (this.btnAMCSendReturn.Text == "Cancel")
 			{
-				string caption = "Terminate Download";
-				if (System.Windows.Forms.MessageBox.Show("Cancel Sending File?", caption, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Yes)
+				if (System.Windows.Forms.MessageBox.Show("Cancel Sending File?", "Terminate Download", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Yes)
 				{
 					this.m_AMC.CancelSendDSAFile();
 					this.btnAMCSendReturn.Text = "Return";
