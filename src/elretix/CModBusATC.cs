@@ -80,7 +80,7 @@ namespace elretix
 			m_uArToolQualificationAMCCommands = new UInt16[2] {14, 65535};
 		}
 
-		public CModBusATC(Rs232_MODBUS Rs232ModBus, System.Windows.Forms.Timer m_tmrReadCommPort)
+		public CModBusATC(Rs232_MODBUS Rs232ModBus, System.Windows.Forms.Timer tmrReadCommPort)
 		{
 			openFileDialog = new OpenFileDialog();
 			m_Rs232ModBus = Rs232ModBus;
