@@ -74,14 +74,20 @@ namespace garnobex
 		}
 
 		/// <summary>
-		/// Reads n bytes into InputStream. Throws when they do not all arrive within the timeout.
+		/// Reads n bytes into InputStream. Throws when they do not all arrive within the timeout,
+		/// or when the line has closed (the port then reads no bytes at once).
 		/// </summary>
 		public int Read(int nBytes)
 		{
 			byte[] bytes = new byte[nBytes];
 			int nRead = 0;
 			while (nRead < nBytes)
-				nRead += m_Port.Read(bytes, nRead, nBytes - nRead);
+			{
+				int nGot = m_Port.Read(bytes, nRead, nBytes - nRead);
+				if (nGot == 0)
+					throw new System.IO.IOException("The line has closed");
+				nRead += nGot;
+			}
 			m_InputStream = bytes;
 			return nRead;
 		}

@@ -62,6 +62,24 @@ namespace welnelio.Tests
 		}
 
 		[Fact]
+		public void MonitorTickReturnsWhenTheTableGoesAway()
+		{
+			Device table = new Device(7, "table monitor");
+			using (Form owner = Ui.Owner())
+			using (frmMonitorRS232 form = Monitor(owner, table))
+			{
+				table.Dispose();
+				// The tick runs on its own thread with a time bound, so that one that never returns
+				// fails the test instead of hanging the run; closing the form closes the port.
+				ctrlTimerRS232 ctrl = Ui.Get<ctrlTimerRS232>(form, "m_CtrlTimerRs232");
+				System.Threading.Thread tick = new System.Threading.Thread(() => ctrl.tmrReadCommPort_Tick(null, EventArgs.Empty));
+				tick.IsBackground = true;
+				tick.Start();
+				Assert.True(tick.Join(5000));
+			}
+		}
+
+		[Fact]
 		public void MainWindowMonitorLogsTheTextAndIOLines()
 		{
 			new CAXYZReg().WriteRegistry(new AssemblyInfo().Title, "CommPort", 7);
