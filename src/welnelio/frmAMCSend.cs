@@ -479,10 +479,18 @@ namespace welnelio {
 				processStartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Maximized;
 				// The path is quoted so a path with spaces reaches the editor as one argument.
 				processStartInfo.Arguments = string.Format("\"{0}\"", this.m_strFullPath);
-				System.Diagnostics.Process process = System.Diagnostics.Process.Start(processStartInfo);
-				process.WaitForInputIdle();
-				// This waits for the editor to exit, so a later send uses the saved edits.
-				process.WaitForExit();
+				// An editor that cannot be started is reported, and the form is shown again below.
+				try
+				{
+					System.Diagnostics.Process process = System.Diagnostics.Process.Start(processStartInfo);
+					process.WaitForInputIdle();
+					// This waits for the editor to exit, so a later send uses the saved edits.
+					process.WaitForExit();
+				}
+				catch (System.Exception exc)
+				{
+					System.Windows.Forms.MessageBox.Show(exc.Message, "NC Editor Not Started", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+				}
 			}
 			this.BringToFront();
 			this.Show();

@@ -194,6 +194,27 @@ namespace welnelio.Tests
 		}
 
 		[Fact]
+		public void EditWithAMissingEditorShowsItsErrorAndTheFormAgain()
+		{
+			string path = NCFile("missing editor.nc", 1);
+			List<string> boxes = Ui.AnswerBoxes();
+			using (Device table = new Device(Port, "table"))
+			using (Form owner = Ui.Owner())
+			using (frmAMCSend form = Open(owner, Port))
+			{
+				SelectFile(form, path);
+				Ui.OnWindow(f => f is frmSelectEditor, f =>
+				{
+					Ui.Get<TextBox>(f, "txtEditorPath").Text = Path.Combine(Path.GetTempPath(), "no-such-editor");
+					Ui.Call(f, "btnOK_Click");
+				});
+				Ui.Call(form, "btnAMCEditFile_Click");
+				Assert.True(Ui.Until(() => boxes.Count > 0, 5000));
+				Assert.True(form.Visible);
+			}
+		}
+
+		[Fact]
 		public void ShowConversionAndMachinePersonalityOpenFromTheForm()
 		{
 			string path = NCFile("view.nc", 1);
