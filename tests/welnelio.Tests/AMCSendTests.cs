@@ -170,11 +170,7 @@ namespace welnelio.Tests
 			using (frmAMCSend form = Open(owner, Port))
 			{
 				SelectFile(form, path);
-				Ui.OnWindow(f => f is frmSelectEditor, f =>
-				{
-					Ui.Get<TextBox>(f, "txtEditorPath").Text = editor;
-					Ui.Call(f, "btnOK_Click");
-				});
+				Ui.ChooseEditor(editor);
 				Ui.Call(form, "btnAMCEditFile_Click");
 				settings.ReadNCEditorPath();
 				Assert.Equal(editor, settings.NCEditorPath);
@@ -203,11 +199,7 @@ namespace welnelio.Tests
 			using (frmAMCSend form = Open(owner, Port))
 			{
 				SelectFile(form, path);
-				Ui.OnWindow(f => f is frmSelectEditor, f =>
-				{
-					Ui.Get<TextBox>(f, "txtEditorPath").Text = Path.Combine(Path.GetTempPath(), "no-such-editor");
-					Ui.Call(f, "btnOK_Click");
-				});
+				Ui.ChooseEditor(Path.Combine(Path.GetTempPath(), "no-such-editor"));
 				Ui.Call(form, "btnAMCEditFile_Click");
 				Assert.True(Ui.Until(() => boxes.Count > 0, 5000));
 				Assert.True(form.Visible);

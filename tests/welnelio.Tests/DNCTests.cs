@@ -138,11 +138,7 @@ namespace welnelio.Tests
 			using (frmShowNCFiles form = new frmShowNCFiles())
 			{
 				form.Show(owner);
-				Ui.OnWindow(f => f is frmSelectEditor, f =>
-				{
-					Ui.Get<TextBox>(f, "txtEditorPath").Text = Path.Combine(Path.GetTempPath(), "no-such-editor");
-					Ui.Call(f, "btnOK_Click");
-				});
+				Ui.ChooseEditor(Path.Combine(Path.GetTempPath(), "no-such-editor"));
 				Ui.Call(form, "btnEditFile_Click");
 				Assert.True(Ui.Until(() => boxes.Count > 0, 5000));
 				Assert.True(form.Visible);

@@ -66,6 +66,16 @@ namespace welnelio.Tests
 			timer.Start();
 		}
 
+		/// <summary>Answers the next Select NC Editor dialog with this editor path and OK.</summary>
+		public static void ChooseEditor(string path)
+		{
+			OnWindow(f => f is frmSelectEditor, f =>
+			{
+				Get<TextBox>(f, "txtEditorPath").Text = path;
+				Call(f, "btnOK_Click");
+			});
+		}
+
 		/// <summary>The button that returns from a mode window.</summary>
 		public static Button ReturnButton(Control parent)
 		{
